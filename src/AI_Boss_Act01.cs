@@ -146,6 +146,7 @@ public class AI_Boss_Act01 : AI_NPC
         //戦闘
         //============================================
         this.g_bSecondMode = false;
+        this.g_Status = AIStatus.Non;
     }
     //============================================
     public override void Update
@@ -208,8 +209,7 @@ public class AI_Boss_Act01 : AI_NPC
         }
         //===
         if (Status == AIStatus.Fighting
-             && this.g_Fightting != AIFighting.Opening01
-             && this.g_Fightting != AIFighting.Opening02)
+             && this.g_Status == AIStatus.Non)
         {
             this.g_Status = Status;
             this.InitFightStatus(AIFighting.Opening01);
@@ -1177,6 +1177,7 @@ public class AI_Boss_Act01 : AI_NPC
         //============================================
         //そこにいないために、強制終了
         //============================================
+        this.g_NPCM.SetLockPoint(false);
         this.g_This.SetActive(false);
     }
     //============================================

@@ -210,7 +210,6 @@ public class AI_GhostA : AI_NPC
 		}
 		else if( g_PatrolPath != null )
 		{
-			g_iPatrolPathIndex	= g_iPatrolPathIndex + 1;
 			// Patrol points loop back to the first after the last.
 			if( g_iPatrolPathIndex >= g_PatrolPath.PathPoint.Length ) { g_iPatrolPathIndex = 0; }
 			PatrolStart();
@@ -470,6 +469,7 @@ public class AI_GhostA : AI_NPC
 		g_Status				= AIStatus.Death;
 		g_Anim.CrossFade( "Death", 0.0f, 0, 0.02f );
 		g_BodyEffect.Stop( true );
+		g_bDeath				= true;
 
 	}
 	/// <summary> 死亡：逝去 </summary>
@@ -522,6 +522,18 @@ public class AI_GhostA : AI_NPC
 		{
 			g_DeathEffect.Stop( true );
 			g_This.SetActive( false );
+			// Linked events open and release only if the player is alive; only active events open.
+			if( !g_SM.GetPlayerManage().GetIsDead() )
+			{
+				for( int i = 0; i < g_NPCM.DeathOpenEvent.Length; i++ )
+				{
+					if( g_NPCM.DeathOpenEvent[ i ].gameObject.activeSelf ) { g_NPCM.DeathOpenEvent[ i ].OpenEvent(); }
+				}
+				for( int i = 0; i < g_NPCM.DeathReleaseEvent.Length; i++ )
+				{
+					g_NPCM.DeathReleaseEvent[ i ].ReleaseEvent();
+				}
+			}
 		}
 		
 	}
@@ -1022,6 +1034,19 @@ public class AI_GhostA : AI_NPC
 		}
 	}
 
+	public override void Create()
+	{
+		// A dead ghost is not rebuilt here; only Resurrection clears the death flag.
+		if( g_bDeath ) { return; }
+		base.Create();
+		g_MeshRender01.enabled	= true;
+		g_MeshRender02.enabled	= true;
+		g_CC.enabled			= true;
+		g_CC02.enabled			= true;
+		g_CC03.enabled			= true;
+		g_NPCM.SetLockPoint( true );
+	}
+
 	public override void Remove()
 	{
 		base.Remove();
@@ -1038,6 +1063,7 @@ public class AI_GhostA : AI_NPC
 
 	public override void ReceiveSound( Vector3 v3Source, float fSize, SceneManager.SoundWaveType SoundType )
 	{
+		if( !g_bHearEnable ) { return; }
 		base.ReceiveSound( v3Source, fSize, SoundType );
 		switch( g_Status )
 		{
@@ -1058,10 +1084,12 @@ public class AI_GhostA : AI_NPC
 	}
 
 	/// <summary>
-	/// Any requested status ends in death; the argument is ignored.
+	/// Death and Fighting requests start those states; a dying or removed ghost is not pulled out of death.
 	/// </summary>
 	public override void SetAiStatus( AIStatus Status )
 	{
-		DeathStart();
+		if( g_Status == AIStatus.Death || g_Status == AIStatus.Destroy ) { return; }
+		if( Status == AIStatus.Death ) { DeathStart(); }
+		else if( Status == AIStatus.Fighting ) { FightingStart(); }
 	}
 }

@@ -274,7 +274,7 @@ public class AI_GhostB : AI_NPC {
             if (g_PatrolPath != null)
             {
                 // The patrol index wraps to 0 after the last point, so the route loops.
-                if (++g_iPatrolPathIndex >= g_PatrolPath.PathPoint.Length)
+                if (g_iPatrolPathIndex >= g_PatrolPath.PathPoint.Length)
                     g_iPatrolPathIndex = 0;
 
                 InitStatus(AIStatus.Patrol, AIFighting.Watch);
@@ -709,6 +709,20 @@ public class AI_GhostB : AI_NPC {
             g_DeathEffect.Stop(true);
 
             g_This.SetActive(false);
+
+            // Linked events open and release only if the player is alive; only active events open.
+            if (!g_SM.GetPlayerManage().GetIsDead())
+            {
+                for (int i = 0; i < g_NPCM.DeathOpenEvent.Length; i++)
+                {
+                    if (g_NPCM.DeathOpenEvent[i].gameObject.activeSelf)
+                        g_NPCM.DeathOpenEvent[i].OpenEvent();
+                }
+                for (int i = 0; i < g_NPCM.DeathReleaseEvent.Length; i++)
+                {
+                    g_NPCM.DeathReleaseEvent[i].ReleaseEvent();
+                }
+            }
         }
     }
 
@@ -867,6 +881,7 @@ public class AI_GhostB : AI_NPC {
                 g_BodyEffect.Stop(true);
 
                 g_bLookAtEnable = false;
+                g_bDeath = true;
                 break;
 
 
@@ -1234,7 +1249,7 @@ public class AI_GhostB : AI_NPC {
 
                 // A normal attack on the head is played as a downward hit unless it is an upward
                 // launch.
-                if (g_AttackDirection != AttackData.AttackDirection.Up && Data.GetAttackType() == AttackData.AttackType.Attack)
+                if (g_AttackDirection != AttackData.AttackDirection.Up && Data.GetAttackType() == AttackData.AttackType.Normal)
                     g_AttackDirection = AttackData.AttackDirection.Down;
                 break;
 
@@ -1309,7 +1324,7 @@ public class AI_GhostB : AI_NPC {
             // 正面打擊
             if (f > -0.2f)
             {
-                if (Data.GetAttackType() == AttackData.AttackType.Attack)
+                if (Data.GetAttackType() == AttackData.AttackType.Normal)
                 {
                     g_Move.SetActionMove(-g_v3HitSourceDir, 0, 0.15f, Data.g_fRepulseMoveSpeed, g_v3HitSourceDir);
 
@@ -1362,7 +1377,7 @@ public class AI_GhostB : AI_NPC {
                     }
                 }
             }
-            else if (Data.GetAttackType() == AttackData.AttackType.Attack)
+            else if (Data.GetAttackType() == AttackData.AttackType.Normal)
             {
                 g_Move.SetActionMove(-g_v3HitSourceDir, 0, 0.15f, Data.g_fRepulseMoveSpeed, -g_v3HitSourceDir);
                 if (isDead)
@@ -1404,6 +1419,9 @@ public class AI_GhostB : AI_NPC {
 
     public override void ReceiveSound(Vector3 v3Source, float fSize, SceneManager.SoundWaveType SoundType)
     {
+        if (!g_bHearEnable)
+            return;
+
         base.ReceiveSound(v3Source, fSize, SoundType);
 
         switch (g_Status)
@@ -1462,6 +1480,22 @@ public class AI_GhostB : AI_NPC {
         g_bHearCheck = false;
 
         InitStatus(AIStatus.Idle, AIFighting.Watch);
+    }
+
+
+    public override void Create()
+    {
+        // A dead ghost is not rebuilt here; only Resurrection clears the death flag.
+        if (g_bDeath)
+            return;
+
+        base.Create();
+
+        g_MeshRender01.enabled = true;
+        g_MeshRender02.enabled = true;
+        g_CCC.SetEnable(true);
+        g_CC02.enabled = true;
+        g_NPCM.SetLockPoint(true);
     }
 
 

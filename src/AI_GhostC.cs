@@ -617,13 +617,16 @@ public class AI_GhostC : AI_NPC {
         } else {
             g_DeathEffect.Stop(true);
             g_This.SetActive(false);
-            // Linked events only open if the player is alive when the fade finishes, and only
-            // those whose objects are active.
+            // Linked events only open and release if the player is alive when the fade finishes,
+            // and only those open whose objects are active.
             if (!g_SM.GetPlayerManage().GetIsDead()) {
                 for (int i = 0; i < g_NPCM.DeathOpenEvent.Length; i++) {
                     if (g_NPCM.DeathOpenEvent[i].gameObject.activeSelf) {
                         g_NPCM.DeathOpenEvent[i].OpenEvent();
                     }
+                }
+                for (int i = 0; i < g_NPCM.DeathReleaseEvent.Length; i++) {
+                    g_NPCM.DeathReleaseEvent[i].ReleaseEvent();
                 }
             }
         }

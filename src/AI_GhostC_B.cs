@@ -363,7 +363,7 @@ public class AI_GhostC_B : AI_GhostC {
 			g_fHitStr *= 2;
 			// A head hit with no direction gets a random Left, Right or Down reaction; any
 			// direction other than Up is forced to Down.
-			if(g_AttackDirection == AttackData.AttackDirection.None)
+			if(g_AttackDirection == AttackData.AttackDirection.Front)
 			{
 				// Integer Range excludes the upper bound, so this yields only 0, 1 or 2 and each
 				// branch has one chance in three.

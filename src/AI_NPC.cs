@@ -9,7 +9,7 @@ public class AI_NPC  {
     /// Each state has a matching virtual handler in StatusSwich. Some states also have an Init
     /// method that sets the navigation, sensing and look-at flags on entry.
     /// </summary>
-    public enum AIStatus { Idle, Sky, Patrol, Confirming, Track, Escape, Dodge, LookFor, Hear, HearCheck, TurnPlayer, Prediction, GoHome, Damaged, DamagedDown, DamagedFly, GetUp, Fighting, Death, Destroy, Special };
+    public enum AIStatus { Idle, Sky, Patrol, Confirming, Track, Escape, Dodge, LookFor, Hear, HearCheck, TurnPlayer, Prediction, GoHome, Damaged, DamagedDown, DamagedFly, GetUp, Fighting, Death, Destroy, Special, Non };
 
     //參考物件資料
     protected SceneManager g_SM;
@@ -624,11 +624,11 @@ public class AI_NPC  {
     }
     /// <summary>
     /// This overload recalculates the path at once and resets the one-second timer. It uses the
-    /// delta time stored by the last Update, and it returns early when movement is disabled.
+    /// delta time stored by the last Update, and when movement is disabled it only faces the target.
     /// </summary>
     protected void NPCNavigation()
     {
-        if(!g_bNavigationSystem || !g_bNavigation || !g_bMoveEnable)
+        if(!g_bNavigationSystem || !g_bNavigation)
             return;
 
         g_fNavUpdate = 0;

@@ -334,9 +334,6 @@ public class AnimAttackCollision
 
     public void OpenAttackCollision(string sRangeName)
     {
-        g_bCollisionEnable = true;
-        // Enable and clear happen before validation, so on a lookup failure the flag stays true
-        // with stale or null g_Operating and g_ACD.
         g_iExclude.Clear();
         if (g_This == null || g_Root == null)
         {
@@ -356,6 +353,7 @@ public class AnimAttackCollision
             return; 
         }
 
+        g_bCollisionEnable = true;
         g_fCollisionTime = g_ACD.g_fCollisionTime;
         g_fCollisionInterval = 0;
 

@@ -80,8 +80,8 @@ public class AnimAttackCollisionData : MonoBehaviour {
             if (g_LightningCollisionObj != null)
             {
                 g_LightningPool = new EffectPool();
-                // Unlike the other pools, the lightning pool is not passed to AddEffect.
                 g_LightningPool.Initail(g_LightningCollisionObj, EffectFile, g_iEffectSize, g_fEffectLife, 3f);
+                g_SM.AddEffect(g_LightningPool);
             }
         }            
     }
@@ -92,11 +92,11 @@ public class AnimAttackCollisionData : MonoBehaviour {
             return; 
         // Throws if g_CollisionEffectObj was unset, because g_CollisionPool is then null.
         g_CollisionPool.Update();
-        if (g_NullCollisionObj != null)
+        if (g_NullCollisionPool != null)
             g_NullCollisionPool.Update();
-        if (g_IceCollisionObj != null)
+        if (g_IceCollisionPool != null)
             g_IceCollisionPool.Update();
-        if (g_FireCollisionObj != null)
+        if (g_FireCollisionPool != null)
             g_FireCollisionPool.Update();
         if (g_LightningPool != null)
             g_LightningPool.Update();

@@ -87,6 +87,7 @@ public class AutoLock
 				{
 					//從列表中移除
 					g_TargetList.RemoveAt ( i );
+					i--;
 				}
 			}
 		}

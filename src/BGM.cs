@@ -98,6 +98,7 @@ public class BGM : MonoBehaviour {
             return;
         }
 
+        g_AS.clip = Begin;
         g_AS.loop = false;
         // Restarts from silence; the assignment sets g_fVolume to zero inside the expression.
         g_AS.volume = (g_fVolume = 0f) * g_fOriginalVolume * Config.GetAudioBGM() * Config.GetAudioAll();

@@ -21,6 +21,7 @@ public class Boss01Event : SceneEvent {
 		if( g_BossEffect == null ) {
 			return;
 		}
+		base.OpenEvent();
 		switch( Type ) {
 			case EventType.OpenEye:
 				g_BossEffect.ScriptOpenEye();

@@ -537,6 +537,7 @@ public class BossAct01EffectPlay : MonoBehaviour
 		g_matShoulder.SetFloat( "_ShadowTexSwitch", g_fMatAlpha );
 		g_matHead.SetFloat( "_ShadowTexSwitch", g_fMatAlpha );
 		g_Birth.NewUse( transform.position, transform.rotation );
+		g_Birth.GetGO().GetComponent<Eff_BossAct01_Birth>().InitData( g_SM );
 
 		g_SM.GetCameraController().SetRandomShake( 1.5f, 20f, 3f, 0f, false );
 		// Pauses both the player and the world with the same arguments, so neither moves during
@@ -1205,6 +1206,7 @@ public class BossAct01EffectPlay : MonoBehaviour
 	{
 		g_psScriptCharge.Stop( true );
 		g_Birth.NewUse( transform.position, transform.rotation );
+		g_Birth.GetGO().GetComponent<Eff_BossAct01_Birth>().InitData( g_SM );
 
 		g_SM.GetCameraController().SetRandomShake( 1.5f, 20f, 3f, 0f, false );
 		g_SM.SetPlayerPauseTime( 0.6f, 0.5f );

@@ -28,7 +28,7 @@ public class ChangeFog : SceneEvent {
 	}
 
 	protected override void OnTriggerExit( Collider other ) {
-		if( g_bOpenEvent ) {
+		if( g_bOpenEvent && other.tag == "Player" ) {
 			g_bOpenEvent = false;
 			g_fChangeTime = 10.0f;
 		}

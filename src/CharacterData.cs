@@ -28,10 +28,11 @@ public class CharacterData
 	{
 		//讀取暫存資料
 		g_Data = new FileController ();
-		// A failed load is only logged. The reads below still run.
+		// A failed load is logged and the speeds stay 0.
 		if ( !g_Data.LoadResources ( sPath ) )
 		{
 			Debug.LogError ( "無法角色資料:" + sPath );
+			return;
 		}
 
 		// Row 1 holds seven speeds in fixed column order, and dash attack is row 3, column 0.

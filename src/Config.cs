@@ -35,6 +35,7 @@ public static class Config
 	public static int	iGameCharacterSkin;
 	//使用コントローラ種類
 	public static int	iGameControllerType;
+	public enum GameControllerType { XBOXONE = 0, PS4 = 1 }
 	//==================================================ゲーム設定
 
 	//画面設定==================================================

@@ -292,12 +292,7 @@ public class ControllerImage : MonoBehaviour
             //開啟
             gameObject.SetActive(true);
         }
-        else
-        {
-            // Disabling deactivates at once, so Update stops and the fade-out branch does not run
-            // from this path.
-            gameObject.SetActive(false);
-        }
+        // Disabling only clears the flag; Update fades the prompt out and then deactivates it.
     }
 
     //更新語系

@@ -89,7 +89,7 @@ public class EnemysManage
 		{
 			Debug.LogError("新增敵人CharacterBaseData錯誤");
 		}
-		if(_Enemy.NPCM.GetAILevel() == AI_Level.Normal)
+		if(_Enemy.NPCM.GetAILevel() == NPCManage.AILevel.Monster)
 		{
 			// Only Normal-level enemies get an HP bar; other levels keep a null HPPosition and
 			// uiHPBar.

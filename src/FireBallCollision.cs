@@ -132,11 +132,12 @@ public class FireBallCollision : MonoBehaviour {
                             g_AD[0].g_fStrength *= 0.2f;
                             g_AD[0].SetHit(Target[i], g_WM.GetCenter());
                             g_AD[0].SetHitDirection(transform.position - g_WM.transform.position);
-                            g_WM.Hit(g_AD[0], true);
-
-                            //創建特效
-                            g_CollisionPool.NewUse(g_WM.GetCenter(), Target[i].transform.rotation);
-                            g_WM.GetCamera().SetShake(g_AD[0].g_v3CameraDriection, g_AD[0].g_fCameraMagnitude, g_AD[0].g_fCameraRoughness, g_AD[0].g_fCameraFadeOutTime);
+                            if (g_WM.Hit(g_AD[0], true))
+                            {
+                                //創建特效
+                                g_CollisionPool.NewUse(g_WM.GetCenter(), Target[i].transform.rotation);
+                                g_WM.GetCamera().SetShake(g_AD[0].g_v3CameraDriection, g_AD[0].g_fCameraMagnitude, g_AD[0].g_fCameraRoughness, g_AD[0].g_fCameraFadeOutTime);
+                            }
                             g_AD[0].g_fStrength = fStrength;
                         }
 

@@ -759,150 +759,150 @@ public static class GameInput
 	}
 	
 	/// <summary>
-	/// Release test: the previous half was nonzero and the current raw value has moved back toward
-	/// zero. Any decrease counts, so 0.9 to 0.8 on 2012 reports a release even though the axis is
-	/// still held.
+	/// Release test: the previous half was nonzero and the current raw value is back at rest (zero,
+	/// or the other side of it). A decrease alone does not count, so 0.9 to 0.8 on 2012 is still
+	/// held and only 0.8 to 0 reports a release.
 	/// </summary>
 	public static bool GetAxisKeyUp(int ID) {
 		switch (ID) {
 			case 1001:
-				if( g_f1001 < g_fMouseWheel && g_f1001 != 0.0f ){
+				if( g_fMouseWheel >= 0.0f && g_f1001 != 0.0f ){
 					return true;
 				}
 				break;
 			case 1002:
-				if( g_f1002 > g_fMouseWheel && g_f1002 != 0.0f ){
+				if( g_fMouseWheel <= 0.0f && g_f1002 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2011:
-				if( g_f2011 < g_fAxisX && g_f2011 != 0.0f ){
+				if( g_fAxisX >= 0.0f && g_f2011 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2012:
-				if( g_f2012 > g_fAxisX && g_f2012 != 0.0f ){
+				if( g_fAxisX <= 0.0f && g_f2012 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2021:
-				if( g_f2021 < g_fAxisY && g_f2021 != 0.0f ){
+				if( g_fAxisY >= 0.0f && g_f2021 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2022:
-				if( g_f2022 > g_fAxisY && g_f2022 != 0.0f ){
+				if( g_fAxisY <= 0.0f && g_f2022 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2031:
-				if( g_f2031 < g_fAxis3 && g_f2031 != 0.0f ){
+				if( g_fAxis3 >= 0.0f && g_f2031 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2032:
-				if( g_f2032 > g_fAxis3 && g_f2032 != 0.0f ){
+				if( g_fAxis3 <= 0.0f && g_f2032 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2041:
-				if( Config.iGameControllerType != 1 && g_f2041 < g_fAxis4 && g_f2041 != 0.0f ){
+				if( Config.iGameControllerType != 1 && g_fAxis4 >= 0.0f && g_f2041 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2042:
-				if( Config.iGameControllerType != 1 && g_f2042 > g_fAxis4 && g_f2042 != 0.0f ){
+				if( Config.iGameControllerType != 1 && g_fAxis4 <= 0.0f && g_f2042 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2051:
-				if( Config.iGameControllerType != 1 && g_f2051 < g_fAxis5 && g_f2051 != 0.0f ){
+				if( Config.iGameControllerType != 1 && g_fAxis5 >= 0.0f && g_f2051 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2052:
-				if( Config.iGameControllerType != 1 && g_f2052 > g_fAxis5 && g_f2052 != 0.0f ){
+				if( Config.iGameControllerType != 1 && g_fAxis5 <= 0.0f && g_f2052 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2061:
-				if( g_f2061 < g_fAxis6 && g_f2061 != 0.0f ){
+				if( g_fAxis6 >= 0.0f && g_f2061 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2062:
-				if( g_f2062 > g_fAxis6 && g_f2062 != 0.0f ){
+				if( g_fAxis6 <= 0.0f && g_f2062 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2071:
-				if( g_f2071 < g_fAxis7 && g_f2071 != 0.0f ){
+				if( g_fAxis7 >= 0.0f && g_f2071 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2072:
-				if( g_f2072 > g_fAxis7 && g_f2072 != 0.0f ){
+				if( g_fAxis7 <= 0.0f && g_f2072 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2081:
-				if( g_f2081 < g_fAxis8 && g_f2081 != 0.0f ){
+				if( g_fAxis8 >= 0.0f && g_f2081 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2082:
-				if( g_f2082 > g_fAxis8 && g_f2082 != 0.0f ){
+				if( g_fAxis8 <= 0.0f && g_f2082 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2091:
-				if( g_f2091 < g_fAxis9 && g_f2091 != 0.0f ){
+				if( g_fAxis9 >= 0.0f && g_f2091 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2092:
-				if( g_f2092 > g_fAxis9 && g_f2092 != 0.0f ){
+				if( g_fAxis9 <= 0.0f && g_f2092 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2101:
-				if( g_f2101 < g_fAxis10 && g_f2101 != 0.0f ){
+				if( g_fAxis10 >= 0.0f && g_f2101 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2102:
-				if( g_f2102 > g_fAxis10 && g_f2102 != 0.0f ){
+				if( g_fAxis10 <= 0.0f && g_f2102 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2111:
-				if( g_f2111 < g_fAxis11 && g_f2111 != 0.0f ){
+				if( g_fAxis11 >= 0.0f && g_f2111 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2112:
-				if( g_f2112 > g_fAxis11 && g_f2112 != 0.0f ){
+				if( g_fAxis11 <= 0.0f && g_f2112 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2121:
-				if( g_f2121 < g_fAxis12 && g_f2121 != 0.0f ){
+				if( g_fAxis12 >= 0.0f && g_f2121 != 0.0f ){
 					return true;
 				}
 				break;
 			case 2122:
-				if( g_f2122 > g_fAxis12 && g_f2122 != 0.0f ){
+				if( g_fAxis12 <= 0.0f && g_f2122 != 0.0f ){
 					return true;
 				}
 				break;
 			case 3041:
-				// Any fall in the trigger value counts as a release, with no check against -1.
-				if( Config.iGameControllerType == 1 && g_f3041 > g_fAxis4PS4 ){
+				// Trigger axes rest at -1; a release is the first frame the value is back at -1.
+				if( Config.iGameControllerType == 1 && g_f3041 > -1f && g_fAxis4PS4 <= -1f ){
 					return true;
 				}
 				break;
 			case 3051:
-				if( Config.iGameControllerType == 1 && g_f3051 > g_fAxis5PS4 ){
+				if( Config.iGameControllerType == 1 && g_f3051 > -1f && g_fAxis5PS4 <= -1f ){
 					return true;
 				}
 				break;

@@ -118,6 +118,7 @@ public class GhostAEffectPlay : MonoBehaviour
                 g_Splash02.NewUse(g_v3SplashPos + g_v3SplashDir * (++g_iSplashVal) * 2, transform.rotation);
                 GhostAAttackSplash02 splash = g_Splash02.GetGO().GetComponent<GhostAAttackSplash02>();
                 splash.InitData(g_SM);
+                splash.Play();
                 BoxRangeCollision collision = g_Splash02.GetGO().GetComponent<BoxRangeCollision>();
                 collision.InitData(g_SM);
                 if (g_iSplashVal >= g_iSplashNum)

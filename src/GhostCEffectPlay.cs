@@ -249,10 +249,9 @@ public class GhostCEffectPlay : MonoBehaviour
         if (g_SEBite != null)
         {
             g_SEBite.Play(0, 1, 0.5f);
-            // Marks death so the move loop fades out. This happens only when the bite sound
-            // exists.
-            g_bMoveVolumeDeath = true;
         }
+        // Marks death so the move loop fades out, whether or not the bite sound exists.
+        g_bMoveVolumeDeath = true;
     }
     //摧毀
     public void PlaySEDestroy()

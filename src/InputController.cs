@@ -242,8 +242,7 @@ public class InputController {
         if (!g_bEnable)
             return;
 
-        // The dash key toggles, and only in Normal status. Both flags are set together, so a key
-        // dash also satisfies the g_bDoubleDash test below.
+        // The dash key toggles, and only in Normal status.
         if (GameInput.GetKeyDown(Config.iKM_Dash) || GameInput.GetKeyDown(Config.GetJoystickDash()))
         {
             if (g_PlayerCon.GetStatus() == PlayerController.Status.Normal)
@@ -252,7 +251,7 @@ public class InputController {
                     g_bKeyDownDath = g_bDoubleDash = false;
                 }
                 else{
-                    g_bKeyDownDath = g_bDoubleDash = true;
+                    g_bKeyDownDath = true;
                 }
             }
         }

@@ -105,13 +105,15 @@ public class LightningChargeBulletCollision : MonoBehaviour
                             g_AD[0].g_fStrength *= 0.2f;
                             g_AD[0].SetHit(hitColliders[i], g_WM.GetCenter());
                             g_AD[0].SetHitDirection(this.transform.position - g_WM.transform.position);
-                            g_WM.Hit(g_AD[0], true);
-                            g_CollisionPool.NewUse(g_WM.GetCenter(), hitColliders[i].transform.rotation);
-                            g_WM.GetCamera().SetShake(g_AD[0].g_v3CameraDriection,
-                                                      g_AD[0].g_fCameraMagnitude,
-                                                      g_AD[0].g_fCameraRoughness,
-                                                      g_AD[0].g_fCameraFadeOutTime,
-                                                      0f);
+                            if (g_WM.Hit(g_AD[0], true))
+                            {
+                                g_CollisionPool.NewUse(g_WM.GetCenter(), hitColliders[i].transform.rotation);
+                                g_WM.GetCamera().SetShake(g_AD[0].g_v3CameraDriection,
+                                                          g_AD[0].g_fCameraMagnitude,
+                                                          g_AD[0].g_fCameraRoughness,
+                                                          g_AD[0].g_fCameraFadeOutTime,
+                                                          0f);
+                            }
 
                             g_AD[0].g_fStrength = fOriginalStrength;
                         }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using SaveSystem;
+using static SaveSystem;
 
 /// <summary>
 /// Hands itself to the scene manager, which runs the script by name.

@@ -134,8 +134,8 @@ public class MoveController
 		{
 			Ray Ray = new Ray(v3Center, -g_This.up);
 			RaycastHit HitDis;
-			Physics.Raycast(Ray, out HitDis, 20);
-			if (HitDis.distance > g_fFloorDis * 1.5f && g_bIsSky == false)	//角色下方為空，往下推
+			bool bHitDis = Physics.Raycast(Ray, out HitDis, 20);
+			if ((bHitDis == false || HitDis.distance > g_fFloorDis * 1.5f) && g_bIsSky == false)	//角色下方為空，往下推
 			{
 				Vector3 v3Direction = v3Center - Hit.point;
 				v3Direction.y = 0;

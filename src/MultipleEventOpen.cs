@@ -34,6 +34,19 @@ public class MultipleEventOpen : SceneEvent
         }
     }
 
+    /// <summary>
+    /// Also restarts every delay, so a paused and reset event waits again when it reopens.
+    /// </summary>
+    public override void ResetEvent()
+    {
+        base.ResetEvent();
+
+        for (int i = 0; i < DeltaTime.Length; i++)
+        {
+            g_fTime[i] = 0.0f;
+        }
+    }
+
     protected override void Update()
     {
         if (g_bReleaseEvent)

@@ -49,14 +49,12 @@ public class NPCManage : MonoBehaviour {
 	void Update () {
 
         // The pause scale is folded into this frame's delta, so a pause with scale 0 skips the AI
-        // and attack collision entirely until it expires.
+        // and attack collision until it expires; the pause countdown below still runs.
         float fDelta = g_SM.GetWorldDeltaTime() * g_fPauseTimeScale;
-        if (fDelta <= 0) {
-            return;
+        if (fDelta > 0) {
+            g_AI.Update(fDelta);
+            g_AttackCollision.Update(fDelta);
         }
-
-        g_AI.Update(fDelta);
-        g_AttackCollision.Update(fDelta);
 
         if (g_bPauseEnable) {
             if (g_fPauseTime > 0f) {
@@ -87,7 +85,8 @@ public class NPCManage : MonoBehaviour {
     }
 
     /// <summary>
-    /// Always reports a hit as landed; callers such as Absorb grant mana on every call.
+    /// Reports whether the hit landed; a hit on a dying or destroyed enemy is ignored by its AI and
+    /// reports false, so callers such as Absorb grant no mana for it.
     /// </summary>
     public bool Hit(AttackData Data) {
 
@@ -96,9 +95,10 @@ public class NPCManage : MonoBehaviour {
             g_SM.OpenEnemyHP(g_iID);
         }
 
+        AI_NPC.AIStatus Status = g_AI.GetStatus();
         g_AI.Hit(Data);
 
-        return true;
+        return Status != AI_NPC.AIStatus.Death && Status != AI_NPC.AIStatus.Destroy;
     }
 
     public void ReceiveSound(Vector3 v3Source, float fSize, SceneManager.SoundWaveType SoundType) {

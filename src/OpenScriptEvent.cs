@@ -1,5 +1,5 @@
 using UnityEngine;
-using SaveSystem;
+using static SaveSystem;
 
 /// <summary>
 /// Sets a save flag for the chosen script type; other types do nothing.

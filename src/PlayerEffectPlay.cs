@@ -1273,7 +1273,7 @@ public class PlayerEffectPlay
 
     /// <summary>
     /// Switching magic recolours all four trails and sets the charge maximum for that element. It
-    /// also tints the player material unless this is the startup call.
+    /// also tints the player material and plays the switch effect unless this is the startup call.
     /// </summary>
     public void SetMagicType(Magic Type, bool bInit = false)
     {
@@ -1291,6 +1291,7 @@ public class PlayerEffectPlay
                 if (bInit == false)
                 {
                     g_SM.GetPlayerManage().GetPlayerMaterial().SetItemSuccess(new Color(0.1f, 0.15f, 0.2f));
+                    g_SwitchNull.NewUse();
                 }
                 break;
             case Magic.Ice:
@@ -1304,6 +1305,7 @@ public class PlayerEffectPlay
                 if (bInit == false)
                 {
                     g_SM.GetPlayerManage().GetPlayerMaterial().SetItemSuccess(new Color(0f, 0.1f, 0.6f));
+                    g_SwitchIce.NewUse();
                 }
                 break;
             case Magic.Fire:
@@ -1317,6 +1319,7 @@ public class PlayerEffectPlay
                 if (bInit == false)
                 {
                     g_SM.GetPlayerManage().GetPlayerMaterial().SetItemSuccess(new Color(0.6f, 0.1f, 0f));
+                    g_SwitchFire.NewUse();
                 }
                 break;
             case Magic.Lightning:
@@ -1330,6 +1333,7 @@ public class PlayerEffectPlay
                 if (bInit == false)
                 {
                     g_SM.GetPlayerManage().GetPlayerMaterial().SetItemSuccess(new Color(0.15f, 0.2f, 0f));
+                    g_SwitchLightning.NewUse();
                 }
                 break;
         }

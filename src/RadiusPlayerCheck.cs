@@ -94,12 +94,13 @@ public class RadiusPlayerCheck : MonoBehaviour
 
     void OnTriggerEnter(Collider collision)
     {
-        if(collision.tag == "Player")
+        // Only the player starts the zone.
+        if(collision.tag != "Player")
         {
-            g_bEnter = true;
+            return;
         }
+        g_bEnter = true;
 
-        // This switch runs for any collider that enters, not just the player.
         switch (Type)
         {
             case PlyaerCheckTypre.PlayerShadow:
@@ -116,10 +117,11 @@ public class RadiusPlayerCheck : MonoBehaviour
     }
     void OnTriggerExit(Collider collision)
     {
-        if(collision.tag == "Player")
+        if(collision.tag != "Player")
         {
-            g_bEnter = false;
+            return;
         }
+        g_bEnter = false;
 
         // Leaving the zone restores the defaults: shadow off, and recovery back to a factor of 1.
         switch (Type)

@@ -127,7 +127,7 @@ public static class SaveData {
 		for( int i = 0; i < 8; i++ ) {
 			BW.Write( 0 );
 		}
-		BW.Write( iMoney );
+		BW.Write( iMoney = 0 );
 
 		BW.Write( bScriptEventMeetCat = false );
 
@@ -360,8 +360,7 @@ public static class SaveData {
 		sPath = Application.dataPath + "/Save/Save" + ( iFileNumber / 10 ) + ( iFileNumber % 10 ) + ".dat";
 
 		#region LOAD
-		// File.Open throws when the slot file does not exist, instead of returning false.
-		FileStream FileStream = File.Open( sPath, FileMode.Open, FileAccess.Read, FileShare.None );
+		FileStream FileStream = File.Open( sPath, FileMode.OpenOrCreate, FileAccess.Read, FileShare.None );
 		BinaryReader BR = new BinaryReader( FileStream );
 
 		if( FileStream.Length <= 0 ) {//讀取失敗
@@ -438,12 +437,13 @@ public static class SaveData {
 		}
 
 		int iSaveTreasureBoxCount = BR.ReadInt32();
-		// With a count of zero the earlier bSaveTreasureBox array is left in place.
 		if( iSaveTreasureBoxCount > 0 ) {
 			bSaveTreasureBox = new bool[iSaveTreasureBoxCount];
 			for( int j = 0; j < bSaveTreasureBox.Length; j++ ) {
 				bSaveTreasureBox[j] = BR.ReadBoolean();
 			}
+		} else {
+			bSaveTreasureBox = null;
 		}
 
 
@@ -470,7 +470,7 @@ public static class SaveData {
 		sPath = sApplicationDataPath + "/Save/Save" + ( iFileNumber / 10 ) + ( iFileNumber % 10 ) + ".dat";
 
 		#region LOAD
-		FileStream FileStream = File.Open( sPath, FileMode.Open, FileAccess.Read, FileShare.None );
+		FileStream FileStream = File.Open( sPath, FileMode.OpenOrCreate, FileAccess.Read, FileShare.None );
 		BinaryReader BR = new BinaryReader( FileStream );
 
 		if( FileStream.Length <= 0 ) {//讀取失敗
@@ -549,6 +549,8 @@ public static class SaveData {
 			for( int j = 0; j < bSaveTreasureBox.Length; j++ ) {
 				bSaveTreasureBox[j] = BR.ReadBoolean();
 			}
+		} else {
+			bSaveTreasureBox = null;
 		}
 
 		BR.Close();

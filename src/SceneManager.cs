@@ -516,10 +516,8 @@ public class SceneManager : MonoBehaviour {
 		if(g_fScriptTime>0.0f)
 		{
 			g_fScriptTime-=g_fDeltaTime * g_fSystemScaleTime;
-			// The check is strictly below zero, so the script scale is reset on the frame after
-			// the timer drops under 0. A timer of 0 passed in never counts down, and the scale
-			// stays.
-			if(g_fScriptTime<0.0f)
+			// A timer of 0 passed in never counts down, and the scale stays.
+			if(g_fScriptTime<=0.0f)
 			{
 				SetScriptTimeScele(1.0f,0.0f);
 			}

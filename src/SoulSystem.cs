@@ -169,9 +169,6 @@ public class SoulSystem
         g_EventCollision.Update();
 	}
 
-	/// <summary>
-	/// Money is accepted by CreateSoul but currently spawns nothing.
-	/// </summary>
 	public enum SoulType
 	{
 		//HP
@@ -205,7 +202,7 @@ public class SoulSystem
 			case SoulType.HP:
 			{
 				//將突破堵起來
-				iNowNum += 5 - iNowNum % 5;
+				iNowNum += (5 - iNowNum % 5) % 5;
 
 				//多餘數量
 				int iBigNum;
@@ -314,6 +311,55 @@ public class SoulSystem
 			//如果是金錢
 			case SoulType.Money:
 			{
+				//將突破堵起來
+				iNowNum += iNowNum % 2;
+
+				//多餘數量
+				int iBigNum;
+				int iMediumNum;
+				int iSmallNum;
+
+				//計算大金錢放幾體
+				iBigNum = iNowNum / 32;
+				iNowNum -= iBigNum * 32;
+
+				//計算中金錢放幾體
+				iMediumNum = iNowNum / 8;
+				iNowNum -= iMediumNum * 8;
+
+				//計算小金錢放幾體
+				iSmallNum = iNowNum / 2;
+
+				//做出小金錢靈魂
+				for (int i = 0; i < iSmallNum; i++)
+				{
+					//從回收的物件淡是取得
+					g_MoneySoulSmall.NewUse(Pos, new Quaternion());
+
+					//取得物件，將效果池加入
+					g_MoneySoulSmall.GetGO().GetComponent<Soul>().InitData(g_SM, g_WGM, g_MoneyCollision, 2f);
+				}
+
+				//做出中金錢靈魂
+				for (int i = 0; i < iMediumNum; i++)
+				{
+					//從回收的物件淡是取得
+					g_MoneySoulMedium.NewUse(Pos, new Quaternion());
+
+					//取得物件，將效果池加入
+					g_MoneySoulMedium.GetGO().GetComponent<Soul>().InitData(g_SM, g_WGM, g_MoneyCollision, 2f);
+				}
+
+				//做出大金錢靈魂
+				for (int i = 0; i < iBigNum; i++)
+				{
+					//從回收的物件淡是取得
+					g_MoneySoulBig.NewUse(Pos, new Quaternion());
+
+					//取得物件，將效果池加入
+					g_MoneySoulBig.GetGO().GetComponent<Soul>().InitData(g_SM, g_WGM, g_MoneyCollision, 2f);
+				}
+
 				break;
 			}
 

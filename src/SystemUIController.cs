@@ -79,10 +79,10 @@ public class SystemUIController : MonoBehaviour {
             // (1366 / 16 * 9 = 768.375) is dropped.
             if (AllResolutions[i].width / 16.0f * 9.0f == AllResolutions[i].height) { // 過濾胡亂的解析度
 
-                bool bHasSame = false;
+                bool bHasSame = AllResolutions[i].height < 720;
                 for (int j = 0; j < g_ResolutionList.Count; ++j) {
                     // 寬度除16 * 9 == 高度
-                    if (g_ResolutionList[j].height == AllResolutions[i].height || AllResolutions[i].height < 720) {
+                    if (g_ResolutionList[j].height == AllResolutions[i].height) {
                         bHasSame = true;
                     }
                 }
@@ -258,10 +258,10 @@ public class SystemUIController : MonoBehaviour {
         else
         {
             g_fBackgroundAlpha = 0.0f;
-            // Only the dim Image is deactivated here; the glass object is left active once
-            // SetBackgroundEnable has turned it on, and its distortion has already been lerped
-            // near zero.
+            // The dim Image and the glass object that SetBackgroundEnable turned on are both
+            // deactivated once the fade has finished.
             g_Background.gameObject.SetActive(false);
+            g_Glass.SetActive(false);
 
         }
 	}

@@ -378,9 +378,7 @@ public class TitleUIController : MonoBehaviour {
         if(g_fWaitTime > 0){
             g_fWaitTime -= g_fDeltaTime;
         } else{
-            // StartBalckScreen goes straight to language selection, so ShowTeamLogo is never
-            // entered from here.
-            InitStatus( TitleStatus.FirstGameSelectLanguage );
+            InitStatus( TitleStatus.ShowTeamLogo );
         }
     }
 

@@ -63,7 +63,7 @@ public class Trap_Lightning : SceneEvent
         }
         else
         {
-            Debug.LogError(name + " : 沒有設定EffectLightningCharge");
+            Debug.LogError(name + " : 沒有設定EffectLightningAttack");
         }
 
         if (EffectLightningCollision != null)

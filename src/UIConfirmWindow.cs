@@ -460,10 +460,10 @@ public class UIConfirmWindow : MonoBehaviour {
         }
         g_BSubmit.ResetScale();
         g_BCancel.ResetScale();
-        // Setting this true while g_BSelecting is null shows no highlight, because both highlight
-        // checks in Update also require a selected button; it does make the hover sound check see
-        // a cursor already present, so no sound plays on the first hovered frame.
-        g_bSelectBase = true;
+        // Set true only on open: with g_BSelecting null it shows no highlight, because both
+        // highlight checks in Update also require a selected button. Closing clears it, so the
+        // hover sound check does not play the cursor-on sound for a close.
+        g_bSelectBase = g_bEnable;
         g_BSelecting = null;
     }
 

@@ -1994,8 +1994,7 @@ public class UIController : MonoBehaviour {
 		}
 
 		g_iPMIndex ++;
-		// The index wraps at 3, so this method only uses slots 0 to 2 of the five.
-		if(g_iPMIndex >= 3)
+		if(g_iPMIndex >= 5)
 		{
 			g_iPMIndex = 0;
 		}
@@ -2107,6 +2106,7 @@ public class UIController : MonoBehaviour {
 			1 << LayerMask.NameToLayer("Floor") |
 				0 << LayerMask.NameToLayer("Character") |
 					0 << LayerMask.NameToLayer("Item");
+		int iCurrentID = g_PerspectiveLockTarget.GetInstanceID();
 		for(int i = 0;i < EList.GetLockCount();i++)
 		{
 			if(EList.GetLockWorldDis(i) < g_fPerspectiveLockDistance && EList.GetLockEnable(i).GetLockEnable() == true)
@@ -2128,7 +2128,7 @@ public class UIController : MonoBehaviour {
 						{
 							if(fXTemp > g_RTPerspectiveLock.anchoredPosition.x)
 							{
-								if(g_PerspectiveLockTarget.GetInstanceID() != EList.GetLockPosition(i).GetInstanceID())
+								if(iCurrentID != EList.GetLockPosition(i).GetInstanceID())
 								{
 									if(fDistance < iDistance)
 									{
@@ -2144,7 +2144,7 @@ public class UIController : MonoBehaviour {
 						{
 							if(fXTemp < g_RTPerspectiveLock.anchoredPosition.x)
 							{
-								if(g_PerspectiveLockTarget.GetInstanceID() != EList.GetLockPosition(i).GetInstanceID())
+								if(iCurrentID != EList.GetLockPosition(i).GetInstanceID())
 								{
 									if(fDistance < iDistance)
 									{
@@ -2159,14 +2159,12 @@ public class UIController : MonoBehaviour {
 					}
 				}
 			}
-			// This runs inside the loop, so the camera and player are updated again, with the
-			// sound, each time a closer target is found.
-			if(bOK == true)
-			{
-				g_Player.GetComponent<PlayerSound>().PlayPerspectiveLock();
-				g_CameraController.SetLockTarget(g_PerspectiveLockTarget);
-				g_SM.GetPlayerManage().SetLockTarget(g_PerspectiveLockTarget);
-			}
+		}
+		if(bOK == true)
+		{
+			g_Player.GetComponent<PlayerSound>().PlayPerspectiveLock();
+			g_CameraController.SetLockTarget(g_PerspectiveLockTarget);
+			g_SM.GetPlayerManage().SetLockTarget(g_PerspectiveLockTarget);
 		}
 	}
 	/// <summary>
@@ -2193,6 +2191,7 @@ public class UIController : MonoBehaviour {
 			1 << LayerMask.NameToLayer("Floor") |
 				0 << LayerMask.NameToLayer("Character") |
 					0 << LayerMask.NameToLayer("Item");
+		int iCurrentID = g_PerspectiveLockTarget.GetInstanceID();
 		for(int i = 0;i < EList.GetLockCount();i++)
 		{
 			if(EList.GetLockWorldDis(i) < g_fPerspectiveLockDistance && EList.GetLockEnable(i).GetLockEnable() == true)
@@ -2210,12 +2209,10 @@ public class UIController : MonoBehaviour {
 						float fYTemp = (EList.GetLockScreenPos(i).y - Screen.height * 0.5f) * (1080.0f / Screen.height);
 						Vector2 v2Lock = new Vector2(fXTemp, fYTemp);
 						float fDistance = Vector2.Distance(v2Direction, v2Lock);
-						// A raw dot product, not normalised, so the 0.7 threshold depends on the
-						// lengths of both vectors.
-						float fCossThea = Vector2.Dot(v2Direction, v2Lock - g_RTPerspectiveLock.anchoredPosition);
+						float fCossThea = Vector2.Dot(v2Direction.normalized, (v2Lock - g_RTPerspectiveLock.anchoredPosition).normalized);
 						if(fDistance < iDistance && fCossThea > 0.7f)
 						{
-							if(g_PerspectiveLockTarget.GetInstanceID() != EList.GetLockPosition(i).GetInstanceID())
+							if(iCurrentID != EList.GetLockPosition(i).GetInstanceID())
 							{
 								iDistance = fDistance;
 								g_PerspectiveLockTarget = EList.GetLockPosition(i);
@@ -2226,12 +2223,12 @@ public class UIController : MonoBehaviour {
 					}
 				}
 			}
-			if(bOK == true)
-			{
-				g_Player.GetComponent<PlayerSound>().PlayPerspectiveLock();
-				g_CameraController.SetLockTarget(g_PerspectiveLockTarget);
-				g_SM.GetPlayerManage().SetLockTarget(g_PerspectiveLockTarget);
-			}
+		}
+		if(bOK == true)
+		{
+			g_Player.GetComponent<PlayerSound>().PlayPerspectiveLock();
+			g_CameraController.SetLockTarget(g_PerspectiveLockTarget);
+			g_SM.GetPlayerManage().SetLockTarget(g_PerspectiveLockTarget);
 		}
 	}
 
@@ -2251,11 +2248,11 @@ public class UIController : MonoBehaviour {
 		{
 			#region 遠視鎖定
 			// Distance is measured from the player, not the camera. Leaving 50 units, a disabled
-			// lock point or a game state other than GAMING drops the lock.
+			// lock point or a game state other than Normal drops the lock.
 			float fDistance = Vector3.Distance(g_Player.position, g_PerspectiveLockTarget.position);
 			if(g_PerspectiveLockTargerEnable.GetLockEnable() == false ||
 				fDistance > g_fPerspectiveLockDistance ||
-			   g_SM.GetGameStatus() != SceneManager.GameStatus.GAMING)
+			   g_SM.GetGameStatus() != SceneManager.GameStatus.Normal)
 			{
 				g_bPerspectiveLockEnable = false;
 				g_CameraController.SetLockTarget(g_PerspectiveLockTarget = null);
@@ -2524,9 +2521,9 @@ public class UIController : MonoBehaviour {
 											templock = g_LockedIn[iIndex];
 											templock.ID = EList.GetLockPosition(i).GetInstanceID();
 											templock.Trans = EList.GetLockPosition(i);
+											templock.IsEnable = EList.GetLockEnable(i);
 											// LockedIn is a struct, so the changed copy has to be
-											// written back into the list. IsEnable is not changed
-											// by this replacement.
+											// written back into the list.
 											g_LockedIn[iIndex] = templock;
 											g_fLockWaitVal = g_fLockWait;
 											PlayerSound ps = g_Player.GetComponent<PlayerSound>();

@@ -233,13 +233,15 @@ public class UIModifyKeyButton : MonoBehaviour
                     return;
                 }
                 g_Text.text = ((KeyCode)g_iValue).ToString();
-                // Unlike SetValue, this path leaves fontSize as it is and always reads the value
-                // as a KeyCode, never as an axis name.
+                // Unlike SetValue, this path always reads the value as a KeyCode, never as an axis
+                // name; the keycap and font size follow the label length as in SetValue.
                 if (g_Text.text.Length >= 4)
                 {
+                    g_Text.fontSize = 16;
                     g_Button.SetSprite(g_ControllImage.Keyboard_Base);
                     return;
                 }
+                g_Text.fontSize = 20;
                 g_Button.SetSprite(g_ControllImage.Keyboard_BaseSmall);
                 break;
             case InputType.PS4:

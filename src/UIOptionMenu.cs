@@ -1295,6 +1295,27 @@ public class UIOptionMenu : MonoBehaviour
                             }
                         }
 
+                        // The master volume also scales the voices, so they are refreshed the same
+                        // way as in AdjustAllGameSetting.
+                        SceneManager Sm = g_System.GetSceneManager();
+                        if (Sm != null)
+                        {
+                            Sm.ResetVoiceVoulme();
+                        }
+
+                        GameObject[] SoundObjs = GameObject.FindGameObjectsWithTag("Voice");
+                        for (int i = 0; i < SoundObjs.Length; ++i)
+                        {
+                            SoundEffect Se = SoundObjs[i].GetComponent<SoundEffect>();
+                            if (Se != null)
+                            {
+                                Se.ResetVolume();
+                            }
+                            else
+                            {
+                                Debug.Log("找不到語音 : " + SoundObjs[i].name);
+                            }
+                        }
                     }
                     if (iData[1] >= 0)
                     {
@@ -1408,18 +1429,17 @@ public class UIOptionMenu : MonoBehaviour
                     if (iData[6] >= 0) Config.iKM_FastLightning = iData[6];
 
                     // Page 6 returns one more slot than it has fast-key fields. Index 7 is
-                    // skipped, so each FastItem field from here on reads the slot after the one it
-                    // checks. For example, FastItem00 is set from iData[8] only when iData[7] is
-                    // non-negative. DefaultConfig(6) skips index 7 the same way, so any change to
-                    // this mapping has to be made in both places.
-                    if (iData[7] >= 0) Config.iKM_FastItem00 = iData[8];
-                    if (iData[8] >= 0) Config.iKM_FastItem01 = iData[9];
-                    if (iData[9] >= 0) Config.iKM_FastItem02 = iData[10];
-                    if (iData[10] >= 0) Config.iKM_FastItem03 = iData[11];
-                    if (iData[11] >= 0) Config.iKM_FastItem04 = iData[12];
-                    if (iData[12] >= 0) Config.iKM_FastItem05 = iData[13];
-                    if (iData[13] >= 0) Config.iKM_FastItem06 = iData[14];
-                    if (iData[14] >= 0) Config.iKM_FastItem07 = iData[15];
+                    // skipped, so the FastItem fields read iData[8] to iData[15]. DefaultConfig(6)
+                    // skips index 7 the same way, so any change to this mapping has to be made in
+                    // both places.
+                    if (iData[8] >= 0) Config.iKM_FastItem00 = iData[8];
+                    if (iData[9] >= 0) Config.iKM_FastItem01 = iData[9];
+                    if (iData[10] >= 0) Config.iKM_FastItem02 = iData[10];
+                    if (iData[11] >= 0) Config.iKM_FastItem03 = iData[11];
+                    if (iData[12] >= 0) Config.iKM_FastItem04 = iData[12];
+                    if (iData[13] >= 0) Config.iKM_FastItem05 = iData[13];
+                    if (iData[14] >= 0) Config.iKM_FastItem06 = iData[14];
+                    if (iData[15] >= 0) Config.iKM_FastItem07 = iData[15];
                 }
                 break;
             case 7:

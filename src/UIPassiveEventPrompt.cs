@@ -292,17 +292,14 @@ public class UIPassiveEventPrompt : MonoBehaviour
             
             // Confirm needs both the submit key and the button reporting confirm. Cancel or the
             // option key closes from anywhere. Both paths undo what SetEnable(true) set up:
-            // background, option flag, cursor and the time stop.
+            // background, option flag and cursor. As with every other menu, the SceneManager
+            // releases the time stop once the option flag is cleared.
             if (GameInput.GetSubmitKeyDown() && g_Button.GetIsConfirm())
             {
                 g_System.GetSystemSound().PlayButtonSE(SystemUISoundEffect.ButtonSEType.KEYDOWN);
                 g_System.SetBackgroundEnable(false);
                 g_System.SetOpenOptionIng(false);
                 g_System.SetCursorEnable(false);
-                // The SceneManager is found by tag on every close. The lookup result is not
-                // null-checked here, unlike in SetEnable.
-                SceneManager spI = GameObject.FindGameObjectWithTag("SceneManager").GetComponent<SceneManager>();      //為了要去除時間停止
-                spI.SetSystemOptionTime(false);
                 // SetEnable(false) resets g_Type to NULL, but the fade-out below still uses
                 // g_PromptRoot, which stays set.
                 SetEnable(false);
@@ -314,8 +311,6 @@ public class UIPassiveEventPrompt : MonoBehaviour
                 g_System.SetOpenOptionIng(false);
                 g_System.SetCursorEnable(false);
                 SetEnable(false);
-                SceneManager spI = GameObject.FindGameObjectWithTag("SceneManager").GetComponent<SceneManager>();      //為了要去除時間停止
-                spI.SetSystemOptionTime(false);
             }
         }
         else
@@ -360,7 +355,7 @@ public class UIPassiveEventPrompt : MonoBehaviour
             {
                 // Clears any pending passive event so it does not show over this popup, and stops
                 // game time while the popup is open.
-                spI.GetUIController().SetPassiveEvent(PassiveEvent.PassiveEventType.Null);    //被動事件優先序最高
+                spI.GetUIController().SetPassiveEvent(PassiveEvent.PassiveEventType.Null, null);    //被動事件優先序最高
                 spI.SetSystemOptionTime(true);
             }
 
@@ -421,6 +416,11 @@ public class UIPassiveEventPrompt : MonoBehaviour
     /// </summary>
     void SetSprite()
     {
+        // A reopening during the fade-out hides the previous root before another is picked.
+        if (g_PromptRoot != null)
+        {
+            g_PromptRoot.gameObject.SetActive(false);
+        }
         g_PromptRoot = null;
 
         switch (g_Type)

@@ -183,12 +183,12 @@ public class UIPrompt : MonoBehaviour
 
             // Controller types other than XBOXONE and PS4 keep whatever sprites the joystick
             // images had before.
-            if (Config.iGameControllerType == Config.GameControllerType.XBOXONE)
+            if (Config.iGameControllerType == (int)Config.GameControllerType.XBOXONE)
             {
                 g_imgSubmigJoystick.sprite = g_ColImg.GetXBoxOneSprite(Config.iXB_Submit);
                 g_imgCancelJoystick.sprite = g_ColImg.GetXBoxOneSprite(Config.iXB_Cancel);
             }
-            else if (Config.iGameControllerType == Config.GameControllerType.PS4)
+            else if (Config.iGameControllerType == (int)Config.GameControllerType.PS4)
             {
 
                 g_imgSubmigJoystick.sprite = g_ColImg.GetPS4Sprite(Config.iPS4_Submit);

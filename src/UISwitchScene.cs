@@ -73,7 +73,7 @@ public class UISwitchScene : MonoBehaviour
             // from appearing until the screen is fully covered.
             if (g_fBaseAlpha > 0.75f && g_Load == null)
             {
-                g_Load = SceneManager.LoadSceneAsync(SaveData.LevelNumberToSceneName(g_iLevelNumber));
+                g_Load = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(SaveData.LevelNumberToSceneName(g_iLevelNumber));
                 g_Load.allowSceneActivation = false;
             }
             else if (g_Load != null)
@@ -121,11 +121,11 @@ public class UISwitchScene : MonoBehaviour
             return;
         }
 
-        // The file number is always stored. Play time is stored only when positive, so the default
-        // 0 keeps the previously saved time.
+        // The file number and play time are always stored; the default play time 0 makes Load keep
+        // the time read from the file.
         PlayerPrefs.SetInt("SaveFileNumber", iFileNumber);
 
-        if (fGameTime > 0f) { PlayerPrefs.SetFloat("SaveGameTime", fGameTime); }
+        PlayerPrefs.SetFloat("SaveGameTime", fGameTime);
 
         g_iLevelNumber = iLevelNumber;
 

@@ -277,7 +277,7 @@ public class UI_Save : MonoBehaviour {
             // matched to the field's own parameter order.
             g_SaveField[i].InitData( this, i, y, x,g_System);
 
-            g_SaveField[i].SetEnable(true);
+            g_SaveField[i].SetEnable(true, 0);
         }
 
         g_iPage = 0;
@@ -955,20 +955,20 @@ public class UI_Save : MonoBehaviour {
         g_bIsController = bIsController;
     }
     /// <summary>
-    /// Page icons show the sprites of the bound Attack (next) and Switch (prev) buttons. Controller
-    /// types other than 0 and 1 leave the sprites as they were.
+    /// Page icons show the fixed RB/R1 (next) and LB/L1 (prev) page keys. Controller types other
+    /// than 0 and 1 leave the sprites as they were.
     /// </summary>
     public void UpdateControllerImage()
     {
         if (Config.iGameControllerType == 0)
         {
-            g_BNextPage.SetSprite(g_System.GetControllerImage().GetXBoxOneSprite(Config.iXB_Attack));
-            g_BPrePage.SetSprite(g_System.GetControllerImage().GetXBoxOneSprite(Config.iXB_Switch));
+            g_BNextPage.SetSprite(g_System.GetControllerImage().XB_RB);
+            g_BPrePage.SetSprite(g_System.GetControllerImage().XB_LB);
         }
         else if (Config.iGameControllerType == 1)
         {
-            g_BNextPage.SetSprite(g_System.GetControllerImage().GetPS4Sprite(Config.iPS4_Attack));
-            g_BPrePage.SetSprite(g_System.GetControllerImage().GetPS4Sprite(Config.iPS4_Switch));
+            g_BNextPage.SetSprite(g_System.GetControllerImage().P4_R1);
+            g_BPrePage.SetSprite(g_System.GetControllerImage().P4_L1);
         }
     }
 

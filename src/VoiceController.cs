@@ -50,6 +50,7 @@ public class VoiceController : MonoBehaviour {
 			g_iIndex = 0;
 		}
 		g_AS[g_iIndex].clip = Sound[iIndex];
+		g_AS[g_iIndex].pitch = 1f;
         g_VoiceType[g_iIndex] = VoiceType.Voice;
 		g_AS[g_iIndex].volume = g_fVoiceVolume * Config.GetAudioVoice() * Config.GetAudioAll();
 		g_AS[g_iIndex].Play();

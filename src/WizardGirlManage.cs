@@ -207,6 +207,9 @@ public class WizardGirlManage : MonoBehaviour {
 		
 		// Clears the body hardness that SetReceiveSoul sets for Ice and Fire at full charge.
 		g_Player.SetBodyHard(false);
+		//允許再次蓄力, 關閉聚焦攝影機(SetReceiveSoul充滿時設定)
+		g_Player.SetChargeEnable(true);
+		g_Player.GetCamera().SetAimMagic(false);
 	}
 	//雷電攻擊
 	public void LightningChargeShot() {
@@ -395,17 +398,17 @@ public class WizardGirlManage : MonoBehaviour {
 	//回血
 	public void SetHPRecovery(float iRecovery) {
 		g_CharData.HPRecovery(iRecovery);
-		g_SM.GetUIController().UpdatePlayerHP();
+		g_SM.GetUIController().UpdatePlayerHP(true);
 	}
 	//回魔
 	public void SetMPRecovery(float iRecovery) {
 		g_CharData.MPRecovery(iRecovery);
-		g_SM.GetUIController().UpdatePlayerMP();
+		g_SM.GetUIController().UpdatePlayerMP(true);
 	}
 	//回體
 	public void SetSPRecovery(float iRecovery) {
 		g_CharData.SPRecovery(iRecovery);
-		g_SM.GetUIController().UpdatePlayerSP();
+		g_SM.GetUIController().UpdatePlayerSP(true);
 	}
 	//HP最大值增加
 	public void SetHPMaxAdd(float fAdd) {
@@ -434,7 +437,7 @@ public class WizardGirlManage : MonoBehaviour {
 				// HP must also be above zero, not just the controller's dead flag cleared.
 				if(GetIsDead() == false && g_CharData.GetHP() > 0f) {
 					g_CharData.HPRecoveryVal(Quality);
-					g_SM.GetUIController().UpdatePlayerHP();
+					g_SM.GetUIController().UpdatePlayerHP(true);
 				}
 			break;
 			case SoulSystem.SoulType.MP:
@@ -488,7 +491,7 @@ public class WizardGirlManage : MonoBehaviour {
 				else {
 					if(GetIsDead() == false) {
 						g_CharData.MPRecoveryVal(Quality);
-						g_SM.GetUIController().UpdatePlayerMP();
+						g_SM.GetUIController().UpdatePlayerMP(true);
 					}
 				}
 				// Plays the soul effect whether the MP went to the charge or to MP.

@@ -30,10 +30,11 @@ private Vector3 startpose ;
     /// </summary>
     public void NextAnimation() 
 	{
+    		i++ ;
+    		// Stepping past size wraps to zero.
     		if(i>size)
       		i=0;
       		
-    		i++ ;
     		transform.position= startpose;
 	}
 	

@@ -86,9 +86,9 @@ namespace ch.sycoforge.Decal.Demo
         public static Vector3[] GetBezierApproximation(Vector3[] controlPoints, int outputSegmentCount)
         {
             Vector3[] points = new Vector3[outputSegmentCount + 1];
-            for (int i = 0; i < outputSegmentCount; i++)
+            for (int i = 0; i <= outputSegmentCount; i++)
             {
-                // t steps by 1/outputSegmentCount, so a count of 4 gives 0, 0.25, 0.5 and 0.75.
+                // t steps by 1/outputSegmentCount, so a count of 4 gives 0, 0.25, 0.5, 0.75 and 1.
                 float t = (float)i / (float)outputSegmentCount;
                 points[i] = GetBezierPoint(t, controlPoints, 0, controlPoints.Length);
             }
@@ -98,18 +98,18 @@ namespace ch.sycoforge.Decal.Demo
 
         public static Vector3 GetBezierPoint(float t, Vector3[] controlPoints, int index, int count)
         {
-            // Recursion stops at count 1. Each level makes three calls, so the work grows as
-            // 3^(count-1).
+            // Recursion stops at count 1. Each level makes two calls, so the work grows as
+            // 2^(count-1).
             if (count == 1)
             {
                 return controlPoints[index];
             }
 
-            // Recursivly determine quadratic bezier point.
-            var P0 = GetBezierPoint(t, controlPoints, index - 1, count - 1);
-            var P1 = GetBezierPoint(t, controlPoints, index, count - 1);
-            var P2 = GetBezierPoint(t, controlPoints, index + 1, count - 1);
-            var B = (1 - t) * (1 - t) * P0 + 2 * (1 - t) * t * P1 + t * t * P2;
+            // Recursivly determine bezier point from the curves of points index..index+count-2 and
+            // index+1..index+count-1.
+            var P0 = GetBezierPoint(t, controlPoints, index, count - 1);
+            var P1 = GetBezierPoint(t, controlPoints, index + 1, count - 1);
+            var B = (1 - t) * P0 + t * P1;
 
             return B;
         }
