@@ -97,7 +97,6 @@ public class PlayerController
 	//常數
 	const string		g_sCharacterDataPath = "CharacterData/WizardGirl";
 	const float			g_fJumpSpeed = 5f;			//跳躍初速(MoveController重力10)
-	const float			g_fDodgeWindow = 0.275f;	//完美迴避時間(同WizardGirlManage.SetDodgeTime)
 	const float			g_fDodgeMoveTime = 0.3f;
 	const float			g_fDodgeSP = 20f;			//迴避消耗體力
 	const float			g_fAttackNextTime = 0.15f;	//連段可預輸入時間
@@ -339,8 +338,8 @@ public class PlayerController
 		//衝刺煞車(GetIsBraking一偵只能讀一次)
 		if(g_Status == Status.Normal && bSky == false && g_Input.GetIsBraking()) {
 			g_Ani.PlayBraking();
-			g_Sound.PlayBrakes();
 			SetStatus(Status.Brake);
+			g_Sound.PlayBrakes();
 			return;
 		}
 
@@ -400,9 +399,8 @@ public class PlayerController
 		else if(g_Input.GetIsDiscardItem()) {
 			if(g_PlayerItem.DiscardItem(UI.GetItemSelectPos())) {
 				g_Ani.PlayDiscardItem();
-				g_Sound.PlayItemDiscard();
 				SetStatus(Status.DiscardItem);
-				g_WGM.DiscardItem();
+				g_Sound.PlayItemDiscard();
 			}
 			else {
 				UI.SetPromptMessage(g_SM.GetSystemUI().GetSystemUILanguage().GetPromptDiscardItemNull());
@@ -539,10 +537,8 @@ public class PlayerController
 			g_Move.SetActionMove(-g_This.forward, 0f, g_fDodgeMoveTime, g_Data.GetDodgeSpeedB(), g_This.forward, false);
 			g_Ani.PlayDodgeBack();
 		}
-		g_Sound.PlayDodge();
 		SetStatus(Status.Dodge);
-		//完美迴避判定開啟
-		SetDodgeTime(g_fDodgeWindow);
+		g_Sound.PlayDodge();
 	}
 
 	//瞄準方向: 鎖定目標或攝影機前方
@@ -625,22 +621,22 @@ public class PlayerController
 					g_WGM.LightningChargeShot();
 					break;
 			}
-			g_Sound.PlayVoiceChargeShot(Magic);
 			g_WGM.ChargeShot();
 			if(Magic == PlayerEffectPlay.Magic.Lightning) {
 				g_Effect.SetLightningFloorAimEnable(false);
 			}
+			g_Sound.PlayVoiceChargeShot(Magic);
 		}
 		else if(g_CharData.GetMP() >= g_MagicData.GetNormalExp(Magic)) {
 			//一般射擊
 			g_CharData.MPLoss(g_MagicData.GetNormalExp(Magic));
 			UI.UpdatePlayerMP();
 			g_Effect.Shot();
-			g_Sound.PlayShot(Magic);
 			//後座力(GetRecoil為負值)
 			g_Move.SetActionMove(-g_This.forward, 0f, 0.1f, -g_Effect.GetRecoil() * 10f, g_This.forward, false);
 			g_Camera.SetShake(Vector3.up, g_Effect.GetShotShake(), 8f, 0.3f);
 			UI.SetAimShotSizeAdd();
+			g_Sound.PlayShot(Magic);
 		}
 		else {
 			//魔力不足
@@ -809,8 +805,8 @@ public class PlayerController
 		if(g_PlayerItem.UseItem(iIndex)) {
 			g_fUseItemTime = g_SM.GetItemManager().GetUseTime(g_PlayerItem.GetUsingItem());
 			g_Ani.SetUseItem(true);
-			g_Sound.PlayVoiceItemUse();
 			SetStatus(Status.UseItemStart);
+			g_Sound.PlayVoiceItemUse();
 		}
 		else {
 			UI.SetPromptMessage(g_SM.GetSystemUI().GetSystemUILanguage().GetPromptUseItemNull());
@@ -826,7 +822,6 @@ public class PlayerController
 		}
 		if(g_Status == Status.UseItemStart) {
 			if(g_fStatusTime >= 0.3f) {
-				g_WGM.ShowHandItem();
 				SetStatus(Status.UseItemLoop);
 			}
 			return;
@@ -888,7 +883,6 @@ public class PlayerController
 				if(g_PlayerItem.IsVacancy(EventObject.GetComponent<Item>())) {
 					g_Ani.PlayPickUp();
 					SetStatus(Status.PickUp);
-					g_WGM.AniPickUp();
 				}
 				else {
 					UI.SetPromptMessage(Language.GetPromptItemFull());
@@ -978,17 +972,17 @@ public class PlayerController
 		if(v3Direction == Vector3.zero) {
 			v3Direction = g_This.forward;
 		}
-		if(Data.GetAttackType() == AttackData.AttackType.Fly) {
-			SetStatus(Status.HitFly);
-			g_Sound.PlayVoiceDamagedFly();
-		}
-		else {
-			SetStatus(Status.Hit);
-			g_Sound.PlayVoiceDamaged();
-		}
+		bool bFly = Data.GetAttackType() == AttackData.AttackType.Fly;
+		SetStatus(bFly ? Status.HitFly : Status.Hit);
 		PlayStatusAnimation();
 		g_Ani.SetBattleStatus(true);
 		g_Move.SetActionMove(-v3Direction, 0f, 0.15f, Data.g_fRepulseMoveSpeed, v3Direction, false);
+		if(bFly) {
+			g_Sound.PlayVoiceDamagedFly();
+		}
+		else {
+			g_Sound.PlayVoiceDamaged();
+		}
 	}
 
 	//死亡: 死亡攝影機並開啟死亡選單
@@ -1000,10 +994,10 @@ public class PlayerController
 		CancelCharge(g_Effect.GetMagicType());
 		SetStatus(Status.Dead);
 		PlayStatusAnimation();
-		g_Sound.PlayDead(Random.Range(0, 2));
 		g_Camera.SetMode(PlayerCamera.CameraMode.Dead, null);
 		g_SM.GetUIController().SetPassiveEvent(PassiveEvent.PassiveEventType.Null, null);
 		g_SM.DeadReLoad();
+		g_Sound.PlayDead(Random.Range(0, 2));
 	}
 	//==============================================
 
