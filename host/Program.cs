@@ -1,7 +1,8 @@
 // The start: a short console program that does Unity's part for the game's scripts on the Unity
-// stand-in. It sets the data folder, says which root script each scene has and which tags the
-// scripts search for, loads the Title scene, runs frames with the timed input given on its command
-// line, and at the end prints the "screen" (the stand-in's renderer). Nothing else.
+// stand-in. It sets the data folder, says which root script each scene has, which tags the scripts
+// search for and what else a placeholder can't guess (Setup), loads the Title scene, runs frames
+// with the timed input given on its command line, and at the end prints the "screen" (the
+// stand-in's renderer). Nothing else. It exits with 1, printing their count, if a script threw.
 //   dotnet run --project host -- [--data DIR] [--frames N] [--print-at F,F...] INPUT...
 //   INPUT: F:Key (KeyCode held on frame F), F-G:Key (held from frame F to G),
 //          F:Axis=v or F-G:Axis=v (an Input Manager axis or button by name, e.g. KeyboardSelectDown=1)
@@ -18,7 +19,8 @@ public static class Host
 	// The level scenes (SaveData.LevelNumberToSceneName) have SceneManager as root.
 	public static readonly string[] Levels = { "Act01_02", "Act02_01" };
 
-	// Clears the stand-in and sets up what Unity's project holds: scenes, their root scripts, tags.
+	// Clears the stand-in and sets up what Unity's project holds: scenes, their root scripts, tags,
+	// and the few layout facts of the unwritten scenes that the scripts rely on.
 	public static void Setup(string dataPath)
 	{
 		PlayerLoop.Reset();
@@ -29,34 +31,51 @@ public static class Host
 		PlayerLoop.SetPlaceholderTag("PlayerObj", "Player");
 		PlayerLoop.SetPlaceholderTag("MainUIObj", "MainUI");
 		PlayerLoop.SetPlaceholderTag("Item/Item_*", "Item");
-		// The option pages' layout (UIOptionMenu.InitData g_Page[0..9], read by UIOptionPage.InitData).
-		// Pages 0-3 have switches and no key buttons: the count is one past the highest g_Switch index
-		// UIOptionPage.SetValue sets (and AdjustGameSetting reads); they have no page-change "Button"
-		// (only pages 4-9 come in pairs, UIOptionMenu.Submit), which with no key buttons would read g_ModifyKey[4].
-		PlayerLoop.SetPlaceholderChildren("OptionMenu/Game/SwitchButton", 7);        // SetValue case 0: g_Switch[6]
-		PlayerLoop.SetPlaceholderChildren("OptionMenu/Video/SwitchButton", 4);       // case 1: g_Switch[3]
-		PlayerLoop.SetPlaceholderChildren("OptionMenu/Camera/SwitchButton", 7);      // case 2: g_Switch[6]
-		PlayerLoop.SetPlaceholderChildren("OptionMenu/Audio/SwitchButton", 4);       // case 3: g_Switch[3]
+		// What a placeholder can't guess, each read off the lines named. Title and system UI:
+		// the option pages (UIOptionMenu.InitData g_Page[0..9], built by UIOptionPage.InitData). Pages
+		// 0-3 hold switches, as many as UIOptionPage.SetValue sets (and AdjustGameSetting reads), and
+		// no page-change "Button" (only pages 4-9 come in pairs, UIOptionMenu.Submit; with no key
+		// buttons it would read g_ModifyKey[4]). Pages 4-9 hold key buttons, as many as SetValue sets,
+		// and no switches (GetValue would hand DefaultConfig their empty array).
+		PlayerLoop.SetPlaceholderChildren("OptionMenu/Game/SwitchButton", 7);             // SetValue case 0: g_Switch[6]
+		PlayerLoop.SetPlaceholderChildren("OptionMenu/Video/SwitchButton", 4);            // case 1: g_Switch[3]
+		PlayerLoop.SetPlaceholderChildren("OptionMenu/Camera/SwitchButton", 7);           // case 2: g_Switch[6]
+		PlayerLoop.SetPlaceholderChildren("OptionMenu/Audio/SwitchButton", 4);            // case 3: g_Switch[3]
+		PlayerLoop.SetPlaceholderChildren("OptionMenu/Keyboard/ModifyKeyButton", 16);     // case 4: g_ModifyKey[15], "16 buttons"
+		PlayerLoop.SetPlaceholderChildren("OptionMenu/Contorller/ModifyKeyButton", 17);   // case 5: g_ModifyKey[16]
+		PlayerLoop.SetPlaceholderChildren("OptionMenu/Keyboard02/ModifyKeyButton", 16);   // case 6: g_ModifyKey[15]
+		PlayerLoop.SetPlaceholderChildren("OptionMenu/Controller02/ModifyKeyButton", 16); // case 7: g_ModifyKey[15]
+		PlayerLoop.SetPlaceholderChildren("OptionMenu/PS4_1/ModifyKeyButton", 17);        // case 8: g_ModifyKey[16]
+		PlayerLoop.SetPlaceholderChildren("OptionMenu/PS4_2/ModifyKeyButton", 16);        // case 9: g_ModifyKey[15]
 		foreach (string page in new[] { "Game", "Video", "Camera", "Audio" })
 			PlayerLoop.SetPlaceholderAbsent("OptionMenu/" + page + "/Button");
-		// Pages 4-9 have key buttons and no switches (GetValue would give their switches' empty
-		// array to DefaultConfig): one past the highest g_ModifyKey index SetValue sets.
-		PlayerLoop.SetPlaceholderChildren("OptionMenu/Keyboard/ModifyKeyButton", 16);     // case 4: [15], "16 buttons"
-		PlayerLoop.SetPlaceholderChildren("OptionMenu/Contorller/ModifyKeyButton", 17);   // case 5: [16]
-		PlayerLoop.SetPlaceholderChildren("OptionMenu/Keyboard02/ModifyKeyButton", 16);   // case 6: [15]
-		PlayerLoop.SetPlaceholderChildren("OptionMenu/Controller02/ModifyKeyButton", 16); // case 7: [15]
-		PlayerLoop.SetPlaceholderChildren("OptionMenu/PS4_1/ModifyKeyButton", 17);        // case 8: [16]
-		PlayerLoop.SetPlaceholderChildren("OptionMenu/PS4_2/ModifyKeyButton", 16);        // case 9: [15]
 		foreach (string page in new[] { "Keyboard", "Contorller", "Keyboard02", "Controller02", "PS4_1", "PS4_2" })
 			PlayerLoop.SetPlaceholderAbsent("OptionMenu/" + page + "/SwitchButton");
-		PlayerLoop.SetPlaceholderArray("BGMObject", 1);   // TitleManager.PlayTitleBGM: BGM.PlayBGM(0); an empty list leaves g_Music null
-		PlayerLoop.SetPlaceholderChildren("Staff/Text", 9);
-		// Menus whose buttons are a column (their Up/Down links chain them top to bottom), so that
-		// the cursor on one is on no other: TitleUIController.InitData (New Game .. Quit),
-		// UISelectLanguage.InitData (the ring of the four languages), UISelectDifficult.InitData.
-		PlayerLoop.SetPlaceholderColumn("TitleUI/ButtonGroup01");
-		PlayerLoop.SetPlaceholderColumn("Canvas/SelectLanguage");
-		PlayerLoop.SetPlaceholderColumn("SelectDifficult/Button");   // UIStaff.UpdateLanguage: g_TJob[8], "at least nine Text children"
+		// With no config file the key bindings are read off the key buttons' inspector settings
+		// (UIOptionMenu.InitData: DefaultConfig). The keyboard page's first button is Move Forward
+		// (SetValue case 4: g_ModifyKey[0] = Config.iKM_MoveFront), by default the first of
+		// ControllerImage.KMDefaultID's W, S, A, D.
+		PlayerLoop.SetPlaceholderField("OptionMenu/Keyboard/ModifyKeyButton/Child0", "InputMode", UIModifyKeyButton.InputType.Keyboard);
+		PlayerLoop.SetPlaceholderField("OptionMenu/Keyboard/ModifyKeyButton/Child0", "KMKey", ControllerImage.KMDefaultID.W);
+		PlayerLoop.SetPlaceholderChildren("Staff/Text", 9);     // UIStaff.UpdateLanguage: g_TJob[8], "at least nine Text children"
+		PlayerLoop.SetPlaceholderArray("BGMObject", 1);         // TitleManager.PlayTitleBGM: BGM.PlayBGM(0); with none g_Music stays null
+		PlayerLoop.SetPlaceholderArray("Sound", 1);             // SoundEffect.PlayRandom: Sound[Random.Range(0, Sound.Length)]
+		PlayerLoop.SetPlaceholderArray("Place", 3);             // UI_SaveField.UpdateSaveField: g_Save.Place[0] (Act 1) .. [2]
+		// Menus whose buttons are a column, as their Up/Down links chain them, so that the cursor on
+		// one is on no other: TitleUIController.InitData, UISelectLanguage.InitData (a ring),
+		// UISelectDifficult.InitData (a ring).
+		PlayerLoop.SetPlaceholderColumn("TitleUI/ButtonGroup01", "BNewGame", "BLoadGame", "BOption", "BStaff", "BQuit");
+		PlayerLoop.SetPlaceholderColumn("Canvas/SelectLanguage", "BTraditionalChinese", "BSimplifiedChinese", "BEnglish", "BJapanese");
+		PlayerLoop.SetPlaceholderColumn("SelectDifficult/Button", "BEasy", "BNormal", "BHard", "BReture");
+		// Levels: what the player's scripts search for anywhere under her (Common.FindChild), and the HUD.
+		PlayerLoop.SetPlaceholderChildren("PlayerObj",
+			"WizardGirl_Face_Mesh",   // DisplayController.Start, PlayerMaterial.Start
+			"WizardGirl_Face",        // AnimatorController.Start (its Animator)
+			"X-WeaponTrail", "X-WeaponTrail02", "X-WeaponTrail03", "X-WeaponTrail04",   // PlayerEffectPlay.Start
+			"WizardGirl_Weapon",      // PlayerMaterial.Start
+			"FirePoint",              // PlayerEffectPlay.Start; its Update follows it every frame
+			"IK", "HeadDirect");      // IKController.Start; its Update uses both every frame
+		PlayerLoop.SetPlaceholderChildren("PlayerInformation_Buttom/Money", 5);   // UIController.InitData: "five digit images", Money() sets g_Money[0..4]
 		PlayerLoop.RegisterScene("Title", () => Root<TitleManager>("TitleManager"));
 		foreach (string level in Levels)
 			PlayerLoop.RegisterScene(level, () => Root<SceneManager>("SceneManager"));
@@ -165,6 +184,8 @@ public static class Host
 		PlayerLoop.LoadScene("Title");
 		Run(frames, inputs, frame => { if (printAt.Contains(frame)) Console.Write(Screen()); });
 		Console.Write(Screen());
-		return 0;
+		if (PlayerLoop.exceptions.Count == 0) return 0;
+		Console.WriteLine("exceptions: " + PlayerLoop.exceptions.Count);
+		return 1;
 	}
 }

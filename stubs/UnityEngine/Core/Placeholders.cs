@@ -7,11 +7,22 @@
 //    placeholder child of the owner's object, named after the field, carrying a new component of
 //    that type (for Transform: the child's transform);
 //  - any other Unity object field (Sprite, Material, AudioClip ...) gets a new blank instance;
-//  - a null serialized array or List of Unity objects becomes empty.
+//  - a null serialized array or List of Unity objects becomes empty, or for an array field named
+//    as PlayerLoop.SetPlaceholderArray(key, n) says, n blank elements (named key0, key1 ...);
+//  - a serialized field that PlayerLoop.SetPlaceholderField(suffix, field, value) names, on a
+//    placeholder whose path ends so, is set to that value (an inspector setting the code reads).
 // Serialized: public instance fields, or [SerializeField] ones, not [NonSerialized], declared by the
 // game's classes (the engine stand-in's own components are not filled).
 // Tags: PlayerLoop.SetPlaceholderTag(key, tag) tags a placeholder made for a field named key, or for
 // a Resources path key (a trailing '*' matches any ending).
+// Layout: a placeholder has only the children looked up so far, and finds any child by name. The
+// host states what it can't guess, by the end of a placeholder's path ("OptionMenu/Game/SwitchButton"):
+// PlayerLoop.SetPlaceholderChildren(suffix, n) or (suffix, names) makes it with n children
+// (childCount, GetChild) or with children of those names (found by searches of its hierarchy), and
+// PlayerLoop.SetPlaceholderAbsent(suffix) makes Find/FindChild return null for that child. All
+// placeholders sit at their parent's origin, so UI buttons overlap; PlayerLoop.SetPlaceholderColumn
+// (suffix, names) lays those children out top to bottom, centred, each its height below the one
+// before, as a vertical layout group does, so that a cursor on one button is on no other.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -21,18 +32,34 @@ namespace UnityEngine
 	internal static class Placeholders
 	{
 		internal static Dictionary<string, string> s_Tags = new Dictionary<string, string>();
+		internal static Dictionary<string, string[]> s_Children = new Dictionary<string, string[]>();
+		internal static List<string> s_Absent = new List<string>();
+		internal static Dictionary<string, int> s_ArrayLengths = new Dictionary<string, int>();
+		internal static Dictionary<string, string[]> s_Columns = new Dictionary<string, string[]>();
+		internal static List<KeyValuePair<string, KeyValuePair<string, object>>> s_Fields = new List<KeyValuePair<string, KeyValuePair<string, object>>>();
 
 		static Assembly s_Engine = typeof(Object).Assembly;
 
 		internal static GameObject NewAsset(string name)
 		{
-			return new GameObject(name, true, true);
+			GameObject go = new GameObject(name, true, true);
+			MakeChildren(go.m_Transform);
+			return go;
 		}
 
 		internal static Transform NewChild(Transform parent, string name)
 		{
 			GameObject go = new GameObject(name, true, false);
+			foreach (KeyValuePair<string, string[]> kv in s_Columns)
+			{
+				int i = Array.IndexOf(kv.Value, name);
+				if (i < 0 || !EndsWith(PathOf(parent), kv.Key)) continue;
+				// A column centred on the parent, as a vertical layout group lays it out.
+				float fHeight = ((RectTransform)go.m_Transform).m_SizeDelta.y;
+				go.m_Transform.m_LocalPosition = new Vector3(0f, ((kv.Value.Length - 1) * 0.5f - i) * fHeight, 0f);
+			}
 			go.m_Transform.SetParentLocal(parent);
+			MakeChildren(go.m_Transform);
 			return go.m_Transform;
 		}
 
@@ -42,6 +69,38 @@ namespace UnityEngine
 			if (s_Tags.TryGetValue(key, out tag)) { go.tag = tag; return; }
 			foreach (KeyValuePair<string, string> kv in s_Tags)
 				if (kv.Key.EndsWith("*") && key.StartsWith(kv.Key.Substring(0, kv.Key.Length - 1))) { go.tag = kv.Value; return; }
+		}
+
+		// "a/b/c" ends with "b/c" or "c", not with "/c" parts of a longer name.
+		static bool EndsWith(string path, string suffix)
+		{
+			return path == suffix || path.EndsWith("/" + suffix);
+		}
+
+		static string PathOf(Transform t)
+		{
+			string path = t.m_GameObject.m_Name;
+			for (Transform p = t.m_Parent; p != null; p = p.m_Parent) path = p.m_GameObject.m_Name + "/" + path;
+			return path;
+		}
+
+		// The children the host says a new placeholder has (PlayerLoop.SetPlaceholderChildren).
+		internal static void MakeChildren(Transform t)
+		{
+			if (s_Children.Count == 0) return;
+			string path = PathOf(t);
+			foreach (KeyValuePair<string, string[]> kv in s_Children)
+				if (EndsWith(path, kv.Key))
+					foreach (string name in kv.Value) NewChild(t, name);
+		}
+
+		internal static bool IsAbsent(Transform parent, string name)
+		{
+			if (s_Absent.Count == 0) return false;
+			string path = PathOf(parent) + "/" + name;
+			foreach (string suffix in s_Absent)
+				if (EndsWith(path, suffix)) return true;
+			return false;
 		}
 
 		internal static bool IsSerialized(FieldInfo f)
@@ -65,8 +124,11 @@ namespace UnityEngine
 		// Gives c's null serialized Unity-object fields their placeholders (before c's Awake).
 		internal static void FillFields(Component c)
 		{
+			string path = s_Fields.Count > 0 ? PathOf(c.m_GameObject.m_Transform) : null;
 			foreach (FieldInfo f in SerializedFields(c.GetType()))
 			{
+				foreach (KeyValuePair<string, KeyValuePair<string, object>> kv in s_Fields)
+					if (kv.Value.Key == f.Name && EndsWith(path, kv.Key)) f.SetValue(c, kv.Value.Value);
 				if (f.GetValue(c) != null) continue;
 				object value = Blank(c, f.FieldType, f.Name);
 				if (value != null) f.SetValue(c, value);
@@ -76,7 +138,14 @@ namespace UnityEngine
 		static object Blank(Component owner, Type type, string name)
 		{
 			if (type.IsArray)
-				return IsUnityObject(type.GetElementType()) ? Array.CreateInstance(type.GetElementType(), 0) : null;
+			{
+				if (!IsUnityObject(type.GetElementType())) return null;
+				int iLength;
+				s_ArrayLengths.TryGetValue(name, out iLength);
+				Array array = Array.CreateInstance(type.GetElementType(), iLength);
+				for (int i = 0; i < iLength; i++) array.SetValue(Blank(owner, type.GetElementType(), name + i), i);
+				return array;
+			}
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 				return IsUnityObject(type.GetGenericArguments()[0]) ? Activator.CreateInstance(type) : null;
 			if (!IsUnityObject(type) || type.IsAbstract) return null;

@@ -5,6 +5,7 @@
 //   PlayerLoop.RegisterScene("Title", () => { GameObject go = PlayerLoop.CreatePlaceholder("TitleManager");
 //       go.tag = "TitleManager"; go.AddComponent<TitleManager>(); });
 //   PlayerLoop.SetPlaceholderTag("SystemUIObj", "SystemUI");
+//   PlayerLoop.SetPlaceholderChildren("OptionMenu/Game/SwitchButton", 7); PlayerLoop.SetPlaceholderAbsent("OptionMenu/Game/Button");
 //   PlayerLoop.LoadScene("Title");
 //   PlayerLoop.PressKey(KeyCode.Return); PlayerLoop.Frame(); ...
 // A frame: Time advances by 1/60 s; Input edges are worked out; Start for new scripts; Update;
@@ -36,7 +37,7 @@ namespace UnityEngine
 
 		//===== host API =====
 
-		// Clears every object, scene, tag rule, time, input, and the quit flag.
+		// Clears every object, scene, tag rule, layout fact, time, input, and the quit flag.
 		public static void Reset()
 		{
 			foreach (GameObject go in GameObject.s_All) { go.m_bDestroyed = true; foreach (Component c in go.m_Components) c.m_bDestroyed = true; }
@@ -47,6 +48,11 @@ namespace UnityEngine
 			s_Scenes.Clear();
 			s_ActiveScene = "";
 			Placeholders.s_Tags.Clear();
+			Placeholders.s_Children.Clear();
+			Placeholders.s_Absent.Clear();
+			Placeholders.s_ArrayLengths.Clear();
+			Placeholders.s_Columns.Clear();
+			Placeholders.s_Fields.Clear();
 			Resources.s_Loaded.Clear();
 			PlayerPrefs.s_Values = null;
 			Input.Clear();
@@ -78,12 +84,41 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject(name, true, false);
 			Placeholders.ApplyTag(go, name);
+			Placeholders.MakeChildren(go.m_Transform);
 			return go;
 		}
 
 		// A placeholder made for a serialized field named key, or by Resources.Load(key), gets the tag.
 		// A key ending in '*' matches any ending ("Item/Item_*").
 		public static void SetPlaceholderTag(string key, string tag) { Placeholders.s_Tags[key] = tag; }
+
+		// A placeholder whose path ends so ("OptionMenu/Game/SwitchButton") is made with that many
+		// children (named Child0, Child1 ... as GetChild names them), or with children of those names.
+		public static void SetPlaceholderChildren(string pathSuffix, int count)
+		{
+			string[] names = new string[count];
+			for (int i = 0; i < count; i++) names[i] = "Child" + i;
+			Placeholders.s_Children[pathSuffix] = names;
+		}
+
+		public static void SetPlaceholderChildren(string pathSuffix, params string[] names) { Placeholders.s_Children[pathSuffix] = names; }
+
+		// A placeholder's child whose path ends so ("OptionMenu/Game/Button") is not there: Find returns null.
+		public static void SetPlaceholderAbsent(string pathSuffix) { Placeholders.s_Absent.Add(pathSuffix); }
+
+		// A placeholder whose path ends so has the children of those names in a column, top to bottom
+		// and centred on it (a vertical layout group), instead of all at its origin.
+		public static void SetPlaceholderColumn(string pathSuffix, params string[] names) { Placeholders.s_Columns[pathSuffix] = names; }
+
+		// A placeholder's script's serialized array field named key, left unset, gets that many blank elements.
+		public static void SetPlaceholderArray(string key, int length) { Placeholders.s_ArrayLengths[key] = length; }
+
+		// A script on a placeholder whose path ends so has that serialized field set to value (as in
+		// the inspector), before its Awake.
+		public static void SetPlaceholderField(string pathSuffix, string field, object value)
+		{
+			Placeholders.s_Fields.Add(new KeyValuePair<string, KeyValuePair<string, object>>(pathSuffix, new KeyValuePair<string, object>(field, value)));
+		}
 
 		// The scene's root objects (live, not destroyed, active or not), in creation order: for the
 		// host's print of the screen.

@@ -1,6 +1,7 @@
 // Stand-in for Unity's Transform, written from the game's callers: a real hierarchy
 // (world = parent world * local, with rotation and scale), children, Find/FindChild/GetChild.
-// Under a placeholder object, Find/FindChild/GetChild answer with blank placeholder children.
+// Under a placeholder object, Find/FindChild/GetChild answer with blank placeholder children,
+// except where the host stated the layout (Placeholders.cs).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -162,7 +163,7 @@ namespace UnityEngine
 					if (child.m_GameObject.m_Name == part && !child.m_bDestroyed) { found = child; break; }
 				if (found == null)
 				{
-					if (!t.m_GameObject.m_bPlaceholder) return null;
+					if (!t.m_GameObject.m_bPlaceholder || Placeholders.IsAbsent(t, part)) return null;
 					found = Placeholders.NewChild(t, part);
 				}
 				t = found;
