@@ -22,4 +22,34 @@ public abstract class TestGame : IDisposable
 		PlayerLoop.Reset();
 		try { Directory.Delete(DataPath, true); } catch (IOException) { }
 	}
+
+	protected static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++) PlayerLoop.Frame();
+	}
+
+	// Loads a scene as the host does and runs its first frame (Start).
+	protected static void Load(string scene)
+	{
+		PlayerLoop.LoadScene(scene);
+		Frames(1);
+	}
+
+	// A key held for n frames, then released.
+	protected static void Hold(KeyCode key, int n)
+	{
+		PlayerLoop.PressKey(key);
+		Frames(n);
+		PlayerLoop.ReleaseKey(key);
+		Frames(1);
+	}
+
+	protected static T Find<T>(string tag) where T : Component
+	{
+		return GameObject.FindGameObjectWithTag(tag).GetComponent<T>();
+	}
+
+	protected static SceneManager SM { get { return Find<SceneManager>("SceneManager"); } }
+
+	protected static WizardGirlManage Player { get { return Find<WizardGirlManage>("Player"); } }
 }
