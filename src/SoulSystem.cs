@@ -253,9 +253,15 @@ public class SoulSystem
 				break;
 			}
 
-			//如果是MP
+			//如果是MP或金錢(同樣的分法, 各用自己的效果池)
 			case SoulType.MP:
+			case SoulType.Money:
 			{
+				bool bMP = Type == SoulType.MP;
+				EffectPool SoulBig = bMP ? g_MPSoulBig : g_MoneySoulBig;
+				EffectPool SoulMedium = bMP ? g_MPSoulMedium : g_MoneySoulMedium;
+				EffectPool SoulSmall = bMP ? g_MPSoulSmall : g_MoneySoulSmall;
+				EffectPool Collision = bMP ? g_MPCollision : g_MoneyCollision;
 				//將突破堵起來
 				iNowNum += iNowNum % 2;
 
@@ -279,85 +285,30 @@ public class SoulSystem
 				for (int i = 0; i < iSmallNum; i++)
 				{
 					//從回收的物件淡是取得
-					g_MPSoulSmall.NewUse(Pos, new Quaternion());
+					SoulSmall.NewUse(Pos, new Quaternion());
 
 					//取得物件，將效果池加入
-					g_MPSoulSmall.GetGO().GetComponent<Soul>().InitData(g_SM, g_WGM, g_MPCollision, 2f);
+					SoulSmall.GetGO().GetComponent<Soul>().InitData(g_SM, g_WGM, Collision, 2f);
 				}
 
 				//做出中螢火蟲靈魂
 				for (int i = 0; i < iMediumNum; i++)
 				{
 					//從回收的物件淡是取得
-					g_MPSoulMedium.NewUse(Pos, new Quaternion());
+					SoulMedium.NewUse(Pos, new Quaternion());
 
 					//取得物件，將效果池加入
-					g_MPSoulMedium.GetGO().GetComponent<Soul>().InitData(g_SM, g_WGM, g_MPCollision, 2f);
+					SoulMedium.GetGO().GetComponent<Soul>().InitData(g_SM, g_WGM, Collision, 2f);
 				}
 
 				//做出大螢火蟲靈魂
 				for (int i = 0; i < iBigNum; i++)
 				{
 					//從回收的物件淡是取得
-					g_MPSoulBig.NewUse(Pos, new Quaternion());
+					SoulBig.NewUse(Pos, new Quaternion());
 
 					//取得物件，將效果池加入
-					g_MPSoulBig.GetGO().GetComponent<Soul>().InitData(g_SM, g_WGM, g_MPCollision, 2f);
-				}
-
-				break;
-			}
-
-			//如果是金錢
-			case SoulType.Money:
-			{
-				//將突破堵起來
-				iNowNum += iNowNum % 2;
-
-				//多餘數量
-				int iBigNum;
-				int iMediumNum;
-				int iSmallNum;
-
-				//計算大金錢放幾體
-				iBigNum = iNowNum / 32;
-				iNowNum -= iBigNum * 32;
-
-				//計算中金錢放幾體
-				iMediumNum = iNowNum / 8;
-				iNowNum -= iMediumNum * 8;
-
-				//計算小金錢放幾體
-				iSmallNum = iNowNum / 2;
-
-				//做出小金錢靈魂
-				for (int i = 0; i < iSmallNum; i++)
-				{
-					//從回收的物件淡是取得
-					g_MoneySoulSmall.NewUse(Pos, new Quaternion());
-
-					//取得物件，將效果池加入
-					g_MoneySoulSmall.GetGO().GetComponent<Soul>().InitData(g_SM, g_WGM, g_MoneyCollision, 2f);
-				}
-
-				//做出中金錢靈魂
-				for (int i = 0; i < iMediumNum; i++)
-				{
-					//從回收的物件淡是取得
-					g_MoneySoulMedium.NewUse(Pos, new Quaternion());
-
-					//取得物件，將效果池加入
-					g_MoneySoulMedium.GetGO().GetComponent<Soul>().InitData(g_SM, g_WGM, g_MoneyCollision, 2f);
-				}
-
-				//做出大金錢靈魂
-				for (int i = 0; i < iBigNum; i++)
-				{
-					//從回收的物件淡是取得
-					g_MoneySoulBig.NewUse(Pos, new Quaternion());
-
-					//取得物件，將效果池加入
-					g_MoneySoulBig.GetGO().GetComponent<Soul>().InitData(g_SM, g_WGM, g_MoneyCollision, 2f);
+					SoulBig.GetGO().GetComponent<Soul>().InitData(g_SM, g_WGM, Collision, 2f);
 				}
 
 				break;
