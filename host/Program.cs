@@ -74,6 +74,8 @@ public static class Host
 			"X-WeaponTrail", "X-WeaponTrail02", "X-WeaponTrail03", "X-WeaponTrail04",   // PlayerEffectPlay.Start
 			"WizardGirl_Weapon",      // PlayerMaterial.Start
 			"FirePoint",              // PlayerEffectPlay.Start; its Update follows it every frame
+			"ItemEffectPoint",        // PlayerEffectPlay.Start; PlayItemSuccess plays there when an item is used
+			"Bip001 R Hand",          // PlayerItem.Start: the hand items; DiscardItemSuccess and BeHit drop items there
 			"IK", "HeadDirect");      // IKController.Start; its Update uses both every frame
 		PlayerLoop.SetPlaceholderChildren("PlayerInformation_Buttom/Money", 5);   // UIController.InitData: "five digit images", Money() sets g_Money[0..4]
 		PlayerLoop.RegisterScene("Title", () => Root<TitleManager>("TitleManager"));

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Sprite and AudioClip assets, written from the game's callers.
-// They carry only their name: there is no texture or sound data.
+// They carry only their name (and a clip its length): there is no texture or sound data.
 namespace UnityEngine
 {
 	public class Sprite : Object
@@ -8,5 +8,7 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
+		// Seconds; a blank clip lasts 0 s unless a test gives it a length.
+		public float length { get; set; }
 	}
 }

@@ -126,13 +126,15 @@ namespace UnityEngine
 	{
 	}
 
-	// An upright capsule that Move walks through the world: it moves the transform and blocks on
-	// nothing.
+	// An upright capsule that Move walks through the world: it moves the transform, and a move
+	// down stops on the top of a solid collider under it (of another object; a top up to the step
+	// offset above its bottom counts as under it). It blocks on nothing else.
 	public class CharacterController : Collider
 	{
 		private Vector3 m_Center;
 		private float m_fRadius = 0.5f;
 		private float m_fHeight = 2f;
+		private const float c_fStepOffset = 0.3f;   // Unity's default
 
 		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
 		public float radius { get { return m_fRadius; } set { m_fRadius = value; } }
@@ -140,6 +142,17 @@ namespace UnityEngine
 
 		public void Move(Vector3 motion)
 		{
+			if (motion.y < 0f)
+			{
+				Bounds b = bounds;
+				foreach (Collider c in Object.FindLive<Collider>())
+				{
+					if (!c.enabled || c.isTrigger || c.transform.root == transform.root) continue;
+					Bounds o = c.bounds;
+					if (o.max.x <= b.min.x || o.min.x >= b.max.x || o.max.z <= b.min.z || o.min.z >= b.max.z) continue;
+					if (o.max.y <= b.min.y + c_fStepOffset && b.min.y + motion.y < o.max.y) motion.y = o.max.y - b.min.y;
+				}
+			}
 			transform.position = transform.position + motion;
 		}
 

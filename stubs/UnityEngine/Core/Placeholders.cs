@@ -10,7 +10,8 @@
 //  - a null serialized array or List of Unity objects becomes empty, or for an array field named
 //    as PlayerLoop.SetPlaceholderArray(key, n) says, n blank elements (named key0, key1 ...);
 //  - a serialized field that PlayerLoop.SetPlaceholderField(suffix, field, value) names, on a
-//    placeholder whose path ends so, is set to that value (an inspector setting the code reads).
+//    placeholder whose path ends so, is set to that value (an inspector setting the code reads);
+//    set to null, it stays empty (a reference the prefab leaves unset).
 // Serialized: public instance fields, or [SerializeField] ones, not [NonSerialized], declared by the
 // game's classes (the engine stand-in's own components are not filled).
 // Tags: PlayerLoop.SetPlaceholderTag(key, tag) tags a placeholder made for a field named key, or for
@@ -127,9 +128,10 @@ namespace UnityEngine
 			string path = s_Fields.Count > 0 ? PathOf(c.m_GameObject.m_Transform) : null;
 			foreach (FieldInfo f in SerializedFields(c.GetType()))
 			{
+				bool bSet = false;
 				foreach (KeyValuePair<string, KeyValuePair<string, object>> kv in s_Fields)
-					if (kv.Value.Key == f.Name && EndsWith(path, kv.Key)) f.SetValue(c, kv.Value.Value);
-				if (f.GetValue(c) != null) continue;
+					if (kv.Value.Key == f.Name && EndsWith(path, kv.Key)) { f.SetValue(c, kv.Value.Value); bSet = true; }
+				if (bSet || f.GetValue(c) != null) continue;
 				object value = Blank(c, f.FieldType, f.Name);
 				if (value != null) f.SetValue(c, value);
 			}

@@ -1,0 +1,168 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The player's state machine (PlayerController) driven through WizardGirlManage in a loaded level.
+public class PlayerTests : TestGame
+{
+	PlayerController Con { get { return Player.GetPlayerController(); } }
+	CharacterBaseData Data { get { return Player.GetCharacterBaseData(); } }
+
+	// The HUD's text under the main UI's Canvas (UIController.InitData).
+	string Hud(string path)
+	{
+		return SM.GetUIController().transform.Find(path).GetComponent<Text>().text;
+	}
+
+	// A floor, as the level holds, with its top at her feet. The stand-in's CharacterController does
+	// not stand on it there (its capsule reaches below her feet), so she sinks through it after a few
+	// grounded frames: it is put under her again right before a step that needs the ground.
+	GameObject floor;
+	void StandOnFloor()
+	{
+		if (floor == null)
+		{
+			floor = new GameObject();
+			floor.layer = LayerMask.NameToLayer("Floor");
+			floor.AddComponent<BoxCollider>().size = new Vector3(100f, 1f, 100f);
+		}
+		floor.transform.position = Player.transform.position + new Vector3(0f, -0.5f, 0f);
+		Frames(1);
+		Assert.False(Con.GetMove().GetIsSky());
+	}
+
+	// An attack as an enemy's collision hands it over (BoxRangeCollision: SetHit, SetHitDirection).
+	AttackData Attack(float fStrength)
+	{
+		GameObject go = new GameObject();
+		go.transform.position = Player.transform.position + Vector3.forward;
+		AttackData a = go.AddComponent<AttackData>();
+		a.g_fStrength = fStrength;
+		a.SetHit(Player.GetComponent<CharacterController>(), Player.transform.position);
+		a.SetHitDirection(Vector3.forward);
+		return a;
+	}
+
+	// Held input moves her in Normal, the aim key holds Aim, the dodge key dodges and she returns to Normal.
+	[Fact]
+	public void InputDrivesMoveAimAndDodge()
+	{
+		Load("Act01_02");
+		Config.iKM_MoveFront = (int)KeyCode.W;
+		Config.iKM_Aim = (int)KeyCode.Mouse1;
+		Config.iKM_Dodge = (int)KeyCode.LeftControl;
+
+		Vector3 start = Player.transform.position;
+		PlayerLoop.PressKey(KeyCode.W);
+		Frames(30);
+		Assert.Equal(PlayerController.Status.Normal, Con.GetStatus());
+		Assert.True(Player.transform.position.z - start.z > 0.5f);
+		Assert.True(Con.GetMoveSpeed() > 0.01f);
+		PlayerLoop.ReleaseKey(KeyCode.W);
+
+		StandOnFloor();
+		PlayerLoop.PressKey(KeyCode.Mouse1);
+		Frames(1);
+		Assert.Equal(PlayerController.Status.Aim, Con.GetStatus());
+		PlayerLoop.ReleaseKey(KeyCode.Mouse1);
+		Frames(1);
+		Assert.Equal(PlayerController.Status.Normal, Con.GetStatus());
+
+		StandOnFloor();
+		float fSP = Data.GetSP();
+		Hold(KeyCode.LeftControl, 1);
+		Assert.Equal(PlayerController.Status.Dodge, Con.GetStatus());
+		Assert.True(Data.GetSP() < fSP);
+		Frames(30);
+		Assert.Equal(PlayerController.Status.Normal, Con.GetStatus());
+		Assert.Empty(PlayerLoop.exceptions);
+	}
+
+	// A hit takes HP off (HUD too); inside the dodge window opened by the SetDodgeTime event it does nothing and returns false.
+	[Fact]
+	public void HitHurtsUnlessInsideDodgeWindow()
+	{
+		Load("Act01_02");
+		float fHP = Data.GetHP();
+		Assert.True(Player.Hit(Attack(10f)));
+		Frames(1);
+		Assert.Equal(fHP - 10f, Data.GetHP());
+		Assert.Equal((fHP - 10f).ToString(), Hud("PlayerInformation_Up/Value/THPValue"));
+
+		Player.SetDodgeTime();                 // the dodge clip's event
+		float fDodge = Con.GetDodgeTime();
+		Assert.True(fDodge > 0f);
+		Assert.False(Player.Hit(Attack(10f)));
+		Assert.Equal(fHP - 10f, Data.GetHP());
+		Assert.Equal(fDodge, Con.GetDodgeTime());
+		Assert.Empty(PlayerLoop.exceptions);
+	}
+
+	// A hit that takes the last HP kills her and opens the dead menu (SceneManager.DeadReLoad).
+	[Fact]
+	public void LethalHitKillsAndOpensDeadMenu()
+	{
+		Load("Act01_02");
+		GameObject deadMenu = SM.GetSystemUI().transform.Find("DeadMenu").gameObject;
+		Assert.False(deadMenu.activeSelf);
+
+		Player.Hit(Attack(Data.GetHP()));
+		Frames(1);
+		Assert.Equal(0f, Data.GetHP());
+		Assert.True(Con.GetIsDead());
+		Assert.True(Player.GetIsDead());
+		Assert.Equal(PlayerController.Status.Dead, Con.GetStatus());
+		Assert.True(deadMenu.activeSelf);
+		Assert.Empty(PlayerLoop.exceptions);
+	}
+
+	// The check key next to an item plays the pick-up; its AniPickUp event puts the item in the bag.
+	[Fact]
+	public void CheckKeyPicksUpItemIntoBag()
+	{
+		Load("Act01_02");
+		Config.iKM_Check = (int)KeyCode.F;
+		StandOnFloor();
+
+		// An item as the level holds it: PassiveEvent layer, collider, tag, event type, its type.
+		GameObject go = new GameObject();
+		go.tag = "PassiveEvent";
+		go.layer = LayerMask.NameToLayer("PassiveEvent");
+		go.transform.position = Player.transform.position + new Vector3(0.3f, 0f, 0f);
+		go.AddComponent<SphereCollider>().isTrigger = true;
+		Item item = go.AddComponent<Item>();
+		item.EventType = PassiveEvent.PassiveEventType.Item;
+		item.SetItemType(ItemManager.ItemType.HPCure);
+		item.InitData(SM);
+
+		Hold(KeyCode.F, 1);
+		Assert.Equal(PlayerController.Status.PickUp, Con.GetStatus());
+		Player.AniPickUp();                    // the pick-up clip's event
+		Assert.Equal(ItemManager.ItemType.HPCure, Player.GetPlayerItem().GetHoldItem()[0]);
+		Assert.False(go.activeSelf);
+		Frames(40);
+		Assert.Equal(PlayerController.Status.Normal, Con.GetStatus());
+		Assert.Empty(PlayerLoop.exceptions);
+	}
+
+	// MP comes back each frame at g_fMPRecovery % a second (easy mode's 30), scaled by SetMPRecoveryExternal.
+	[Fact]
+	public void MPRegeneratesAndExternalScaleApplies()
+	{
+		Load("Act01_02");
+		Data.g_fMPRecovery = 30f;
+		Data.MPLoss(80f);
+		float fMP = Data.GetMP();
+
+		Frames(60);                            // one second: 30% of 100
+		float fGain = Data.GetMP() - fMP;
+		Assert.InRange(fGain, 28f, 32f);
+		Assert.Equal(Mathf.Ceil(Data.GetMP()).ToString(), Hud("PlayerInformation_Up/Value/TMPValue"));
+
+		Player.SetMPRecoveryExternal(2f);      // inside a mana zone (RadiusPlayerCheck)
+		fMP = Data.GetMP();
+		Frames(30);
+		Assert.InRange(Data.GetMP() - fMP, fGain * 0.95f, fGain * 1.05f);
+		Assert.Empty(PlayerLoop.exceptions);
+	}
+}
