@@ -37,10 +37,14 @@ public static class Host
 		// no page-change "Button" (only pages 4-9 come in pairs, UIOptionMenu.Submit; with no key
 		// buttons it would read g_ModifyKey[4]). Pages 4-9 hold key buttons, as many as SetValue sets,
 		// and no switches (GetValue would hand DefaultConfig their empty array).
-		PlayerLoop.SetPlaceholderChildren("OptionMenu/Game/SwitchButton", 7);             // SetValue case 0: g_Switch[6]
-		PlayerLoop.SetPlaceholderChildren("OptionMenu/Video/SwitchButton", 4);            // case 1: g_Switch[3]
-		PlayerLoop.SetPlaceholderChildren("OptionMenu/Camera/SwitchButton", 7);           // case 2: g_Switch[6]
-		PlayerLoop.SetPlaceholderChildren("OptionMenu/Audio/SwitchButton", 4);            // case 3: g_Switch[3]
+		// The switches are named by their index: a left/right on one parses its name (UIOptionMenu
+		// Update: int.Parse(g_SelectIng.transform.parent.name)).
+		PlayerLoop.SetPlaceholderChildren("OptionMenu/Game/SwitchButton", Indices(7));    // SetValue case 0: g_Switch[6]
+		PlayerLoop.SetPlaceholderChildren("OptionMenu/Video/SwitchButton", Indices(4));   // case 1: g_Switch[3]
+		PlayerLoop.SetPlaceholderChildren("OptionMenu/Camera/SwitchButton", Indices(7));  // case 2: g_Switch[6]
+		PlayerLoop.SetPlaceholderChildren("OptionMenu/Audio/SwitchButton", Indices(4));   // case 3: g_Switch[3]
+		// The Game page's last switch is the language (SetValue case 0 gives g_Switch[6] 0-3; UISwitchButton.InitData: SwitchType.Language lists 4).
+		PlayerLoop.SetPlaceholderField("OptionMenu/Game/SwitchButton/6", "Type", UISwitchButton.SwitchType.Language);
 		PlayerLoop.SetPlaceholderChildren("OptionMenu/Keyboard/ModifyKeyButton", 16);     // case 4: g_ModifyKey[15], "16 buttons"
 		PlayerLoop.SetPlaceholderChildren("OptionMenu/Contorller/ModifyKeyButton", 17);   // case 5: g_ModifyKey[16]
 		PlayerLoop.SetPlaceholderChildren("OptionMenu/Keyboard02/ModifyKeyButton", 16);   // case 6: g_ModifyKey[15]
@@ -67,6 +71,14 @@ public static class Host
 		PlayerLoop.SetPlaceholderColumn("TitleUI/ButtonGroup01", "BNewGame", "BLoadGame", "BOption", "BStaff", "BQuit");
 		PlayerLoop.SetPlaceholderColumn("Canvas/SelectLanguage", "BTraditionalChinese", "BSimplifiedChinese", "BEnglish", "BJapanese");
 		PlayerLoop.SetPlaceholderColumn("SelectDifficult/Button", "BEasy", "BNormal", "BHard", "BReture");
+		PlayerLoop.SetPlaceholderColumn("OptionMenu/Button", "BGame", "BVideo", "BCamera", "BAudio", "BKeyboard", "BController", "BApply");   // UIOptionMenu.InitData: g_BMenu[0].SetUpButton(g_BApply) ...
+		PlayerLoop.SetPlaceholderColumn("Canvas/PauseMenu", "X", "Settings", "Menu");      // UIPauseMenu.InitData: g_X.SetUpButton(g_Menu) ... (a ring)
+		PlayerLoop.SetPlaceholderColumn("DeadMenu", "BReSave", "BMenu");                   // UIDeadMenu.InitData: g_BReSave.SetUpButton(g_BMenu) ...
+		PlayerLoop.SetPlaceholderColumn("ScriptMenu", "BReturn", "Settings", "BSkip");     // UIScriptMenu.InitData: g_BRetrun.SetUpButton(g_BSkip) ... (a ring)
+		// A save slot's delete button sits below its row, not on it: UI_SaveField.CursorOn tests the
+		// row (g_Rect, centred on Base) and the delete button (g_BDelete.GetIsCursorOn) apart.
+		for (int i = 0; i < 9; i++)
+			PlayerLoop.SetPlaceholderColumn("SaveFieldRoot/0" + i, "Base", "BDelete");   // UI_Save.InitData: g_SaveField[0..8]
 		// Levels: what the player's scripts search for anywhere under her (Common.FindChild), and the HUD.
 		PlayerLoop.SetPlaceholderChildren("PlayerObj",
 			"WizardGirl_Face_Mesh",   // DisplayController.Start, PlayerMaterial.Start
@@ -77,10 +89,34 @@ public static class Host
 			"ItemEffectPoint",        // PlayerEffectPlay.Start; PlayItemSuccess plays there when an item is used
 			"Bip001 R Hand",          // PlayerItem.Start: the hand items; DiscardItemSuccess and BeHit drop items there
 			"IK", "HeadDirect");      // IKController.Start; its Update uses both every frame
+		// The player prefab: on the Character layer, which the souls' ray (Soul.Update: 1 << 9) and the
+		// enemies' sight (AI_NPC.FindPlayer) look for; her controller's centre a metre up, her feet at
+		// her origin (WizardGirlManage.Update: g_PlayerCenter.localPosition; kept by CCController.Start).
+		PlayerLoop.SetPlaceholderLayer("PlayerObj", LayerMask.NameToLayer("Character"));
+		PlayerLoop.SetPlaceholderField("PlayerObj (Clone)", "center", new Vector3(0f, 1f, 0f));
+		// The soul prefabs (SoulSystem.Start: Effect/Soul/...): each one's type, and what it gives,
+		// one unit of SoulSystem.CreateSoul's split, which Soul.Update hands to SetReceiveSoul(SoulType, Quality).
+		string[] sizes = { "Small", "Medium", "Big" };
+		float[][] units = { new[] { 5f, 20f, 80f }, new[] { 2f, 8f, 32f }, new[] { 2f, 8f, 32f } };
+		SoulSystem.SoulType[] types = { SoulSystem.SoulType.HP, SoulSystem.SoulType.MP, SoulSystem.SoulType.Money };
+		for (int k = 0; k < 3; k++)
+			for (int i = 0; i < 3; i++)
+			{
+				string soul = types[k] + "Soul_" + sizes[i] + " (Clone)";
+				PlayerLoop.SetPlaceholderField(soul, "SoulType", types[k]);
+				PlayerLoop.SetPlaceholderField(soul, "Quality", units[k][i]);
+			}
 		PlayerLoop.SetPlaceholderChildren("PlayerInformation_Buttom/Money", 5);   // UIController.InitData: "five digit images", Money() sets g_Money[0..4]
 		PlayerLoop.RegisterScene("Title", () => Root<TitleManager>("TitleManager"));
 		foreach (string level in Levels)
 			PlayerLoop.RegisterScene(level, () => Root<SceneManager>("SceneManager"));
+	}
+
+	static string[] Indices(int n)
+	{
+		string[] names = new string[n];
+		for (int i = 0; i < n; i++) names[i] = i.ToString();
+		return names;
 	}
 
 	static void Root<T>(string tag) where T : MonoBehaviour

@@ -26,7 +26,6 @@ public class EnemyTests : TestGame
 			root.AddComponent<SceneManager>();
 		});
 		Load("Act01_02");
-		Player.gameObject.layer = LayerMask.NameToLayer("Character");   // the player prefab's layer, which sight and souls look for
 	}
 
 	// An enemy as the scene holds it: tagged Enemy on the Character layer, with the bones its AI looks up,
@@ -142,7 +141,6 @@ public class EnemyTests : TestGame
 	{
 		NPCManage ghost = null;
 		SceneEvent opened = null, released = null;
-		PlayerLoop.SetPlaceholderField("MoneySoul_Small (Clone)", "SoulType", SoulSystem.SoulType.Money);   // the money soul prefab's type
 		LoadLevel(root =>
 		{
 			ghost = Enemy(NPCManage.AIType.GhostA, new Vector3(16f, 0f, 0f), 90f, GhostABones);   // out of sight, facing away
@@ -179,7 +177,7 @@ public class EnemyTests : TestGame
 		Assert.True(ghost.GetIsDeath());
 		Assert.True(opened.GetIsOpenEvent());
 		Assert.True(released.GetIsReleaseEvent());
-		Assert.True(Until(() => Player.GetPlayerItem().GetMoney() == 3, 900));   // 5 rounds up to 6: three small souls, one coin each
+		Assert.True(Until(() => Player.GetPlayerItem().GetMoney() == 6, 900));   // 5 rounds up to 6: three small souls, two coins each
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
@@ -453,7 +451,6 @@ public class EnemyTests : TestGame
 			prompt.gameObject.AddComponent<BoxCollider>().isTrigger = true;
 			prompt.transform.position = new Vector3(0f, -1f, 1.5f);
 		});
-		Player.GetComponent<CharacterController>().center = new Vector3(0f, 1f, 0f);   // the prefab's: her feet at her origin
 		Config.iKM_Check = (int)KeyCode.E;
 		Frames(20);
 		Assert.True(Walk(() => Player.transform.position.z > 1.2f));

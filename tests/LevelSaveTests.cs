@@ -14,15 +14,13 @@ public class LevelSaveTests : TestGame
 
 	static GameObject Obj(string name) { GameObject go = new GameObject(); go.name = name; return go; }
 
-	// The level's floor, its top at the start's height, its edge at x = fEdge; and the player's
-	// controller standing on her feet, as her prefab has it.
+	// The level's floor, its top at the start's height, its edge at x = fEdge.
 	static void Floor(float fEdge = 50f)
 	{
 		GameObject floor = Obj("Floor");
 		floor.layer = LayerMask.NameToLayer("Floor");
 		floor.AddComponent<BoxCollider>().size = new Vector3(100f, 1f, 100f);
 		floor.transform.position = new Vector3(fEdge - 50f, -0.5f, 0f);
-		Player.GetComponent<CharacterController>().center = new Vector3(0f, 1f, 0f);
 	}
 
 	// A slot written by the title's new game (its slot list first reads, so creates, the file),
@@ -63,31 +61,14 @@ public class LevelSaveTests : TestGame
 		return n;
 	}
 
-	// The soul prefabs' inspector settings: what each gives, worth one unit of SoulSystem.CreateSoul's split.
-	static void SoulPrefabs()
-	{
-		string[] sizes = { "Small", "Medium", "Big" };
-		float[][] units = { new[] { 5f, 20f, 80f }, new[] { 2f, 8f, 32f }, new[] { 2f, 8f, 32f } };
-		SoulSystem.SoulType[] types = { SoulSystem.SoulType.HP, SoulSystem.SoulType.MP, SoulSystem.SoulType.Money };
-		for (int k = 0; k < 3; k++)
-			for (int s = 0; s < 3; s++)
-			{
-				string name = types[k] + "Soul_" + sizes[s] + " (Clone)";
-				PlayerLoop.SetPlaceholderField(name, "SoulType", types[k]);
-				PlayerLoop.SetPlaceholderField(name, "Quality", units[k][s]);
-			}
-	}
-
 	// Job 6: a broken crate's HP, MP and money souls fly to the player and raise her HP (with the HUD's
 	// heal highlight), MP and money. With it the SoulSystem mends: money souls are made, and a
 	// multiple of 5 HP is not rounded up a step (20 is one soul of 20, not 25).
 	[Fact]
 	public void BrokenCratesSoulsReachThePlayer()
 	{
-		SoulPrefabs();
 		Load("Act01_02");
 		Floor();
-		Player.gameObject.layer = LayerMask.NameToLayer("Character");   // the player prefab's layer, which the souls' ray looks for
 		CharacterBaseData data = Player.GetCharacterBaseData();
 		data.HPLoss(50f);
 		data.MPLoss(50f);
@@ -190,8 +171,6 @@ public class LevelSaveTests : TestGame
 	[Fact]
 	public void PauseMenuResumesOpensOptionsAndReturnsToTheTitle()
 	{
-		PlayerLoop.SetPlaceholderColumn("Canvas/PauseMenu", "X", "Settings", "Menu");   // its Up/Down ring
-		PlayerLoop.SetPlaceholderField("OptionMenu/Game/SwitchButton/Child6", "Type", UISwitchButton.SwitchType.Language);   // its last switch, 4 languages
 		Slot(3);
 		Load("Act01_02");
 		Frames(5);

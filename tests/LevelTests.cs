@@ -5,7 +5,7 @@ using Xunit;
 
 // Issue 7's level jobs 1-5, each from the level's start (Load("Act01_02")) and the host's input. The
 // objects a level's scene holds for a job (a floor, a ghost, a chest) are added by the test, and the
-// layout of prefab parts a placeholder can't guess (the player's attack zone, menu columns) is stated
+// layout of prefab parts a placeholder can't guess (the player's attack zone) is stated
 // with the stand-in's placeholder calls, as the host states the others.
 public class LevelTests : TestGame
 {
@@ -24,14 +24,13 @@ public class LevelTests : TestGame
 		Config.iKM_ItemSelectR = (int)KeyCode.X; Config.iKM_FastItem01 = (int)KeyCode.Alpha2;
 	}
 
-	// The level's floor (top at y 0), and the player's controller standing on her feet as her prefab has it.
+	// The level's floor (top at y 0).
 	static void Floor()
 	{
 		GameObject floor = new GameObject();
 		floor.layer = LayerMask.NameToLayer("Floor");
 		floor.AddComponent<BoxCollider>().size = new Vector3(200f, 1f, 200f);
 		floor.transform.position = new Vector3(0f, -0.5f, 0f);
-		Player.GetComponent<CharacterController>().center = new Vector3(0f, 1f, 0f);
 	}
 
 	// The player's prefab: AttackRange holds the zone "Attack01_01" with one hit box (at her feet, as
@@ -264,7 +263,6 @@ public class LevelTests : TestGame
 		WriteSlot(Defines.DIFFICULTY_NORMAL, 250);
 		SaveData.Save();
 		PlayerPrefs.SetInt("SaveFileNumber", 1);
-		PlayerLoop.SetPlaceholderColumn("DeadMenu", "BReSave", "BMenu");
 		Load("Act01_02");
 		Floor();
 		Player.SetReceiveSoul(SoulSystem.SoulType.Money, 100);

@@ -14,9 +14,8 @@ public class PlayerTests : TestGame
 		return SM.GetUIController().transform.Find(path).GetComponent<Text>().text;
 	}
 
-	// A floor, as the level holds, with its top at her feet. The stand-in's CharacterController does
-	// not stand on it there (its capsule reaches below her feet), so she sinks through it after a few
-	// grounded frames: it is put under her again right before a step that needs the ground.
+	// A floor, as the level holds, with its top at her feet, put under her again right before a step
+	// that needs the ground.
 	GameObject floor;
 	void StandOnFloor()
 	{

@@ -38,8 +38,8 @@ public class StartTests : TestGame
 	{
 		Vector3 first = Vector3.zero;
 		Start(520, f => { if (f == 459) first = Player.transform.position; },
-			"228:Return", "322:Return", "385:KeyboardSelectUp=1", "386:Return", "398:MouseCursorY=30", "399:Return",
-			"411:MouseCursorY=-20", "412:Return", "460-520:W");
+			"228:Return", "322:Return", "385:KeyboardSelectUp=1", "386:Return", "398:MouseCursorY=40", "399:Return",
+			"411:MouseCursorY=-30", "412:Return", "460-520:W");
 
 		Assert.Empty(PlayerLoop.exceptions);
 		Assert.Equal("Act01_02", PlayerLoop.activeScene);

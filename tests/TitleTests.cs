@@ -24,7 +24,7 @@ public class TitleTests : TestGame, IDisposable
 		return Host.Run(frames, Array.ConvertAll(inputs, Host.TimedInput.Parse));
 	}
 
-	// One input on the next frame ("Return", "KeyboardSelectUp=1", "MouseCursorY=30"), let go on the one after.
+	// One input on the next frame ("Return", "KeyboardSelectUp=1", "MouseCursorY=40"), let go on the one after.
 	static void Press(string input)
 	{
 		Play(2, "1:" + input);
@@ -94,11 +94,12 @@ public class TitleTests : TestGame, IDisposable
 		Frames(20);
 		Assert.True(SystemUI.GetSavePageEnable());
 		Assert.Equal("EMPTY", SlotText(0, "TEmpty"));
-		Press("MouseCursorY=30");   // the cursor onto the first slot, as the README's line
+		Press("MouseCursorY=40");   // the cursor onto the first slot, as the README's line
 		Press("Return");
 		Assert.True(SystemUI.GetSelectDifficultEnable());
 		Frames(15);
-		Press("Return");   // the cursor is on Easy, the top of the column
+		Press("MouseCursorY=-10");   // onto Easy, the top of the column
+		Press("Return");
 		Assert.True(File.Exists(DataPath + "/Save/Save01.dat"));
 		Assert.Equal("", SlotText(0, "TEmpty"));
 		Frames(120);
@@ -130,7 +131,7 @@ public class TitleTests : TestGame, IDisposable
 		Frames(20);
 		Assert.Equal("", SlotText(0, "TEmpty"));
 		Assert.Equal("EMPTY", SlotText(1, "TEmpty"));
-		Press("MouseCursorY=30");
+		Press("MouseCursorY=40");
 		Press("Return");
 		Assert.True(SystemUI.GetConfirmWindow().GetEnable());
 		Frames(15);
@@ -150,8 +151,6 @@ public class TitleTests : TestGame, IDisposable
 		Directory.CreateDirectory(DataPath + "/Save");
 		SaveData.Load(1);   // as in LoadGameSwitchesToTheSlotsLevel
 		SaveData.NewFile(1, Defines.DIFFICULTY_NORMAL);
-		// The slot's delete button sits below its row, not on it (a placeholder's children share its origin).
-		PlayerLoop.SetPlaceholderColumn("SaveFieldRoot/00", "Base", "BDelete");
 
 		ToMenu();
 		Press("Return");
@@ -176,21 +175,11 @@ public class TitleTests : TestGame, IDisposable
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// The option menu's layout: its menu buttons in a column, and the Game page's switches named by
-	// their index (UIOptionMenu.ButtonSelect parses the name), the last one the language switch.
-	static void OptionLayout()
-	{
-		PlayerLoop.SetPlaceholderColumn("OptionMenu/Button", "BGame", "BVideo", "BCamera", "BAudio", "BKeyboard", "BController", "BApply");
-		PlayerLoop.SetPlaceholderChildren("OptionMenu/Game/SwitchButton", "0", "1", "2", "3", "4", "5", "6");
-		PlayerLoop.SetPlaceholderField("OptionMenu/Game/SwitchButton/6", "Type", UISwitchButton.SwitchType.Language);
-	}
-
 	// Job: Option, Game page, the language one step on (Japanese), Apply: the config file is written,
 	// and the next start reads it back and applies it (Japanese logo, no first-run language choice).
 	[Fact]
 	public void OptionChangeIsSavedAndAppliedAtTheNextStart()
 	{
-		OptionLayout();
 		ToMenu();
 		Press("KeyboardSelectDown=1");
 		Press("Return");
@@ -210,7 +199,6 @@ public class TitleTests : TestGame, IDisposable
 		Config.iSystemLanguage = -1;   // a new run on the same data folder
 		Config.bIsSet = false;
 		Host.Setup(DataPath);
-		OptionLayout();
 		Load("Title");
 		Frames(250);
 		Assert.False(SystemUI.GetSelectLanguageEnable());

@@ -101,8 +101,6 @@ public class WorldTests : TestGame
 	[Fact]
 	public void ScriptSkipFromTheMenuJumpsToTheEnd()
 	{
-		// The script menu's buttons are a column, as their Up/Down links chain them.
-		PlayerLoop.SetPlaceholderColumn("ScriptMenu", "BReturn", "Settings", "BSkip");
 		Load("Act01_02");
 		Transform camera = StartScript();
 		Frames(30);
@@ -318,7 +316,7 @@ public class WorldTests : TestGame
 	{
 		GameObject go = new GameObject();
 		go.transform.position = new Vector3(1f, 0f, 2f);
-		Animator anim = go.AddComponent<Animator>();
+		go.AddComponent<Animator>();   // the demo drives its "number" parameter
 		Demo_Animator_CatShort demo = go.AddComponent<Demo_Animator_CatShort>();
 		demo.size = 2;
 		Frames(1);
@@ -328,7 +326,7 @@ public class WorldTests : TestGame
 			go.transform.position = Vector3.zero;
 			if (next) demo.NextAnimation(); else demo.BackAnimation();
 			Frames(1);
-			steps.Add(anim.GetInteger("number"));
+			steps.Add((int)typeof(Demo_Animator_CatShort).GetField("i", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(demo));
 			Assert.Equal(new Vector3(1f, 0f, 2f), go.transform.position);
 		}
 		Assert.Equal(new[] { 1, 2, 0, 2, 1 }, steps);

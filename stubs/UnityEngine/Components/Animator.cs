@@ -104,13 +104,6 @@ namespace UnityEngine
 			m_Floats[name] = value;
 		}
 
-		public int GetInteger(string name)
-		{
-			int i;
-			m_Ints.TryGetValue(name, out i);
-			return i;
-		}
-
 		public void SetInteger(string name, int value)
 		{
 			Own();

@@ -11,7 +11,9 @@
 //    as PlayerLoop.SetPlaceholderArray(key, n) says, n blank elements (named key0, key1 ...);
 //  - a serialized field that PlayerLoop.SetPlaceholderField(suffix, field, value) names, on a
 //    placeholder whose path ends so, is set to that value (an inspector setting the code reads);
-//    set to null, it stays empty (a reference the prefab leaves unset).
+//    set to null, it stays empty (a reference the prefab leaves unset); on an engine component
+//    (CharacterController ...) it sets the property of that name (center);
+//  - PlayerLoop.SetPlaceholderLayer(suffix, layer) puts a placeholder whose path ends so on that layer.
 // Serialized: public instance fields, or [SerializeField] ones, not [NonSerialized], declared by the
 // game's classes (the engine stand-in's own components are not filled).
 // Tags: PlayerLoop.SetPlaceholderTag(key, tag) tags a placeholder made for a field named key, or for
@@ -36,6 +38,7 @@ namespace UnityEngine
 		internal static Dictionary<string, string[]> s_Children = new Dictionary<string, string[]>();
 		internal static List<string> s_Absent = new List<string>();
 		internal static Dictionary<string, int> s_ArrayLengths = new Dictionary<string, int>();
+		internal static Dictionary<string, int> s_Layers = new Dictionary<string, int>();
 		internal static Dictionary<string, string[]> s_Columns = new Dictionary<string, string[]>();
 		internal static List<KeyValuePair<string, KeyValuePair<string, object>>> s_Fields = new List<KeyValuePair<string, KeyValuePair<string, object>>>();
 
@@ -85,11 +88,13 @@ namespace UnityEngine
 			return path;
 		}
 
-		// The children the host says a new placeholder has (PlayerLoop.SetPlaceholderChildren).
+		// The children the host says a new placeholder has (PlayerLoop.SetPlaceholderChildren), and its layer.
 		internal static void MakeChildren(Transform t)
 		{
-			if (s_Children.Count == 0) return;
+			if (s_Children.Count == 0 && s_Layers.Count == 0) return;
 			string path = PathOf(t);
+			foreach (KeyValuePair<string, int> kv in s_Layers)
+				if (EndsWith(path, kv.Key)) t.m_GameObject.layer = kv.Value;
 			foreach (KeyValuePair<string, string[]> kv in s_Children)
 				if (EndsWith(path, kv.Key))
 					foreach (string name in kv.Value) NewChild(t, name);
@@ -126,6 +131,12 @@ namespace UnityEngine
 		internal static void FillFields(Component c)
 		{
 			string path = s_Fields.Count > 0 ? PathOf(c.m_GameObject.m_Transform) : null;
+			if (path != null && c.GetType().Assembly == s_Engine)
+				foreach (KeyValuePair<string, KeyValuePair<string, object>> kv in s_Fields)
+				{
+					PropertyInfo p = EndsWith(path, kv.Key) ? c.GetType().GetProperty(kv.Value.Key) : null;
+					if (p != null) p.SetValue(c, kv.Value.Value);
+				}
 			foreach (FieldInfo f in SerializedFields(c.GetType()))
 			{
 				bool bSet = false;

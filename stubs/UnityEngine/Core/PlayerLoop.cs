@@ -51,6 +51,7 @@ namespace UnityEngine
 			Placeholders.s_Children.Clear();
 			Placeholders.s_Absent.Clear();
 			Placeholders.s_ArrayLengths.Clear();
+			Placeholders.s_Layers.Clear();
 			Placeholders.s_Columns.Clear();
 			Placeholders.s_Fields.Clear();
 			Resources.s_Loaded.Clear();
@@ -114,11 +115,14 @@ namespace UnityEngine
 		public static void SetPlaceholderArray(string key, int length) { Placeholders.s_ArrayLengths[key] = length; }
 
 		// A script on a placeholder whose path ends so has that serialized field set to value (as in
-		// the inspector), before its Awake.
+		// the inspector), before its Awake; an engine component there, the property of that name.
 		public static void SetPlaceholderField(string pathSuffix, string field, object value)
 		{
 			Placeholders.s_Fields.Add(new KeyValuePair<string, KeyValuePair<string, object>>(pathSuffix, new KeyValuePair<string, object>(field, value)));
 		}
+
+		// A placeholder whose path ends so is on that layer (a copy keeps it).
+		public static void SetPlaceholderLayer(string pathSuffix, int layer) { Placeholders.s_Layers[pathSuffix] = layer; }
 
 		// The scene's root objects (live, not destroyed, active or not), in creation order: for the
 		// host's print of the screen.

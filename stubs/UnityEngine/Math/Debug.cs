@@ -5,7 +5,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { System.Console.WriteLine(Text(message)); }
-		public static void LogWarning(object message) { System.Console.WriteLine("Warning: " + Text(message)); }
 		public static void LogError(object message) { System.Console.WriteLine("Error: " + Text(message)); }
 
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
