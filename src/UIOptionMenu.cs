@@ -1295,27 +1295,6 @@ public class UIOptionMenu : MonoBehaviour
                             }
                         }
 
-                        // The master volume also scales the voices, so they are refreshed the same
-                        // way as in AdjustAllGameSetting.
-                        SceneManager Sm = g_System.GetSceneManager();
-                        if (Sm != null)
-                        {
-                            Sm.ResetVoiceVoulme();
-                        }
-
-                        GameObject[] SoundObjs = GameObject.FindGameObjectsWithTag("Voice");
-                        for (int i = 0; i < SoundObjs.Length; ++i)
-                        {
-                            SoundEffect Se = SoundObjs[i].GetComponent<SoundEffect>();
-                            if (Se != null)
-                            {
-                                Se.ResetVolume();
-                            }
-                            else
-                            {
-                                Debug.Log("找不到語音 : " + SoundObjs[i].name);
-                            }
-                        }
                     }
                     if (iData[1] >= 0)
                     {
@@ -1346,9 +1325,10 @@ public class UIOptionMenu : MonoBehaviour
                         }
                     }
 
-                    if (iData[3] >= 0)
+                    // The master volume also scales the voices, so they are refreshed for either.
+                    if (iData[3] >= 0 || iData[0] >= 0)
                     {
-                        Config.iAudioVoice = iData[3];
+                        if (iData[3] >= 0) Config.iAudioVoice = iData[3];
 
                         SceneManager Sm = g_System.GetSceneManager();
                         if (Sm != null)
@@ -1357,7 +1337,7 @@ public class UIOptionMenu : MonoBehaviour
                         }
 
                         // Plays a sample voice so the new voice volume can be heard straight away.
-                        g_System.GetSystemSound().PlayVoiceTest();
+                        if (iData[3] >= 0) g_System.GetSystemSound().PlayVoiceTest();
 
                         // Voice objects use the SoundEffect component under the "Voice" tag.
                         GameObject[] SoundObjs = GameObject.FindGameObjectsWithTag("Voice");
