@@ -3,9 +3,6 @@ using Xunit;
 
 public class CameraTests : TestGame
 {
-	// The game's statics outlive a scene: the level's option menu fills Config afresh, as on a first run.
-	public CameraTests() { Config.bIsSet = false; }
-
 	// The rig's horizontal offset from the player when it sits behind her: the option's distance, pitched 15 degrees down.
 	static Vector3 BehindOffset(Transform player)
 	{

@@ -1,4 +1,6 @@
 using System;
+using System.Reflection;
+using RootMotion.FinalIK;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -505,6 +507,100 @@ public class EnemyTests : TestGame
 		Assert.True(wall.GetIsReleaseEvent());
 		Assert.Equal(AI_NPC.AIStatus.Death, ghost.GetAIStatus());
 		Assert.True(Until(() => next.gameObject.activeSelf, 900));
+		Assert.Empty(PlayerLoop.exceptions);
+	}
+
+	// Job 2, hazard and kills: the lightning trap she stands in charges and strikes her 4 s later (HP down), once, and released it strikes no more and goes;
+	// EnemyDeadEvent opens and releases its events only when the last of its ghosts is dead.
+	[Fact]
+	public void LightningTrapStrikesHerOnceAndEnemyDeadEventWaitsForItsLastGhost()
+	{
+		NPCManage a = null, b = null;
+		Trap_Lightning trap = null;
+		SceneEvent opened = null, released = null;
+		LoadLevel(root =>
+		{
+			a = Enemy(NPCManage.AIType.GhostA, new Vector3(16f, 0f, 0f), 90f, GhostABones);   // facing away from her
+			b = Enemy(NPCManage.AIType.GhostA, new Vector3(-16f, 0f, 0f), -90f, GhostABones);
+			EnemyDeadEvent dead = Event<EnemyDeadEvent>(root, "Other", "Dead");
+			dead.Enemy = new[] { a, b };
+			dead.DeathOpenEvent = new[] { opened = Event<SceneEvent>(root, "Other", "Opened") };
+			dead.DeathReleaseEvent = new[] { released = Event<SceneEvent>(root, "Other", "Released") };
+			GameObject go = PlayerLoop.CreatePlaceholder("Lightning");   // its effect prefabs left to the placeholder
+			go.transform.parent = Area01(root, "Other");
+			go.AddComponent<AttackData>().g_fStrength = 20f;
+			BoxCollider box = go.AddComponent<BoxCollider>();
+			box.isTrigger = true;
+			box.size = new Vector3(2f, 4f, 2f);
+			go.transform.position = new Vector3(0f, 0f, 1f);
+			trap = go.AddComponent<Trap_Lightning>();
+			trap.CheckPlayerEnter = true;
+		});
+		CharacterBaseData her = Player.GetCharacterBaseData();
+		float hp = her.GetHP();
+		Assert.True(trap.GetIsOpenEvent());
+		a.Hit(Blow(a, 300f));
+		Frames(210);
+		Assert.Equal(hp, her.GetHP());
+		Assert.True(Until(() => her.GetHP() < hp, 60));
+		Assert.Equal(hp - 20f, her.GetHP());
+		Assert.Equal(PlayerController.Status.Hit, Player.GetPlayerStatus());
+		trap.ReleaseEvent();   // as a script step or a broken switch releases it
+
+		Assert.True(Until(() => !a.gameObject.activeSelf, 600));
+		Assert.False(opened.GetIsOpenEvent());
+		Assert.False(released.GetIsReleaseEvent());
+		b.Hit(Blow(b, 300f));
+		Assert.True(Until(() => !b.gameObject.activeSelf, 600));
+		Assert.True(opened.GetIsOpenEvent());
+		Assert.True(released.GetIsReleaseEvent());
+		Assert.True(Until(() => !trap.gameObject.activeSelf, 600));
+		Assert.Equal(hp - 20f, her.GetHP());   // past 14 s, when an unreleased trap strikes again
+		Assert.Empty(PlayerLoop.exceptions);
+	}
+
+	// Job 2, script events: PlayerEvent turns her gaze (IK look-at) to its target and its cancel lets it go for good;
+	// CatEvent shows the cat's head alone and fades its magic in.
+	[Fact]
+	public void PlayerEventTurnsHerGazeAndCatEventShowsTheCatsHeadInMagic()
+	{
+		PlayerEvent look = null, cancel = null;
+		CatEvent cat = null;
+		LoadLevel(root =>
+		{
+			look = Event<PlayerEvent>(root, "Other", "Look");
+			look.Type = new[] { PlayerEvent.EventType.LookAtTarget };
+			look.LookAtTarget = Point(2f, 5f);
+			look.LookAtTarget.position += new Vector3(0f, 1.5f, 0f);
+			(cancel = Event<PlayerEvent>(root, "Other", "Cancel")).Type = new[] { PlayerEvent.EventType.CancelLookAtTarget };
+			GameObject go = new GameObject();   // the level's cat (tag NPC), its three meshes
+			go.tag = "NPC";
+			go.AddComponent<Animator>();
+			foreach (string mesh in new[] { "Cat_Body", "Cat_Head", "Cat_Claw" })
+				Child<SkinnedMeshRenderer>(go.transform, mesh);
+			cat = Event<CatEvent>(root, "Other", "Cat");
+			cat.Cat = go.AddComponent<NPC_Cat>();
+			cat.Type = new[] { CatEvent.EventType.DisplayHead, CatEvent.EventType.MagicOpen };
+		});
+		IKSolver gaze = Common.FindChild(Player.transform, "IK").GetComponent<LookAtIK>().solver;
+		Transform body = cat.Cat.transform;
+		Frames(30);
+		Assert.Equal(0f, gaze.IKPositionWeight);
+		Assert.True(body.Find("Cat_Body").GetComponent<SkinnedMeshRenderer>().enabled);
+
+		look.OpenEvent();   // as a script step opens its event (ScriptMode: g_Event[i].OpenEvent())
+		cat.OpenEvent();
+		Frames(150);
+		Assert.Equal(1f, gaze.IKPositionWeight);
+		Assert.True(body.Find("Cat_Head").GetComponent<SkinnedMeshRenderer>().enabled);
+		Assert.False(body.Find("Cat_Body").GetComponent<SkinnedMeshRenderer>().enabled);
+		Assert.False(body.Find("Cat_Claw").GetComponent<SkinnedMeshRenderer>().enabled);
+		Assert.Equal(1f, typeof(NPC_Cat).GetField("g_fMagicMode", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cat.Cat));
+
+		cancel.OpenEvent();
+		Player.SetLockTarget(null);   // her gaze taken off, as turning the lock off does (UIController.SetPerspectiveLock)
+		Frames(240);                  // past the 2 s after which a script target would take her gaze again
+		Assert.Equal(0f, gaze.IKPositionWeight);
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 

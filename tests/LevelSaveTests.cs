@@ -4,14 +4,6 @@ using Xunit;
 
 public class LevelSaveTests : TestGame
 {
-	public LevelSaveTests()
-	{
-		// The game's statics outlive a scene: each test starts as a fresh process would (key
-		// bindings from the option page's defaults).
-		Config.bIsSet = false;
-		GameInput.bInputKeyboard = true;
-	}
-
 	static GameObject Obj(string name) { GameObject go = new GameObject(); go.name = name; return go; }
 
 	// The level's floor, its top at the start's height, its edge at x = fEdge.

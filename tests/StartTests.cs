@@ -5,13 +5,6 @@ using Xunit;
 
 public class StartTests : TestGame
 {
-	public StartTests()
-	{
-		// The game's statics outlive a scene: each test starts as a fresh process would.
-		Config.bIsSet = false;
-		GameInput.bInputKeyboard = true;
-	}
-
 	// The host's start: the Title scene, then the README's timed input from frame 1.
 	static void Start(int frames, Action<int> afterFrame, params string[] input)
 	{

@@ -14,13 +14,23 @@ public abstract class TestGame : IDisposable
 	protected TestGame()
 	{
 		DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		FreshStatics();
 		Host.Setup(DataPath);
 	}
 
 	public void Dispose()
 	{
+		FreshStatics();
 		PlayerLoop.Reset();
 		try { Directory.Delete(DataPath, true); } catch (IOException) { }
+	}
+
+	// The game's statics outlive a scene: each test starts, and leaves them, as a fresh process has them.
+	static void FreshStatics()
+	{
+		Config.bIsSet = false;
+		Config.iGameControllerType = Config.iAudioAll = Config.iAudioVoice = 0;
+		GameInput.bInputKeyboard = true;
 	}
 
 	protected static void Frames(int n)

@@ -4,20 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class TitleTests : TestGame, IDisposable
+public class TitleTests : TestGame
 {
-	public TitleTests() { FreshStatics(); }
-
-	void IDisposable.Dispose() { FreshStatics(); Dispose(); }
-
-	// The game's statics outlive a scene: each test starts, and leaves them, as a fresh process has them.
-	static void FreshStatics()
-	{
-		Config.bIsSet = false;
-		Config.iGameControllerType = Config.iAudioAll = Config.iAudioVoice = 0;
-		GameInput.bInputKeyboard = true;
-	}
-
 	// Timed input as on the host's command line, frames counted from now; returns the frames run.
 	static int Play(int frames, params string[] inputs)
 	{
