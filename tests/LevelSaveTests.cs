@@ -6,15 +6,6 @@ public class LevelSaveTests : TestGame
 {
 	static GameObject Obj(string name) { GameObject go = new GameObject(); go.name = name; return go; }
 
-	// The level's floor, its top at the start's height, its edge at x = fEdge.
-	static void Floor(float fEdge = 50f)
-	{
-		GameObject floor = Obj("Floor");
-		floor.layer = LayerMask.NameToLayer("Floor");
-		floor.AddComponent<BoxCollider>().size = new Vector3(100f, 1f, 100f);
-		floor.transform.position = new Vector3(fEdge - 50f, -0.5f, 0f);
-	}
-
 	// A slot written by the title's new game (its slot list first reads, so creates, the file),
 	// and handed to the level as UISwitchScene does.
 	void Slot(int iFile)
@@ -34,14 +25,6 @@ public class LevelSaveTests : TestGame
 	}
 
 	static void Press(KeyCode key) { Hold(key, 1); }
-
-	static void Tap(string axis)
-	{
-		PlayerLoop.SetAxis(axis, 1f);
-		Frames(1);
-		PlayerLoop.SetAxis(axis, 0f);
-		Frames(1);
-	}
 
 	// Active objects of that name in the scene (effect and soul copies are "<prefab> (Clone)").
 	static int Active(string name)

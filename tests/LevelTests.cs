@@ -24,15 +24,6 @@ public class LevelTests : TestGame
 		Config.iKM_ItemSelectR = (int)KeyCode.X; Config.iKM_FastItem01 = (int)KeyCode.Alpha2;
 	}
 
-	// The level's floor (top at y 0).
-	static void Floor()
-	{
-		GameObject floor = new GameObject();
-		floor.layer = LayerMask.NameToLayer("Floor");
-		floor.AddComponent<BoxCollider>().size = new Vector3(200f, 1f, 200f);
-		floor.transform.position = new Vector3(0f, -0.5f, 0f);
-	}
-
 	// The player's prefab: AttackRange holds the zone "Attack01_01" with one hit box (at her feet, as
 	// placeholders sit at their parent's origin), a player zone of strength 20 with no NPC.
 	static void AttackZone()
@@ -65,14 +56,6 @@ public class LevelTests : TestGame
 		AttackData blow = new GameObject().AddComponent<AttackData>();
 		blow.g_fStrength = fStrength;
 		return blow;
-	}
-
-	static void Tap(string axis)
-	{
-		PlayerLoop.SetAxis(axis, 1f);
-		Frames(1);
-		PlayerLoop.SetAxis(axis, 0f);
-		Frames(1);
 	}
 
 	static float Yaw(Vector3 v) { return Mathf.Atan2(v.x, v.z) * 180f / Mathf.PI; }

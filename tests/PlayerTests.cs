@@ -19,12 +19,7 @@ public class PlayerTests : TestGame
 	GameObject floor;
 	void StandOnFloor()
 	{
-		if (floor == null)
-		{
-			floor = new GameObject();
-			floor.layer = LayerMask.NameToLayer("Floor");
-			floor.AddComponent<BoxCollider>().size = new Vector3(100f, 1f, 100f);
-		}
+		if (floor == null) floor = Floor();
 		floor.transform.position = Player.transform.position + new Vector3(0f, -0.5f, 0f);
 		Frames(1);
 		Assert.False(Con.GetMove().GetIsSky());

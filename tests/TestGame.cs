@@ -45,6 +45,25 @@ public abstract class TestGame : IDisposable
 		Frames(1);
 	}
 
+	// An input button or axis by name, pressed for one frame, then let go.
+	protected static void Tap(string axis)
+	{
+		PlayerLoop.SetAxis(axis, 1f);
+		Frames(1);
+		PlayerLoop.SetAxis(axis, 0f);
+		Frames(1);
+	}
+
+	// The level's floor, as its scene holds one: a box on the Floor layer, its top at y 0, its edge at x = fEdge.
+	protected static GameObject Floor(float fEdge = 100f)
+	{
+		GameObject floor = new GameObject();
+		floor.layer = LayerMask.NameToLayer("Floor");
+		floor.AddComponent<BoxCollider>().size = new Vector3(200f, 1f, 200f);
+		floor.transform.position = new Vector3(fEdge - 100f, -0.5f, 0f);
+		return floor;
+	}
+
 	// A key held for n frames, then released.
 	protected static void Hold(KeyCode key, int n)
 	{

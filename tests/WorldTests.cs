@@ -45,14 +45,6 @@ public class WorldTests : TestGame
 		return camera;
 	}
 
-	static void Tap(string button)
-	{
-		PlayerLoop.SetAxis(button, 1f);
-		Frames(1);
-		PlayerLoop.SetAxis(button, 0f);
-		Frames(1);
-	}
-
 	static Transform Child(Transform parent, string name)
 	{
 		Transform t = new GameObject().transform;
