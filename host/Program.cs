@@ -56,11 +56,25 @@ public static class Host
 		foreach (string page in new[] { "Keyboard", "Contorller", "Keyboard02", "Controller02", "PS4_1", "PS4_2" })
 			PlayerLoop.SetPlaceholderAbsent("OptionMenu/" + page + "/SwitchButton");
 		// With no config file the key bindings are read off the key buttons' inspector settings
-		// (UIOptionMenu.InitData: DefaultConfig). The keyboard page's first button is Move Forward
-		// (SetValue case 4: g_ModifyKey[0] = Config.iKM_MoveFront), by default the first of
-		// ControllerImage.KMDefaultID's W, S, A, D.
-		PlayerLoop.SetPlaceholderField("OptionMenu/Keyboard/ModifyKeyButton/Child0", "InputMode", UIModifyKeyButton.InputType.Keyboard);
-		PlayerLoop.SetPlaceholderField("OptionMenu/Keyboard/ModifyKeyButton/Child0", "KMKey", ControllerImage.KMDefaultID.W);
+		// (UIOptionMenu.InitData: DefaultConfig; UIModifyKeyButton.SetDefault reads InputMode and its
+		// key). The keyboard pages' buttons (SetValue cases 4 and 6: Move Forward, Back, Left, Right,
+		// Attack, Aim, Shot, Switch, Dash, Reset Camera, Jump, Dodge, Charge, Check, Use Item, Discard;
+		// Walk, Item Left, Item Right, the four magics, an unread one, the eight fast items) take
+		// ControllerImage.KMDefaultID in its order; the fast items take the number keys, whose digit
+		// the HUD shows (UIController.GetItemFastKeyText). The controllers' second pages (cases 7 and
+		// 9: move, camera, menu and cursor directions) take their enums' named directions in order.
+		ControllerImage.KMDefaultID[] keyboard02 = { ControllerImage.KMDefaultID.Alt, ControllerImage.KMDefaultID.MouseWheelUp, ControllerImage.KMDefaultID.MouseWheelDown,
+			ControllerImage.KMDefaultID.F1, ControllerImage.KMDefaultID.F2, ControllerImage.KMDefaultID.F3, ControllerImage.KMDefaultID.F4, ControllerImage.KMDefaultID.F5 };
+		for (int i = 0; i < 16; i++)
+		{
+			foreach (string page in new[] { "Keyboard", "Keyboard02" })
+				PlayerLoop.SetPlaceholderField("OptionMenu/" + page + "/ModifyKeyButton/Child" + i, "InputMode", UIModifyKeyButton.InputType.Keyboard);
+			PlayerLoop.SetPlaceholderField("OptionMenu/Keyboard/ModifyKeyButton/Child" + i, "KMKey", (ControllerImage.KMDefaultID)i);
+			PlayerLoop.SetPlaceholderField("OptionMenu/Keyboard02/ModifyKeyButton/Child" + i, "KMKey", i < 8 ? keyboard02[i] : ControllerImage.KMDefaultID.Alpha1 + (i - 8));
+			PlayerLoop.SetPlaceholderField("OptionMenu/Controller02/ModifyKeyButton/Child" + i, "XBKey", ControllerImage.XBKeyID.XB_MoveFront + i);
+			PlayerLoop.SetPlaceholderField("OptionMenu/PS4_2/ModifyKeyButton/Child" + i, "InputMode", UIModifyKeyButton.InputType.PS4);
+			PlayerLoop.SetPlaceholderField("OptionMenu/PS4_2/ModifyKeyButton/Child" + i, "PS4Key", ControllerImage.PS4KeyID.PS4_MoveFront + i);
+		}
 		PlayerLoop.SetPlaceholderChildren("Staff/Text", 9);     // UIStaff.UpdateLanguage: g_TJob[8], "at least nine Text children"
 		PlayerLoop.SetPlaceholderArray("BGMObject", 1);         // TitleManager.PlayTitleBGM: BGM.PlayBGM(0); with none g_Music stays null
 		PlayerLoop.SetPlaceholderArray("Sound", 1);             // SoundEffect.PlayRandom: Sound[Random.Range(0, Sound.Length)]
@@ -106,6 +120,52 @@ public static class Host
 				PlayerLoop.SetPlaceholderField(soul, "SoulType", types[k]);
 				PlayerLoop.SetPlaceholderField(soul, "Quality", units[k][i]);
 			}
+		// Her prefab's CharacterBaseData: SP comes back at 20% a second, MP only from souls
+		// (PlayerController.Update: g_fSPRecovery, g_fMPRecovery; Easy raises both to 30, SceneManager.Start).
+		PlayerLoop.SetPlaceholderField("PlayerObj (Clone)", "g_fMPRecovery", 0f);
+		PlayerLoop.SetPlaceholderField("PlayerObj (Clone)", "g_fSPRecovery", 20f);
+		// Her attack zones (AnimAttackCollision.Start: the children of AttackRange, each an
+		// AnimAttackCollisionData with its AttackData), one an attack state, named after it: a hit box a
+		// metre up and 0.8 m ahead, a player's zone (no NPC) of strength 20.
+		string[] attacks = { "Attack01_01", "Attack01_02", "Attack01_03", "DashAttack", "SkyAttack01" };
+		PlayerLoop.SetPlaceholderChildren("PlayerObj (Clone)/AttackRange", attacks);
+		foreach (string zone in attacks)
+		{
+			string path = "PlayerObj (Clone)/AttackRange/" + zone;
+			PlayerLoop.SetPlaceholderChildren(path, 1);
+			PlayerLoop.SetPlaceholderField(path + "/Child0", "localPosition", new Vector3(0f, 1f, 0.8f));
+			PlayerLoop.SetPlaceholderField(path, "g_IgnoreTag", AnimAttackCollisionData.OwnTag.Player);
+			PlayerLoop.SetPlaceholderField(path, "g_NPC", null);
+			PlayerLoop.SetPlaceholderField(path, "g_fStrength", 20f);
+			// The attack clip's event opens its zone (WizardGirlManage.OpenAttackCollision), a third of the way in.
+			PlayerLoop.SetAnimationEvent(zone, 0.15f, "OpenAttackCollision", zone);
+		}
+		// Her other clips' events (the states PlayerController and AnimatorController play): the
+		// pick-up takes the item (AniPickUp), the discard drops it (DiscardItem), a dodge opens its
+		// perfect-dodge window at its start (SetDodgeTime).
+		PlayerLoop.SetAnimationEvent("PickUp", 0.3f, "AniPickUp");
+		PlayerLoop.SetAnimationEvent("DiscardItem", 0.3f, "DiscardItem");
+		PlayerLoop.SetAnimationEvent("DodgeForward", 0f, "SetDodgeTime");
+		PlayerLoop.SetAnimationEvent("DodgeBack", 0f, "SetDodgeTime");
+		// The enemies' attack clips open the zone named after them (NPCManage.OpenAttackCollision:
+		// AI_GhostA.FAttackStart, AI_GhostC_B.InitFightingType), and the spit shoots (GhostCEffectPlay.PlaySpitEffect).
+		foreach (string zone in new[] { "AttackComboA01", "AttackComboA02", "AttackComboA03", "AttackPress", "AttackSlap", "AttackRotate", "AttackBite" })
+			PlayerLoop.SetAnimationEvent(zone, 0.5f, "OpenAttackCollision", zone);
+		PlayerLoop.SetAnimationEvent("AttackSpit", 1f, "PlaySpitEffect");
+		// The item prefabs (ItemPool.Initail: Resources.Load("Item/Item_*")): on the PassiveEvent layer
+		// with a trigger collider, which CheckPassiveEvent.FindPassiveEvent finds, an Item event.
+		foreach (string item in new[] { "HPCure", "MPCure", "HPMaxAdd", "MPMaxAdd", "SPMaxAdd", "BagMaxAdd", "Skill" })
+		{
+			PlayerLoop.SetPlaceholderLayer("Item_" + item, LayerMask.NameToLayer("PassiveEvent"));
+			PlayerLoop.SetPlaceholderComponent("Item_" + item, typeof(SphereCollider));
+			PlayerLoop.SetPlaceholderField("Item_" + item, "isTrigger", true);
+			PlayerLoop.SetPlaceholderField("Item_" + item, "EventType", PassiveEvent.PassiveEventType.Item);
+		}
+		// The absorb prefab (PlayerEffectPlay: Effect/Special/Absorb) holds two AttackData: Absorb.Update's
+		// pulses (g_AD[0]) and its closing grip (g_AD[1]).
+		PlayerLoop.SetPlaceholderComponent("Absorb", typeof(AttackData));
+		PlayerLoop.SetPlaceholderComponent("Absorb", typeof(AttackData));
+		PlayerLoop.SetPlaceholderArray("sNumber", 10);   // UINumberSprite.GetSpriteNumber: the digits' sprites sNumber[0..9]
 		PlayerLoop.SetPlaceholderChildren("PlayerInformation_Buttom/Money", 5);   // UIController.InitData: "five digit images", Money() sets g_Money[0..4]
 		PlayerLoop.RegisterScene("Title", () => Root<TitleManager>("TitleManager"));
 		foreach (string level in Levels)

@@ -77,7 +77,7 @@ public class LevelSaveTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Job 6, absorb: with absorb learnt, a perfect dodge (the dodge clip's SetDodgeTime window) drops an
+	// Job 6, absorb: with absorb learnt, a perfect dodge (inside the dodge clip's SetDodgeTime window) drops an
 	// MP soul and plays the absorb. With it the mend of the phase-1 pulses of her fire ball and
 	// lightning charge bullet: a dodged pulse plays no hit effect.
 	[Fact]
@@ -86,11 +86,9 @@ public class LevelSaveTests : TestGame
 		Load("Act01_02");
 		Floor();
 		Player.SetAbsorbEnable(true);   // as the absorb book's pick-up does
-		Config.iKM_Dodge = (int)KeyCode.LeftControl;
 		Frames(2);   // she stands on the floor
-		Press(KeyCode.LeftControl);
+		Press(KeyCode.LeftShift);   // the dodge key; its clip opens the window
 		Assert.Equal(PlayerController.Status.Dodge, Player.GetPlayerStatus());
-		Player.SetDodgeTime();
 
 		foreach (string name in new[] { "FireBall", "LightningChargeBullet" })
 		{
@@ -129,9 +127,8 @@ public class LevelSaveTests : TestGame
 		SavePoint save = point.AddComponent<SavePoint>();
 		save.EventType = PassiveEvent.PassiveEventType.SavePoint;
 		SM.Save.AllSavePoint = new SavePoint[] { Obj("SavePoint0").AddComponent<SavePoint>(), save };
-		Config.iKM_Check = (int)KeyCode.E;
 
-		Press(KeyCode.E);
+		Press(KeyCode.Q);   // the check key
 		SaveData.iSavePointNumber = -1;
 		Assert.True(SaveData.Load(2));
 		Assert.Equal(1, SaveData.iSavePointNumber);
@@ -240,11 +237,7 @@ public class LevelSaveTests : TestGame
 		Load("Act01_02");
 		Floor();
 		Frames(2);
-		Config.iKM_FastIce = (int)KeyCode.Alpha2;
-		Config.iKM_FastFire = (int)KeyCode.Alpha3;
-		Config.iKM_FastLightning = (int)KeyCode.Alpha4;
-		Config.iKM_UseItem = (int)KeyCode.Q;
-		foreach (KeyCode key in new[] { KeyCode.Alpha2, KeyCode.Alpha3, KeyCode.Alpha4, KeyCode.Q }) Press(key);
+		foreach (KeyCode key in new[] { KeyCode.F2, KeyCode.F3, KeyCode.F4, KeyCode.E }) Press(key);   // the magics' fast keys, the use key
 		SystemUILanguage text = SM.GetSystemUI().GetSystemUILanguage();
 		string screen = Host.Screen();
 		foreach (string prompt in new[] { text.GetPromptNoIce(), text.GetPromptNoFire(), text.GetPromptNoLightning(), text.GetPromptUseItemNull() })
@@ -313,8 +306,7 @@ public class LevelSaveTests : TestGame
 	public void SwitchingMagicPlaysItsSwitchEffect()
 	{
 		Load("Act01_02");
-		Config.iKM_FastIce = (int)KeyCode.Alpha2;
-		Press(KeyCode.Alpha2);
+		Press(KeyCode.F2);   // the ice magic's fast key
 		Assert.Equal(PlayerEffectPlay.Magic.Ice, Player.GetMagicType());
 		Assert.Equal(1, Active("SwitchIceMagic (Clone)"));
 		Assert.Empty(PlayerLoop.exceptions);
@@ -328,8 +320,6 @@ public class LevelSaveTests : TestGame
 	{
 		Load("Act01_02");
 		Floor();
-		Config.iKM_MoveFront = (int)KeyCode.W;
-		Config.iKM_Dash = (int)KeyCode.LeftShift;
 		Frames(2);
 		PlayerLoop.PressKey(KeyCode.W);
 		Frames(60);
@@ -337,12 +327,12 @@ public class LevelSaveTests : TestGame
 		PlayerLoop.ReleaseKey(KeyCode.W);
 		Frames(60);
 
-		Press(KeyCode.LeftShift);
+		Press(KeyCode.LeftControl);   // the dash key
 		Frames(10);
 		PlayerLoop.PressKey(KeyCode.W);
 		Frames(60);
 		Assert.Equal(fRun, Player.GetInput().GetMoveSpeed());
-		Press(KeyCode.LeftShift);   // pressed while running, it dashes
+		Press(KeyCode.LeftControl);   // pressed while running, it dashes
 		PlayerLoop.PressKey(KeyCode.W);
 		Frames(60);
 		Assert.True(Player.GetInput().GetMoveSpeed() > fRun);
@@ -358,7 +348,6 @@ public class LevelSaveTests : TestGame
 	{
 		Load("Act01_02");
 		Floor();
-		Config.iKM_Attack = (int)KeyCode.J;
 		GameObject[] enemies = new GameObject[2];
 		for (int i = 0; i < 2; i++)
 		{
@@ -372,7 +361,7 @@ public class LevelSaveTests : TestGame
 		enemies[0].transform.position = new Vector3(-15f, 0f, 26f);
 		enemies[1].transform.position = new Vector3(15f, 0f, 26f);   // 30 m off, 30 degrees to her right
 		Frames(1);
-		Press(KeyCode.J);
+		Press(KeyCode.Mouse0);
 		Assert.Equal(PlayerController.Status.Attack01_01, Player.GetPlayerStatus());
 		Frames(10);
 		Assert.True(Vector3.Angle(Vector3.forward, Player.transform.forward) < 1f);

@@ -3,38 +3,11 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 7's level jobs 1-5, each from the level's start (Load("Act01_02")) and the host's input. The
-// objects a level's scene holds for a job (a floor, a ghost, a chest) are added by the test, and the
-// layout of prefab parts a placeholder can't guess (the player's attack zone) is stated
-// with the stand-in's placeholder calls, as the host states the others.
+// Issue 7's level jobs 1-5, each from the level's start (Load("Act01_02")) and the host's input, with
+// the keys bound by default. The objects a level's scene holds for a job (a floor, a ghost, a chest)
+// are added by the test.
 public class LevelTests : TestGame
 {
-	// Key bindings, as a player's saved config would set them.
-	static void Keys()
-	{
-		Config.iKM_MoveFront = (int)KeyCode.W; Config.iKM_MoveBack = (int)KeyCode.S;
-		Config.iKM_MoveLeft = (int)KeyCode.A; Config.iKM_MoveRight = (int)KeyCode.D;
-		Config.iKM_Walk = (int)KeyCode.LeftAlt; Config.iKM_Dash = (int)KeyCode.LeftShift;
-		Config.iKM_Jump = (int)KeyCode.Space; Config.iKM_Dodge = (int)KeyCode.LeftControl;
-		Config.iKM_Attack = (int)KeyCode.Mouse0; Config.iKM_Shot = (int)KeyCode.Mouse1;
-		Config.iKM_ResetCamera = (int)KeyCode.Tab;
-		Config.iKM_FastNull = (int)KeyCode.F1; Config.iKM_FastIce = (int)KeyCode.F2;
-		Config.iKM_FastFire = (int)KeyCode.F3; Config.iKM_FastLightning = (int)KeyCode.F4;
-		Config.iKM_UseItem = (int)KeyCode.E; Config.iKM_Discard = (int)KeyCode.Z;
-		Config.iKM_ItemSelectR = (int)KeyCode.X; Config.iKM_FastItem01 = (int)KeyCode.Alpha2;
-	}
-
-	// The player's prefab: AttackRange holds the zone "Attack01_01" with one hit box (at her feet, as
-	// placeholders sit at their parent's origin), a player zone of strength 20 with no NPC.
-	static void AttackZone()
-	{
-		PlayerLoop.SetPlaceholderChildren("PlayerObj (Clone)/AttackRange", "Attack01_01");
-		PlayerLoop.SetPlaceholderChildren("AttackRange/Attack01_01", 1);
-		PlayerLoop.SetPlaceholderField("AttackRange/Attack01_01", "g_IgnoreTag", AnimAttackCollisionData.OwnTag.Player);
-		PlayerLoop.SetPlaceholderField("AttackRange/Attack01_01", "g_NPC", null);
-		PlayerLoop.SetPlaceholderField("AttackRange/Attack01_01", "g_fStrength", 20f);
-	}
-
 	// A GhostA prefab instance as the level holds one, registered by SceneManager.CreateNewEnemy.
 	static NPCManage Ghost(Vector3 position)
 	{
@@ -82,11 +55,10 @@ public class LevelTests : TestGame
 		SaveData.bSaveTreasureBox = new[] { true };
 		SaveData.Save();
 		PlayerPrefs.SetInt("SaveFileNumber", 1);
-		// The level holds a save point and a chest that its SaveSystem tracks; digits have sprites.
+		// The level holds a save point and a chest that its SaveSystem tracks.
 		PlayerLoop.SetPlaceholderArray("AllSavePoint", 1);
 		PlayerLoop.SetPlaceholderArray("SaveTreasureBox", 1);
 		PlayerLoop.SetPlaceholderTag("SaveTreasureBox*", "AttackableObject");
-		PlayerLoop.SetPlaceholderArray("sNumber", 10);
 
 		Load("Act01_02");
 		Frames(2);
@@ -113,7 +85,6 @@ public class LevelTests : TestGame
 	{
 		Load("Act01_02");
 		Floor();
-		Keys();
 		Transform p = Player.transform, cam = Find<PlayerCamera>("PlayerCamera").transform;
 		Func<float> speed = () => { Frames(90); float z = p.position.z; Frames(30); return (p.position.z - z) * 2f; };
 
@@ -124,7 +95,7 @@ public class LevelTests : TestGame
 		Assert.Equal(4f, speed(), 1);
 		PlayerLoop.ReleaseKey(KeyCode.LeftAlt);
 		Frames(30);
-		Hold(KeyCode.LeftShift, 1);
+		Hold(KeyCode.LeftControl, 1);
 		Assert.Equal(9f, speed(), 1);
 		PlayerLoop.ReleaseKey(KeyCode.W);
 		Frames(120);
@@ -150,7 +121,7 @@ public class LevelTests : TestGame
 
 		// Standing still, a dodge jumps back 0.3 s at 10 for 20 SP.
 		float fZ = p.position.z;
-		Hold(KeyCode.LeftControl, 1);
+		Hold(KeyCode.LeftShift, 1);
 		Assert.Equal(PlayerController.Status.Dodge, Player.GetPlayerStatus());
 		Assert.Equal(80f, Player.GetCharacterBaseData().GetSP());
 		Frames(30);
@@ -168,21 +139,18 @@ public class LevelTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Job 3: the attack key, then the clip's OpenAttackCollision: the zone hits the ghost, its HP drops, its HP bar shows.
+	// Job 3: the attack key; its clip opens her zone, which hits the ghost: its HP drops, its HP bar shows.
 	[Fact]
 	public void MeleeZoneHitsAnEnemy()
 	{
-		AttackZone();
 		Load("Act01_02");
 		Floor();
-		Keys();
 		NPCManage ghost = Ghost(new Vector3(0f, 0f, 0.6f));
 		Frames(2);
 
 		Hold(KeyCode.Mouse0, 1);
 		Assert.Equal(PlayerController.Status.Attack01_01, Player.GetPlayerStatus());
-		Player.OpenAttackCollision("Attack01_01");
-		Frames(2);
+		Frames(10);
 
 		float fHP = ghost.GetComponent<CharacterBaseData>().GetHP();
 		Assert.InRange(fHP, 100f - 22f, 100f - 18f);
@@ -196,25 +164,24 @@ public class LevelTests : TestGame
 	{
 		Load("Act01_02");
 		Floor();
-		Keys();
 		CharacterBaseData data = Player.GetCharacterBaseData();
 		Frames(2);
 
-		Hold(KeyCode.Mouse1, 2);
+		Hold(KeyCode.Mouse2, 2);
 		Assert.Equal(99f, data.GetMP());
 		Hold(KeyCode.F2, 1);
 		Assert.Equal(PlayerEffectPlay.Magic.Ice, Player.GetMagicType());
 		Assert.Contains("ElementSmall  image ElementSmall_Ice", Host.Screen());
-		Hold(KeyCode.Mouse1, 2);
+		Hold(KeyCode.Mouse2, 2);
 		Assert.Equal(89f, data.GetMP());
 		Hold(KeyCode.F3, 1);
-		Hold(KeyCode.Mouse1, 2);
+		Hold(KeyCode.Mouse2, 2);
 		Assert.Equal(64f, data.GetMP());
 		Hold(KeyCode.F4, 1);
 		Assert.Equal(PlayerEffectPlay.Magic.Lightning, Player.GetMagicType());
-		Hold(KeyCode.Mouse1, 2);
+		Hold(KeyCode.Mouse2, 2);
 		Assert.Equal(14f, data.GetMP());
-		Hold(KeyCode.Mouse1, 2);
+		Hold(KeyCode.Mouse2, 2);
 		Assert.Equal(14f, data.GetMP());
 		Assert.Empty(PlayerLoop.exceptions);
 	}
@@ -225,14 +192,13 @@ public class LevelTests : TestGame
 	{
 		Load("Act01_02");
 		Floor();
-		Keys();
 		NPCManage ghost = Ghost(new Vector3(10f, 0f, 10f));
 		ghost.GetLockPosition()[0].transform.localPosition = new Vector3(0f, 1.4f, 0f);
 		Transform cam = Find<PlayerCamera>("PlayerCamera").transform;
 		Frames(2);
 		Assert.Equal(0f, cam.eulerAngles.y, 0);
 
-		Hold(KeyCode.Tab, 1);
+		Hold(KeyCode.C, 1);
 		Assert.True(SM.GetUIController().GetPerspectiveLockEnable());
 		Frames(120);
 		Assert.Equal(45f, cam.eulerAngles.y, 0);
@@ -269,18 +235,17 @@ public class LevelTests : TestGame
 	[Fact]
 	public void BagItemsAreUsedAndDiscardedAndAChestDropsItsItem()
 	{
-		AttackZone();
 		Load("Act01_02");
 		Floor();
-		Keys();
 		Frames(2);
 		PlayerItem bag = Player.GetPlayerItem();
 		CharacterBaseData data = Player.GetCharacterBaseData();
 		foreach (ItemManager.ItemType type in new[] { ItemManager.ItemType.HPCure, ItemManager.ItemType.HPMaxAdd, ItemManager.ItemType.MPCure })
 		{
-			SM.GetItemManager().NewItem(type, Vector3.zero, Quaternion.identity);
-			Assert.True(bag.IsVacancy(GameObject.FindGameObjectWithTag("Item").GetComponent<Item>()));
-			Player.AniPickUp();
+			SM.GetItemManager().NewItem(type, Player.transform.position, Quaternion.identity);
+			Frames(2);
+			Hold(KeyCode.Q, 1);   // the check key; the pick-up clip takes the item
+			Frames(40);
 		}
 		Assert.Equal(3, Array.FindAll(bag.GetHoldItem(), t => t != ItemManager.ItemType.Null).Length);
 		Player.Hit(Blow(60f));
@@ -299,11 +264,13 @@ public class LevelTests : TestGame
 		Frames(90);
 		Assert.Equal(105f, data.g_fHealthPoints);
 		Assert.Equal(105f, data.GetHP());
-		// Slot 2 discarded: the clip's DiscardItem drops it on the ground.
-		Hold(KeyCode.X, 1);
+		// Slot 2 discarded: the clip drops it on the ground.
+		PlayerLoop.SetAxis("MouseWheel", 1f);   // the item-right key, the wheel
+		Frames(2);
+		PlayerLoop.SetAxis("MouseWheel", 0f);
 		Hold(KeyCode.Z, 1);
 		Assert.Equal(PlayerController.Status.DiscardItem, Player.GetPlayerStatus());
-		Player.DiscardItem();
+		Frames(20);
 		Assert.Equal(ItemManager.ItemType.Null, bag.GetHoldItem()[2]);
 		Assert.Equal(ItemManager.ItemType.MPCure, GameObject.FindGameObjectWithTag("Item").GetComponent<Item>().GetItemType());
 		Assert.Contains("Item_Type  image Null", Host.Screen());
@@ -313,14 +280,14 @@ public class LevelTests : TestGame
 		GameObject box = PlayerLoop.CreatePlaceholder("TreasureBox");
 		box.tag = "AttackableObject";
 		box.transform.position = Player.transform.position + new Vector3(0f, 0f, 0.6f);
+		box.AddComponent<BoxCollider>().center = new Vector3(0f, 0.5f, 0f);
 		TreasureBox chest = box.AddComponent<TreasureBox>();
 		chest.Type = AttackableObject.ObjectType.TreasureBox;
 		chest.HP = 10f;
 		chest.ItemType = ItemManager.ItemType.HPCure;
 		chest.InitData(SM);
 		Hold(KeyCode.Mouse0, 1);
-		Player.OpenAttackCollision("Attack01_01");
-		Frames(2);
+		Frames(10);
 		Assert.True(chest.GetIsOpen());
 		Assert.Contains(GameObject.FindGameObjectsWithTag("Item"), go => go.GetComponent<Item>().GetItemType() == ItemManager.ItemType.HPCure);
 		Assert.Empty(PlayerLoop.exceptions);

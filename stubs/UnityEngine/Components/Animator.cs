@@ -1,6 +1,7 @@
 // Stand-in for Unity's Animator, written from the game's callers.
 // No clips are played: it keeps its parameters, layer weights, speed and the state last played on
-// each layer.
+// each layer. A state's clip events (PlayerLoop.SetAnimationEvent) are sent, as Unity sends them, to
+// the scripts on the animator's object once the state has played that long (Step, each frame).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -16,6 +17,13 @@ namespace UnityEngine
 		// instance id here) takes its own before writing.
 		private int m_iOwner;
 		private float m_fSpeed = 1f;
+		// The clips' events by state: the time in the state, the method and its argument.
+		internal static Dictionary<string, List<KeyValuePair<float, KeyValuePair<string, object>>>> s_Events = new Dictionary<string, List<KeyValuePair<float, KeyValuePair<string, object>>>>();
+		internal static List<Animator> s_Playing = new List<Animator>();
+		private string m_sEventState;
+		private int m_iEventLayer;
+		private float m_fStateTime;
+		private int m_iNextEvent;
 
 		public float speed
 		{
@@ -75,6 +83,36 @@ namespace UnityEngine
 		{
 			Own();
 			m_States[layer < 0 ? 0 : layer] = stateName;
+			if (s_Events.ContainsKey(stateName))
+			{
+				m_sEventState = stateName;
+				m_iEventLayer = layer < 0 ? 0 : layer;
+				m_fStateTime = 0f;
+				m_iNextEvent = 0;
+				if (!s_Playing.Contains(this)) s_Playing.Add(this);
+			}
+			else if (m_sEventState != null && m_iEventLayer == (layer < 0 ? 0 : layer))
+			{
+				m_sEventState = null;
+			}
+		}
+
+		// Plays each state with events on by a frame, at the animator's speed, and sends the events it passes.
+		internal static void Step()
+		{
+			foreach (Animator a in s_Playing.ToArray())
+			{
+				if (a.m_bDestroyed || a.m_sEventState == null) { s_Playing.Remove(a); continue; }
+				if (!a.m_bEnabled || !a.gameObject.activeInHierarchy) continue;
+				a.m_fStateTime += Time.deltaTime * a.m_fSpeed;
+				// An event may play another state: the loop follows the state the animator is in.
+				while (a.m_sEventState != null && a.m_iNextEvent < s_Events[a.m_sEventState].Count && s_Events[a.m_sEventState][a.m_iNextEvent].Key <= a.m_fStateTime)
+				{
+					KeyValuePair<string, object> e = s_Events[a.m_sEventState][a.m_iNextEvent++].Value;
+					a.gameObject.SendMessageToScripts(e.Key, e.Value);
+				}
+				if (a.m_sEventState == null || a.m_iNextEvent >= s_Events[a.m_sEventState].Count) { a.m_sEventState = null; s_Playing.Remove(a); }
+			}
 		}
 
 		//===== Parameters =====

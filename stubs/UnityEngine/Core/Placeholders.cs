@@ -13,7 +13,8 @@
 //    placeholder whose path ends so, is set to that value (an inspector setting the code reads);
 //    set to null, it stays empty (a reference the prefab leaves unset); on an engine component
 //    (CharacterController ...) it sets the property of that name (center);
-//  - PlayerLoop.SetPlaceholderLayer(suffix, layer) puts a placeholder whose path ends so on that layer.
+//  - PlayerLoop.SetPlaceholderLayer(suffix, layer) puts a placeholder whose path ends so on that layer,
+//    and PlayerLoop.SetPlaceholderComponent(suffix, type) gives it a component its prefab holds.
 // Serialized: public instance fields, or [SerializeField] ones, not [NonSerialized], declared by the
 // game's classes (the engine stand-in's own components are not filled).
 // Tags: PlayerLoop.SetPlaceholderTag(key, tag) tags a placeholder made for a field named key, or for
@@ -41,6 +42,7 @@ namespace UnityEngine
 		internal static Dictionary<string, int> s_Layers = new Dictionary<string, int>();
 		internal static Dictionary<string, string[]> s_Columns = new Dictionary<string, string[]>();
 		internal static List<KeyValuePair<string, KeyValuePair<string, object>>> s_Fields = new List<KeyValuePair<string, KeyValuePair<string, object>>>();
+		internal static List<KeyValuePair<string, Type>> s_Components = new List<KeyValuePair<string, Type>>();
 
 		static Assembly s_Engine = typeof(Object).Assembly;
 
@@ -88,13 +90,16 @@ namespace UnityEngine
 			return path;
 		}
 
-		// The children the host says a new placeholder has (PlayerLoop.SetPlaceholderChildren), and its layer.
+		// The children the host says a new placeholder has (PlayerLoop.SetPlaceholderChildren), its layer,
+		// its transform's settings (SetPlaceholderField: localPosition) and the components it holds.
 		internal static void MakeChildren(Transform t)
 		{
-			if (s_Children.Count == 0 && s_Layers.Count == 0) return;
 			string path = PathOf(t);
 			foreach (KeyValuePair<string, int> kv in s_Layers)
 				if (EndsWith(path, kv.Key)) t.m_GameObject.layer = kv.Value;
+			FillFields(t);
+			foreach (KeyValuePair<string, Type> kv in s_Components)
+				if (EndsWith(path, kv.Key)) t.m_GameObject.AddComponent(kv.Value);
 			foreach (KeyValuePair<string, string[]> kv in s_Children)
 				if (EndsWith(path, kv.Key))
 					foreach (string name in kv.Value) NewChild(t, name);

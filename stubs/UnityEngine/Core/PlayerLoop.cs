@@ -9,7 +9,7 @@
 //   PlayerLoop.LoadScene("Title");
 //   PlayerLoop.PressKey(KeyCode.Return); PlayerLoop.Frame(); ...
 // A frame: Time advances by 1/60 s; Input edges are worked out; Start for new scripts; Update;
-// LateUpdate; Physics.Step (triggers); Destroy takes effect; then a requested scene load.
+// the animators' clip events; LateUpdate; Physics.Step (triggers); Destroy takes effect; then a requested scene load.
 // Messages are found by name (private methods too) and an exception in one is printed and kept in
 // PlayerLoop.exceptions, and the frame goes on, as Unity logs it and goes on.
 using System;
@@ -54,6 +54,9 @@ namespace UnityEngine
 			Placeholders.s_Layers.Clear();
 			Placeholders.s_Columns.Clear();
 			Placeholders.s_Fields.Clear();
+			Placeholders.s_Components.Clear();
+			Animator.s_Events.Clear();
+			Animator.s_Playing.Clear();
 			Resources.s_Loaded.Clear();
 			PlayerPrefs.s_Values = null;
 			Input.Clear();
@@ -121,6 +124,20 @@ namespace UnityEngine
 			Placeholders.s_Fields.Add(new KeyValuePair<string, KeyValuePair<string, object>>(pathSuffix, new KeyValuePair<string, object>(field, value)));
 		}
 
+		// A placeholder whose path ends so is made holding a component of that type (once a call), as its
+		// prefab holds it; a copy keeps it.
+		public static void SetPlaceholderComponent(string pathSuffix, Type type) { Placeholders.s_Components.Add(new KeyValuePair<string, Type>(pathSuffix, type)); }
+
+		// A clip event: once an animator has played the state for fTime seconds, it sends the method
+		// (with its argument, or none) to the scripts on its object.
+		public static void SetAnimationEvent(string state, float fTime, string method, object arg = null)
+		{
+			List<KeyValuePair<float, KeyValuePair<string, object>>> events;
+			if (!Animator.s_Events.TryGetValue(state, out events)) Animator.s_Events[state] = events = new List<KeyValuePair<float, KeyValuePair<string, object>>>();
+			events.Add(new KeyValuePair<float, KeyValuePair<string, object>>(fTime, new KeyValuePair<string, object>(method, arg)));
+			events.Sort((a, b) => a.Key.CompareTo(b.Key));
+		}
+
 		// A placeholder whose path ends so is on that layer (a copy keeps it).
 		public static void SetPlaceholderLayer(string pathSuffix, int layer) { Placeholders.s_Layers[pathSuffix] = layer; }
 
@@ -156,6 +173,7 @@ namespace UnityEngine
 				if (!mb.m_bStarted && IsActive(mb)) { mb.m_bStarted = true; Send(mb, "Start", null); }
 			foreach (MonoBehaviour mb in scripts)
 				if (mb.m_bStarted && IsActive(mb)) Send(mb, "Update", null);
+			Animator.Step();   // the clips' events
 			foreach (MonoBehaviour mb in scripts)
 				if (mb.m_bStarted && IsActive(mb)) Send(mb, "LateUpdate", null);
 
