@@ -13,9 +13,9 @@ public class CameraTests : TestGame
 
 	static float Horizontal(Vector3 v3) { return new Vector2(v3.x, v3.z).magnitude; }
 
-	// Job: a script camera (Script) is blended to, LerpNormal blends back behind the player, and the rig follows her as she walks.
+	// Job: a script camera (Script) is blended to and LerpNormal blends back behind the player.
 	[Fact]
-	public void ScriptCameraBlendsAwayAndBackAndTheRigFollowsThePlayer()
+	public void ScriptCameraBlendsAwayAndBackBehindThePlayer()
 	{
 		Load("Act01_02");
 		PlayerCamera cam = SM.GetCameraController();
@@ -38,13 +38,6 @@ public class CameraTests : TestGame
 		Frames(60);
 		Assert.True(Horizontal(rig.position - player.position - BehindOffset(player)) < 0.05f, "behind her: " + rig.position + " " + player.position);
 		Assert.True((rig.forward - Quaternion.Euler(15f, player.eulerAngles.y, 0f) * Vector3.forward).magnitude < 0.01f, "looking at her");
-
-		// W walks her forward; the rig follows and settles behind her again.
-		Vector3 start = player.position;
-		Hold(KeyCode.W, 60);
-		Assert.True(Horizontal(player.position - start) > 1f, "she walked: " + player.position);
-		Frames(120);
-		Assert.True(Horizontal(rig.position - player.position - BehindOffset(player)) < 0.05f, "followed her: " + rig.position + " " + player.position);
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 

@@ -120,6 +120,8 @@ public class LevelTests : TestGame
 		// Steady speeds (CharacterData WizardGirl): run 5, walk key 5 - 1, dash key 5 + 4.
 		PlayerLoop.PressKey(KeyCode.W);
 		Assert.Equal(5f, speed(), 1);
+		Assert.Equal(PlayerController.Status.Normal, Player.GetPlayerStatus());
+		Assert.True(Player.GetPlayerController().GetMoveSpeed() > 0.01f);
 		PlayerLoop.PressKey(KeyCode.LeftAlt);
 		Assert.Equal(4f, speed(), 1);
 		PlayerLoop.ReleaseKey(KeyCode.LeftAlt);
@@ -130,6 +132,15 @@ public class LevelTests : TestGame
 		Frames(120);
 		Assert.Equal(0f, p.position.y, 2);
 		Assert.Equal(p.position.z + Config.GetCameraDistance() * Mathf.Cos(15f * Mathf.PI / 180f), cam.position.z, 1);
+		Assert.Equal(p.position.x, cam.position.x, 1);
+		// The aim key holds Aim while held.
+		Config.iKM_Aim = (int)KeyCode.Q;
+		PlayerLoop.PressKey(KeyCode.Q);
+		Frames(1);
+		Assert.Equal(PlayerController.Status.Aim, Player.GetPlayerStatus());
+		PlayerLoop.ReleaseKey(KeyCode.Q);
+		Frames(1);
+		Assert.Equal(PlayerController.Status.Normal, Player.GetPlayerStatus());
 
 		// A jump rises to 5²/(2·10); in the air a second jump needs sky jump unlocked.
 		float fPeak = 0f;
@@ -155,6 +166,7 @@ public class LevelTests : TestGame
 		Assert.Equal(80f, Player.GetCharacterBaseData().GetSP());
 		Frames(30);
 		Assert.InRange(fZ - p.position.z, 2.8f, 3.2f);
+		Assert.Equal(PlayerController.Status.Normal, Player.GetPlayerStatus());
 
 		// The camera axis orbits at 120°/s times the mouse speed; forward then follows the camera.
 		PlayerLoop.SetAxis("MouseCameraX", 1f);
@@ -250,10 +262,14 @@ public class LevelTests : TestGame
 		Floor();
 		Player.SetReceiveSoul(SoulSystem.SoulType.Money, 100);
 		Assert.Equal(350, Player.GetPlayerItem().GetMoney());
+		Assert.DoesNotContain("DeadMenu", Host.Screen());
 
 		Player.Hit(Blow(1000f));
 		Frames(20);
+		Assert.Equal(0f, Player.GetCharacterBaseData().GetHP());
 		Assert.True(Player.GetIsDead());
+		Assert.True(Player.GetPlayerController().GetIsDead());
+		Assert.Equal(PlayerController.Status.Dead, Player.GetPlayerStatus());
 		Assert.Contains("DeadMenu/BReSave/Text  text \"Return to Save Point\"", Host.Screen());
 		Hold(KeyCode.Return, 1);
 		Frames(120);

@@ -37,41 +37,6 @@ public class PlayerTests : TestGame
 		return a;
 	}
 
-	// Held input moves her in Normal, the aim key holds Aim, the dodge key dodges and she returns to Normal.
-	[Fact]
-	public void InputDrivesMoveAimAndDodge()
-	{
-		Load("Act01_02");
-		Config.iKM_MoveFront = (int)KeyCode.W;
-		Config.iKM_Aim = (int)KeyCode.Mouse1;
-		Config.iKM_Dodge = (int)KeyCode.LeftControl;
-
-		Vector3 start = Player.transform.position;
-		PlayerLoop.PressKey(KeyCode.W);
-		Frames(30);
-		Assert.Equal(PlayerController.Status.Normal, Con.GetStatus());
-		Assert.True(Player.transform.position.z - start.z > 0.5f);
-		Assert.True(Con.GetMoveSpeed() > 0.01f);
-		PlayerLoop.ReleaseKey(KeyCode.W);
-
-		StandOnFloor();
-		PlayerLoop.PressKey(KeyCode.Mouse1);
-		Frames(1);
-		Assert.Equal(PlayerController.Status.Aim, Con.GetStatus());
-		PlayerLoop.ReleaseKey(KeyCode.Mouse1);
-		Frames(1);
-		Assert.Equal(PlayerController.Status.Normal, Con.GetStatus());
-
-		StandOnFloor();
-		float fSP = Data.GetSP();
-		Hold(KeyCode.LeftControl, 1);
-		Assert.Equal(PlayerController.Status.Dodge, Con.GetStatus());
-		Assert.True(Data.GetSP() < fSP);
-		Frames(30);
-		Assert.Equal(PlayerController.Status.Normal, Con.GetStatus());
-		Assert.Empty(PlayerLoop.exceptions);
-	}
-
 	// A hit takes HP off (HUD too); inside the dodge window opened by the SetDodgeTime event it does nothing and returns false.
 	[Fact]
 	public void HitHurtsUnlessInsideDodgeWindow()
@@ -89,24 +54,6 @@ public class PlayerTests : TestGame
 		Assert.False(Player.Hit(Attack(10f)));
 		Assert.Equal(fHP - 10f, Data.GetHP());
 		Assert.Equal(fDodge, Con.GetDodgeTime());
-		Assert.Empty(PlayerLoop.exceptions);
-	}
-
-	// A hit that takes the last HP kills her and opens the dead menu (SceneManager.DeadReLoad).
-	[Fact]
-	public void LethalHitKillsAndOpensDeadMenu()
-	{
-		Load("Act01_02");
-		GameObject deadMenu = SM.GetSystemUI().transform.Find("DeadMenu").gameObject;
-		Assert.False(deadMenu.activeSelf);
-
-		Player.Hit(Attack(Data.GetHP()));
-		Frames(1);
-		Assert.Equal(0f, Data.GetHP());
-		Assert.True(Con.GetIsDead());
-		Assert.True(Player.GetIsDead());
-		Assert.Equal(PlayerController.Status.Dead, Con.GetStatus());
-		Assert.True(deadMenu.activeSelf);
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 

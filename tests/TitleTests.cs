@@ -64,6 +64,10 @@ public class TitleTests : TestGame
 		Transform menu = TitleUI.FindChild("ButtonGroup01");
 		Assert.True(menu.gameObject.activeSelf);
 		Assert.Equal(5, menu.childCount);
+		string screen = Host.Screen();
+		Assert.StartsWith("scene: Title ", screen);
+		foreach (string button in new[] { "BNewGame", "BLoadGame", "BOption", "BStaff", "BQuit" })
+			Assert.Contains("TitleUI/ButtonGroup01/" + button + "/", screen);
 		Assert.Equal(Pos(menu, "BLoadGame"), Pos(TitleUI, "SelectBase"));
 		Press("KeyboardSelectUp=1");
 		Assert.Equal(Pos(menu, "BNewGame"), Pos(TitleUI, "SelectBase"));
@@ -72,29 +76,36 @@ public class TitleTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Job: New Game, the first slot, Easy: the slot's file is written and the first level loads.
+	// Job: the README's new-game line, frame by frame: New Game, the first slot, Normal: the slot's file is
+	// written, the first level loads with player, camera and HUD, and W walks her.
 	[Fact]
-	public void NewGameOnEasyWritesTheSlotAndStartsTheFirstLevel()
+	public void NewGameWritesTheSlotAndStartsTheFirstLevel()
 	{
-		ToMenu();
-		Press("KeyboardSelectUp=1");
-		Press("Return");
-		Frames(20);
+		Load("Title");
+		Play(396, "227:Return", "321:Return", "384:KeyboardSelectUp=1", "385:Return");
 		Assert.True(SystemUI.GetSavePageEnable());
 		Assert.Equal("EMPTY", SlotText(0, "TEmpty"));
-		Press("MouseCursorY=40");   // the cursor onto the first slot, as the README's line
-		Press("Return");
+		Play(13, "1:MouseCursorY=40", "2:Return");   // the cursor onto the first slot
 		Assert.True(SystemUI.GetSelectDifficultEnable());
-		Frames(15);
-		Press("MouseCursorY=-10");   // onto Easy, the top of the column
-		Press("Return");
+		Play(3, "1:MouseCursorY=-30", "2:Return");   // onto Normal
 		Assert.True(File.Exists(DataPath + "/Save/Save01.dat"));
 		Assert.Equal("", SlotText(0, "TEmpty"));
-		Frames(120);
+		Frames(46);   // frame 459, the level's first
 		Assert.Equal("Act01_02", PlayerLoop.activeScene);
+		Assert.NotNull(Player.GetPlayerController());
+		Assert.Same(SM.GetPlayerManage(), Player);
+		PlayerCamera cam = SM.GetCameraController();
+		Assert.Equal("PlayerCamera", cam.gameObject.tag);
+		Assert.Same(SM.transform, cam.transform.parent);
+		Assert.NotNull(SM.GetUIController());
+		Assert.Contains("MainUIObj (Clone)/Canvas/PlayerInformation_Buttom/Money", Host.Screen());
+		Vector3 first = Player.transform.position;
+		Play(61, "1-61:W");
+		Vector3 moved = Player.transform.position - first;
+		Assert.True(new Vector2(moved.x, moved.z).magnitude > 1f, "W moved her by " + moved);
 		SaveData.iDifficulty = -1;
 		Assert.True(SaveData.Load(1));
-		Assert.Equal(Defines.DIFFICULTY_EASY, SaveData.iDifficulty);
+		Assert.Equal(Defines.DIFFICULTY_NORMAL, SaveData.iDifficulty);
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 

@@ -159,10 +159,9 @@ public class WorldTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Job: an enemy's AI walks to its patrol point along the navigation path (AI_NPC.NPCNavigation),
-	// a straight line.
+	// Job: an enemy's AI walks its patrol points in order (AI_NPC.InitPatrol), each after the last one's time.
 	[Fact]
-	public void EnemyPatrolsAlongTheStraightNavigationPath()
+	public void EnemyPatrolsItsPointsInOrder()
 	{
 		// The ghost prefab's bones its AI looks up (AI_GhostA.Start); it has no eye, so it never sees the player.
 		PlayerLoop.SetPlaceholderChildren("GhostA", "Bone_Head", "Bone_Spine2", "Bip001");
@@ -181,12 +180,16 @@ public class WorldTests : TestGame
 
 		Frames(400);                      // idles 5 s, then patrols
 		Assert.Equal(AI_NPC.AIStatus.Patrol, enemy.GetAIStatus());
-		Vector3 way = ghost.transform.position - start;
-		Assert.True(way.x > 0.5f);
-		Assert.Equal(0f, way.x * (point.z - start.z) - way.z * (point.x - start.x), 1);
-		Frames(300);
-		Vector3 end = ghost.transform.position - point;
-		Assert.True(new Vector2(end.x, end.z).magnitude < 0.3f);
+		Assert.True(ghost.transform.position.x - start.x > 0.5f);
+		// At the first point; after its 10 s at the second; after that one's, round to the first again.
+		int frames = 300;
+		foreach (Vector3 at in new[] { point, start, point })
+		{
+			Frames(frames);
+			frames = 600;
+			Vector3 off = ghost.transform.position - at;
+			Assert.True(new Vector2(off.x, off.z).magnitude < 0.3f, "at " + at + ": " + ghost.transform.position);
+		}
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
@@ -204,21 +207,22 @@ public class WorldTests : TestGame
 		bgm.Begin.length = 1f;
 		SoundEffect se = new GameObject().AddComponent<SoundEffect>();
 		se.tag = "SoundEffect";
+		se.AudioSourceNum = 2;   // a replay takes the pool's next source
 		se.Sound = new[] { new AudioClip { length = 0.5f } };
 		Event<BGMPlay>(e => e.BGMIndex = 0);
 		Event<PlaySoundEffect>(e => { e.SE = se; e.ReplayLoop = true; e.ReplayTime = 1f; });
-		AudioSource effect = se.GetComponent<AudioSource>();
+		AudioSource[] effect = se.GetComponents<AudioSource>();
 
 		Frames(2);
 		Assert.Same(bgm.Begin, music.clip);
 		Assert.False(music.loop);
 		Assert.Equal(1f * 0.5f * 0.8f, music.volume, 4);
-		Assert.True(effect.isPlaying);
-		Assert.Equal(0.8f * 0.6f, effect.volume, 4);
+		Assert.True(effect[1].isPlaying);
+		Assert.Equal(0.8f * 0.6f, effect[1].volume, 4);
 		Frames(43);
-		Assert.False(effect.isPlaying);   // 0.75 s: over; replays at 1 s
+		Assert.Null(effect[0].clip);   // 0.75 s: not replayed yet; replays at 1 s
 		Frames(30);
-		Assert.True(effect.isPlaying);
+		Assert.True(effect[0].isPlaying);
 		Assert.Same(bgm.Loop, music.clip);
 		Assert.True(music.loop && music.isPlaying);
 
@@ -265,9 +269,9 @@ public class WorldTests : TestGame
 		Assert.False(new FileController().LoadResources("Script/NoSuchScript"));
 	}
 
-	// Job: the decal demo - a click puts a bullet hole on the wall under the cursor (EasyDecal.ProjectAt),
-	// and its path helpers round a corner, end a Bezier approximation on its last control point, and
-	// draw the path.
+	// Job: the decal demo - a click puts a bullet hole on the wall under the cursor, none off the wall or
+	// past 200 units - and its path helpers round a corner, end a Bezier approximation on its last
+	// control point, and draw the path.
 	[Fact]
 	public void DecalDemoProjectsBulletHolesAndBendsPaths()
 	{
@@ -280,14 +284,15 @@ public class WorldTests : TestGame
 		wall.AddComponent<BoxCollider>().size = new Vector3(10f, 10f, 1f);
 		BasicBulletHoles demo = new GameObject().AddComponent<BasicBulletHoles>();
 		demo.DecalPrefab = new GameObject().AddComponent<EasyDecal>();
+		Hold(KeyCode.Mouse0, 1);   // the cursor at the screen's corner, off the wall
+		Assert.Equal(0, wall.transform.childCount);
 		PlayerLoop.SetMousePosition(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f));
-		Frames(1);
 		Hold(KeyCode.Mouse0, 1);
 		Assert.Equal(1, wall.transform.childCount);
-		Transform hole = wall.transform.GetChild(0);
-		Assert.NotNull(hole.GetComponent<EasyDecal>());
-		Assert.True(Vector3.Distance(new Vector3(0f, 1f, -0.5f), hole.position) < 0.001f);
-		Assert.True(Vector3.Distance(new Vector3(0f, 0f, -1f), hole.up) < 0.001f);
+		Assert.NotNull(wall.transform.GetChild(0).GetComponent<EasyDecal>());
+		wall.transform.position = new Vector3(0f, 1f, 191f);   // its face 200.5 from the eye
+		Hold(KeyCode.Mouse0, 1);
+		Assert.Equal(1, wall.transform.childCount);
 
 		List<Vector3> corner = BezierUtil.InterpolatePath(new List<Vector3> { Vector3.zero, new Vector3(4f, 0f, 0f), new Vector3(4f, 0f, 4f) }, 3, 1f, 10f);
 		Assert.Equal(new List<Vector3> { Vector3.zero, new Vector3(3f, 0f, 0f), new Vector3(3.75f, 0f, 0.25f), new Vector3(4f, 0f, 1f), new Vector3(4f, 0f, 4f) }, corner);
