@@ -105,11 +105,10 @@ public class LevelTests : TestGame
 		Assert.Equal(p.position.z + Config.GetCameraDistance() * Mathf.Cos(15f * Mathf.PI / 180f), cam.position.z, 1);
 		Assert.Equal(p.position.x, cam.position.x, 1);
 		// The aim key holds Aim while held.
-		Config.iKM_Aim = (int)KeyCode.Q;
-		PlayerLoop.PressKey(KeyCode.Q);
+		PlayerLoop.PressKey(KeyCode.Mouse1);
 		Frames(1);
 		Assert.Equal(PlayerController.Status.Aim, Player.GetPlayerStatus());
-		PlayerLoop.ReleaseKey(KeyCode.Q);
+		PlayerLoop.ReleaseKey(KeyCode.Mouse1);
 		Frames(1);
 		Assert.Equal(PlayerController.Status.Normal, Player.GetPlayerStatus());
 
@@ -261,8 +260,11 @@ public class LevelTests : TestGame
 			SM.GetItemManager().NewItem(type, Player.transform.position, Quaternion.identity);
 			Frames(2);
 			Hold(KeyCode.Q, 1);   // the check key; the pick-up clip takes the item
+			Assert.Equal(PlayerController.Status.PickUp, Player.GetPlayerStatus());
 			Frames(40);
 		}
+		Assert.Null(GameObject.FindGameObjectWithTag("Item"));
+		Assert.Equal(PlayerController.Status.Normal, Player.GetPlayerStatus());
 		Assert.Equal(3, Array.FindAll(bag.GetHoldItem(), t => t != ItemManager.ItemType.Null).Length);
 		Player.Hit(Blow(60f));
 		Frames(30);

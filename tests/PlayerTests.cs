@@ -37,7 +37,8 @@ public class PlayerTests : TestGame
 		return a;
 	}
 
-	// A hit takes HP off (HUD too); inside the dodge window opened by the SetDodgeTime event it does nothing and returns false.
+	// A hit takes HP off (HUD too); inside the dodge window, which the dodge clip opens, it does nothing
+	// and returns false; the dodge's SP comes back.
 	[Fact]
 	public void HitHurtsUnlessInsideDodgeWindow()
 	{
@@ -48,41 +49,17 @@ public class PlayerTests : TestGame
 		Assert.Equal(fHP - 10f, Data.GetHP());
 		Assert.Equal((fHP - 10f).ToString(), Hud("PlayerInformation_Up/Value/THPValue"));
 
-		Player.SetDodgeTime();                 // the dodge clip's event
+		Frames(30);                            // the hit's stagger
+		StandOnFloor();
+		Hold(KeyCode.LeftShift, 1);            // the dodge key
 		float fDodge = Con.GetDodgeTime();
 		Assert.True(fDodge > 0f);
 		Assert.False(Player.Hit(Attack(10f)));
 		Assert.Equal(fHP - 10f, Data.GetHP());
 		Assert.Equal(fDodge, Con.GetDodgeTime());
-		Assert.Empty(PlayerLoop.exceptions);
-	}
-
-	// The check key next to an item plays the pick-up; its AniPickUp event puts the item in the bag.
-	[Fact]
-	public void CheckKeyPicksUpItemIntoBag()
-	{
-		Load("Act01_02");
-		Config.iKM_Check = (int)KeyCode.F;
-		StandOnFloor();
-
-		// An item as the level holds it: PassiveEvent layer, collider, tag, event type, its type.
-		GameObject go = new GameObject();
-		go.tag = "PassiveEvent";
-		go.layer = LayerMask.NameToLayer("PassiveEvent");
-		go.transform.position = Player.transform.position + new Vector3(0.3f, 0f, 0f);
-		go.AddComponent<SphereCollider>().isTrigger = true;
-		Item item = go.AddComponent<Item>();
-		item.EventType = PassiveEvent.PassiveEventType.Item;
-		item.SetItemType(ItemManager.ItemType.HPCure);
-		item.InitData(SM);
-
-		Hold(KeyCode.F, 1);
-		Assert.Equal(PlayerController.Status.PickUp, Con.GetStatus());
-		Player.AniPickUp();                    // the pick-up clip's event
-		Assert.Equal(ItemManager.ItemType.HPCure, Player.GetPlayerItem().GetHoldItem()[0]);
-		Assert.False(go.activeSelf);
-		Frames(40);
-		Assert.Equal(PlayerController.Status.Normal, Con.GetStatus());
+		Assert.True(Data.GetSP() < 100f);
+		Frames(150);
+		Assert.Equal(100f, Data.GetSP());
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
