@@ -107,6 +107,46 @@ public static class Host
 				PlayerLoop.SetPlaceholderField(soul, "Quality", units[k][i]);
 			}
 		PlayerLoop.SetPlaceholderChildren("PlayerInformation_Buttom/Money", 5);   // UIController.InitData: "five digit images", Money() sets g_Money[0..4]
+		// The option switches' inspector settings, UISwitchButton.Type and Default, on the pages that
+		// UIOptionPage.SetValue cases 0-3 fill, by index. Each Type lists the choices the line that reads
+		// the value takes; each Default (with no config file UIOptionMenu.DefaultConfig takes them into
+		// Config) is the field's own 0 unless the code starts otherwise.
+		string[][] switches = {
+			// Config.GetGameCursorSpeed (i+1)*5 "9 gives 50"; GetGameAttackShake i*0.2 "5 gives 1.0";
+			// AdjustGameSetting: the attack pause off at 0, on as SceneManager.g_bPauseTime starts; the
+			// controller's shake; WizardGirlManage.SetSkin; Config.GameControllerType. 6, the language, above.
+			new[] { "Game", "Int1To10 0", "Int0To5 0", "Bool 1", "Bool 0", "CharacterSkin 0", "ControllerType 0" },
+			// SetResolution: full screen unless 0, GetResolutionList()[i]; QualitySettings.SetQualityLevel; the depth of field.
+			new[] { "Video", "Bool 0", "SceneResolution 0", "BoolQuality 0", "Bool 0" },
+			// Config.GetCameraDistance -(i*0.5+2); GetCameraHorizontalReverse, GetCameraVerticalReverse: 0 or not;
+			// GetCameraMouseSpeed, GetCameraControllerSpeed (i+1)*0.4 "4 gives 2.0"; GetCameraMoveLerp (i+1)/5
+			// "4 gives 1.0"; GetCameraLockAutoSwitch, on as Config.iCameraLockAutoSwitch starts.
+			new[] { "Camera", "Int0To5 0", "Bool 0", "Bool 0", "Int1To5 0", "Int1To5 0", "Int1To5 0", "Bool 1" },
+			// Config.GetAudioAll, GetAudioBGM, GetAudioSoundEffect, GetAudioVoice i*0.1, "10 gives 1.0", 0 mutes.
+			new[] { "Audio", "Int0To10 10", "Int0To10 10", "Int0To10 10", "Int0To10 10" },
+		};
+		foreach (string[] page in switches)
+			for (int i = 1; i < page.Length; i++)
+			{
+				string[] typeAndDefault = page[i].Split(' ');
+				string path = "OptionMenu/" + page[0] + "/SwitchButton/" + (i - 1);
+				PlayerLoop.SetPlaceholderField(path, "Type", Enum.Parse(typeof(UISwitchButton.SwitchType), typeAndDefault[0]));
+				PlayerLoop.SetPlaceholderField(path, "Default", int.Parse(typeAndDefault[1]));
+			}
+		// The option pages' rows, each in its own place (UIOptionPage.GetIsCursorOn: of rows that overlap
+		// the last wins, and UIOptionMenu.CursorOn selects it): the switches in a column, the key buttons
+		// in two (UIOptionPage.InitData: the first half on the left, the rest on the right).
+		PlayerLoop.SetPlaceholderRows("SwitchButton", 1);
+		PlayerLoop.SetPlaceholderRows("ModifyKeyButton", 2);
+		// The sound prefabs' tags, which pick the volume they play at (SoundEffect.cs:46,86): her sounds
+		// (PlayerSound's prefabs) and the enemies' (GhostCEffectPlay, BossAct01EffectPlay SE_*) are sound
+		// effects, her Voice* prefabs and the system UI's VoiceTest (played on a voice volume change,
+		// UIOptionMenu.AdjustGameSetting) voices; the menu sounds stay untagged (the master volume).
+		foreach (System.Reflection.FieldInfo field in typeof(PlayerSound).GetFields())
+			if (field.FieldType == typeof(GameObject))
+				PlayerLoop.SetPlaceholderTag(field.Name, field.Name.StartsWith("Voice") ? "Voice" : "SoundEffect");
+		PlayerLoop.SetPlaceholderTag("SE_*", "SoundEffect");
+		PlayerLoop.SetPlaceholderTag("VoiceTest", "Voice");
 		PlayerLoop.RegisterScene("Title", () => Root<TitleManager>("TitleManager"));
 		foreach (string level in Levels)
 			PlayerLoop.RegisterScene(level, () => Root<SceneManager>("SceneManager"));

@@ -175,7 +175,8 @@ public class TitleTests : TestGame
 		Frames(10);
 		Press("Return");   // Game, the first entry
 		Frames(10);
-		Press("KeyboardSelectRight=1");   // the language switch: English to Japanese
+		for (int i = 0; i < 6; i++) Press("KeyboardSelectDown=1");   // down its rows to the language
+		Press("KeyboardSelectRight=1");   // English to Japanese
 		Assert.Equal((int)SystemLanguage.Japanese, Config.iSystemLanguage);
 		Assert.Equal("LogoJp", TitleUI.FindChild("ILogo").GetComponent<Image>().sprite.name);
 		Press("Backspace");   // back to the menu, up to Apply
@@ -192,6 +193,31 @@ public class TitleTests : TestGame
 		Assert.False(SystemUI.GetSelectLanguageEnable());
 		Assert.Equal((int)SystemLanguage.Japanese, Config.iSystemLanguage);
 		Assert.Equal("LogoJp", TitleUI.FindChild("ILogo").GetComponent<Image>().sprite.name);
+		Assert.Empty(PlayerLoop.exceptions);
+	}
+
+	// Job: a first start plays the title music; Option, Audio, the keys down to the music's row and
+	// one step on (10 round to 0) set its volume, and Apply closes the options with it kept.
+	[Fact]
+	public void MusicVolumeIsChosenAndChangedWithTheKeys()
+	{
+		ToMenu();
+		AudioSource music = Array.Find(PlayerLoop.SceneRoots(), g => g.name == "BGM").GetComponentsInChildren<BGM>()[0].GetComponent<AudioSource>();
+		Assert.True(music.isPlaying && music.volume > 0f);
+		Press("KeyboardSelectDown=1");
+		Press("Return");
+		Frames(10);
+		for (int i = 0; i < 3; i++) Press("KeyboardSelectDown=1");   // Game to Audio
+		Press("Return");
+		Frames(10);
+		Press("KeyboardSelectDown=1");   // the master volume's row to the music's
+		Press("KeyboardSelectRight=1");
+		Press("Backspace");   // back to Audio, down to Apply
+		for (int i = 0; i < 3; i++) Press("KeyboardSelectDown=1");
+		Press("Return");
+		Assert.False(SystemUI.GetOptionMenuEnable());
+		Assert.Equal(0, Config.iAudioBGM);
+		Assert.Equal(0f, music.volume);
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 

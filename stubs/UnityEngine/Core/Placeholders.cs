@@ -25,7 +25,9 @@
 // PlayerLoop.SetPlaceholderAbsent(suffix) makes Find/FindChild return null for that child. All
 // placeholders sit at their parent's origin, so UI buttons overlap; PlayerLoop.SetPlaceholderColumn
 // (suffix, names) lays those children out top to bottom, centred, each its height below the one
-// before, as a vertical layout group does, so that a cursor on one button is on no other.
+// before, as a vertical layout group does, so that a cursor on one button is on no other;
+// PlayerLoop.SetPlaceholderRows(suffix, columns) does so for the buttons that sit one level down,
+// in rows (each row's own children at its row's place).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -40,6 +42,7 @@ namespace UnityEngine
 		internal static Dictionary<string, int> s_ArrayLengths = new Dictionary<string, int>();
 		internal static Dictionary<string, int> s_Layers = new Dictionary<string, int>();
 		internal static Dictionary<string, string[]> s_Columns = new Dictionary<string, string[]>();
+		internal static Dictionary<string, int> s_Rows = new Dictionary<string, int>();
 		internal static List<KeyValuePair<string, KeyValuePair<string, object>>> s_Fields = new List<KeyValuePair<string, KeyValuePair<string, object>>>();
 
 		static Assembly s_Engine = typeof(Object).Assembly;
@@ -61,6 +64,16 @@ namespace UnityEngine
 				// A column centred on the parent, as a vertical layout group lays it out.
 				float fHeight = ((RectTransform)go.m_Transform).m_SizeDelta.y;
 				go.m_Transform.m_LocalPosition = new Vector3(0f, ((kv.Value.Length - 1) * 0.5f - i) * fHeight, 0f);
+			}
+			Transform rows = parent.m_Parent;
+			foreach (KeyValuePair<string, int> kv in s_Rows)
+			{
+				if (rows == null || !EndsWith(PathOf(rows), kv.Key)) continue;
+				// The row's place: its column (the first n/columns rows in the first), its place down it.
+				int n = rows.m_Children.Count, iPerColumn = n / kv.Value, i = rows.m_Children.IndexOf(parent);
+				int iColumn = Math.Min(i / iPerColumn, kv.Value - 1), iTallest = n - (kv.Value - 1) * iPerColumn;
+				Vector2 size = ((RectTransform)go.m_Transform).m_SizeDelta;
+				go.m_Transform.m_LocalPosition = new Vector3((iColumn - (kv.Value - 1) * 0.5f) * size.x, ((iTallest - 1) * 0.5f - (i - iColumn * iPerColumn)) * size.y, 0f);
 			}
 			go.m_Transform.SetParentLocal(parent);
 			MakeChildren(go.m_Transform);

@@ -53,6 +53,7 @@ namespace UnityEngine
 			Placeholders.s_ArrayLengths.Clear();
 			Placeholders.s_Layers.Clear();
 			Placeholders.s_Columns.Clear();
+			Placeholders.s_Rows.Clear();
 			Placeholders.s_Fields.Clear();
 			Resources.s_Loaded.Clear();
 			PlayerPrefs.s_Values = null;
@@ -110,6 +111,12 @@ namespace UnityEngine
 		// A placeholder whose path ends so has the children of those names in a column, top to bottom
 		// and centred on it (a vertical layout group), instead of all at its origin.
 		public static void SetPlaceholderColumn(string pathSuffix, params string[] names) { Placeholders.s_Columns[pathSuffix] = names; }
+
+		// A placeholder whose path ends so ("SwitchButton") has its children as rows stretched over it,
+		// each row's own children (its buttons) at the row's place: top to bottom, centred, in that
+		// many columns side by side (the first childCount/columns rows in the first), as a layout
+		// group places the rows' content, so that a cursor on one row's buttons is on no other row's.
+		public static void SetPlaceholderRows(string pathSuffix, int columns) { Placeholders.s_Rows[pathSuffix] = columns; }
 
 		// A placeholder's script's serialized array field named key, left unset, gets that many blank elements.
 		public static void SetPlaceholderArray(string key, int length) { Placeholders.s_ArrayLengths[key] = length; }
