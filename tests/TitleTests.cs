@@ -103,6 +103,11 @@ public class TitleTests : TestGame
 		Play(61, "1-61:W");
 		Vector3 moved = Player.transform.position - first;
 		Assert.True(new Vector2(moved.x, moved.z).magnitude > 1f, "W moved her by " + moved);
+		// The keys are bound by default, the HUD's fast items show theirs; the attack key attacks (in the air: the level has no floor).
+		Assert.DoesNotContain(new[] { Config.iKM_Attack, Config.iKM_Check, Config.iKM_Dodge, Config.iKM_Shot, Config.iKM_UseItem, Config.iKM_Discard }, k => k < 0);
+		Assert.Contains("TextNum  text \"1\"", Host.Screen());
+		Play(9, "4:Mouse0");
+		Assert.Equal(PlayerController.Status.SkyAttack01, Player.GetPlayerStatus());
 		SaveData.iDifficulty = -1;
 		Assert.True(SaveData.Load(1));
 		Assert.Equal(Defines.DIFFICULTY_NORMAL, SaveData.iDifficulty);
