@@ -31,6 +31,54 @@ public static class Host
 		PlayerLoop.SetPlaceholderTag("PlayerObj", "Player");
 		PlayerLoop.SetPlaceholderTag("MainUIObj", "MainUI");
 		PlayerLoop.SetPlaceholderTag("Item/Item_*", "Item");
+		// The game scripts the prefabs hold where the scripts look them up ("Name/*": on anything under it);
+		// a placeholder holds no other. The system UI (TitleManager.Start, SceneManager.Awake: Canvas's
+		// SystemUIController; its InitData: its menus; theirs: their buttons, pages, switches, key buttons
+		// and save fields), the title's buttons (TitleUIController.InitData), the HUD (SceneManager.Awake,
+		// UIController.InitData):
+		PlayerLoop.SetPlaceholderScripts("SystemUIObj/*", typeof(SystemUIController), typeof(SystemUISoundEffect), typeof(ControllerImage),
+			typeof(UIPrompt), typeof(UIPauseMenu), typeof(UIDeadMenu), typeof(UIScriptMenu), typeof(UIPassiveEventPrompt), typeof(UIStaff),
+			typeof(UIConfirmWindow), typeof(UIOptionMenu), typeof(UI_Save), typeof(UISelectDifficult), typeof(UISelectLanguage), typeof(UISwitchScene),
+			typeof(UIOptionPage), typeof(UISwitchButton), typeof(UIModifyKeyButton), typeof(UI_SaveField), typeof(UIButton));
+		PlayerLoop.SetPlaceholderScripts("TitleUI/*", typeof(UIButton));
+		PlayerLoop.SetPlaceholderScripts("MainUIObj/*", typeof(UIController), typeof(UIElementSprite), typeof(UIItemSprite), typeof(UIItem), typeof(UIJumpNumber), typeof(UINumberSprite));
+		// The player, her attack zones and her camera (SceneManager.Awake, PlayerController.InitData, AnimAttackCollision.Start and Update):
+		PlayerLoop.SetPlaceholderScripts("PlayerObj", typeof(WizardGirlManage), typeof(CharacterBaseData), typeof(PlayerMagicData), typeof(PlayerSound));
+		PlayerLoop.SetPlaceholderScripts("PlayerObj/AttackRange/*", typeof(AnimAttackCollisionData), typeof(AttackData));
+		PlayerLoop.SetPlaceholderScripts("CameraObj", typeof(PlayerCamera));
+		// Sound prefabs, copied under the scene's Sound, SystemUISE and the enemies (PlayerSound.InitData,
+		// SystemUISoundEffect.InitData, GhostCEffectPlay and BossAct01EffectPlay.InitData: Common.GetSoundEffectOfPrefabs):
+		foreach (string root in new[] { "Sound/*", "SystemUISE/*", "GhostC/*", "GhostC_B/*", "BossAct01/*" })
+			PlayerLoop.SetPlaceholderScripts(root, typeof(SoundEffect));
+		// and the props whose sound AttackableObject.InitData copies (TreasureBox.SetOpen, SwitchDevice.InitData: g_SE):
+		PlayerLoop.SetPlaceholderScripts("TreasureBox", typeof(SoundEffect));
+		PlayerLoop.SetPlaceholderScripts("Switch", typeof(SoundEffect));
+		// The music (SceneBGMController.InitData), the items (ItemPool.Initail), the souls (SoulSystem.CreateSoul, CreateEventSoul):
+		PlayerLoop.SetPlaceholderScripts("BGMObject0", typeof(BGM));
+		PlayerLoop.SetPlaceholderScripts("DeathBGM", typeof(BGM));
+		PlayerLoop.SetPlaceholderScripts("Item_*", typeof(Item));
+		foreach (string soul in new[] { "HPSoul_*", "MPSoul_*", "MoneySoul_*", "EventSoul" })
+			PlayerLoop.SetPlaceholderScripts(soul, typeof(Soul));
+		// The player's magic (PlayerEffectPlay.InitData, ShotNull, ShotFire, ShotICE, PlayAbsorb):
+		foreach (string bullet in new[] { "Lightning_Bullet", "Lightning_Bullet02", "Lightning_Bullet03" })
+			PlayerLoop.SetPlaceholderScripts(bullet, typeof(LightningBullet), typeof(AttackData));
+		PlayerLoop.SetPlaceholderScripts("Lightning_FloorAim", typeof(LightningFloorAim));
+		foreach (string bullet in new[] { "Null_ShotBullet", "ICE_ShotBullet", "Fire_ShotBullet" })
+			PlayerLoop.SetPlaceholderScripts(bullet, typeof(TargetLine), typeof(AttackData));
+		PlayerLoop.SetPlaceholderScripts("Absorb", typeof(Absorb));
+		// GhostB's magic bullet (GhostBEffectPlay.Update, TargetLine.Start), an enemy's shot (TargetLine.Update: g_OwnTag):
+		PlayerLoop.SetPlaceholderScripts("GhostB_Song01Bullet", typeof(TargetLine), typeof(AttackData));
+		PlayerLoop.SetPlaceholderField("GhostB_Song01Bullet (Clone)", "g_OwnTag", "Enemy");
+		// Each enemy prefab: its NPCManage, which builds its AI (NPCManage.InitData: g_sAICharacter), their data
+		// (AI_NPC.Start) and effects (AI_GhostA/B/C.Start, AI_Boss_Act01.Start); the boss's birth effect
+		// (BossAct01EffectPlay.PlayBirth) and a switch device's crystal (AttackableObject.InitData):
+		PlayerLoop.SetPlaceholderScripts("GhostA", typeof(NPCManage), typeof(CharacterBaseData), typeof(GhostAEffectPlay));
+		PlayerLoop.SetPlaceholderScripts("GhostB", typeof(NPCManage), typeof(CharacterBaseData), typeof(GhostBEffectPlay));
+		PlayerLoop.SetPlaceholderScripts("GhostC", typeof(NPCManage), typeof(CharacterBaseData), typeof(GhostCEffectPlay));
+		PlayerLoop.SetPlaceholderScripts("GhostC_B", typeof(NPCManage), typeof(CharacterBaseData), typeof(GhostCEffectPlay));
+		PlayerLoop.SetPlaceholderScripts("BossAct01", typeof(NPCManage), typeof(CharacterBaseData), typeof(BossAct01EffectPlay));
+		PlayerLoop.SetPlaceholderScripts("Effect_BossAct01_Birth", typeof(Eff_BossAct01_Birth));
+		PlayerLoop.SetPlaceholderScripts("Original", typeof(ReplyManaAdrift));
 		// What a placeholder can't guess, each read off the lines named. Title and system UI:
 		// the option pages (UIOptionMenu.InitData g_Page[0..9], built by UIOptionPage.InitData). Pages
 		// 0-3 hold switches, as many as UIOptionPage.SetValue sets (and AdjustGameSetting reads), and

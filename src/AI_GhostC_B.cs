@@ -361,7 +361,7 @@ public class AI_GhostC_B : AI_GhostC {
 			case "Bone003":
 			//HIT Point
 			g_fHitStr *= 2;
-			// A head hit with no direction gets a random Left, Right or Down reaction; any
+			// A head hit from the front gets a random Left, Right or Down reaction; any
 			// direction other than Up is forced to Down.
 			if(g_AttackDirection == AttackData.AttackDirection.Front)
 			{

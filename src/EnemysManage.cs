@@ -91,7 +91,7 @@ public class EnemysManage
 		}
 		if(_Enemy.NPCM.GetAILevel() == NPCManage.AILevel.Monster)
 		{
-			// Only Normal-level enemies get an HP bar; other levels keep a null HPPosition and
+			// Only Monster-level enemies get an HP bar; other levels keep a null HPPosition and
 			// uiHPBar.
 			_Enemy.HPPosition = _Enemy.Position.FindChild("HP_Position");
 			if (_Enemy.HPPosition == null)

@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The player's camera rig, on the object tagged "PlayerCamera"; its child "Camera" carries the Unity
 /// Camera. LateUpdate follows the player (tag "Player") behind and above, orbits with the camera input,
-/// frames a lock target, and moves or cuts to a script camera. Shake offsets the child "Camera"; flash
-/// and script light only keep their state. Every timer runs at the time scale from SetTimeScale.
+/// frames a lock target, and moves or cuts to a script camera. Shake offsets the child "Camera"; a flash
+/// fades out, and a script light fades over its time. Every timer runs at the time scale from SetTimeScale.
 /// </summary>
 public class PlayerCamera : MonoBehaviour {
 	//==============================================
@@ -251,7 +251,7 @@ public class PlayerCamera : MonoBehaviour {
 		g_tCamera.localPosition = g_v3CameraLocal + v3Offset * Config.GetGameAttackShake();
 	}
 	//==============================================
-	//閃光與劇本打光(沒有畫面，只保留狀態)
+	//閃光與劇本打光
 	void UpdateFlash (float fDT) {
 		g_fFlash = Mathf.Lerp(g_fFlash, 0f, g_fFlashSpeed * fDT);
 		if(g_fFlash < 0.01f) {

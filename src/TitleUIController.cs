@@ -130,8 +130,8 @@ public class TitleUIController : MonoBehaviour {
     }
 
     private void OnDisable(){
-        // The loader thread is a background thread that ends after the nine slots; this runtime
-        // cannot abort a thread, so it is waited for when this component is disabled.
+        // The loader thread ends after the nine slots; it is waited for when this component is
+        // disabled.
         g_Thread.Join();//等待執行緒結束
     }
 

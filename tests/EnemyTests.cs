@@ -31,17 +31,18 @@ public class EnemyTests : TestGame
 	}
 
 	// An enemy as the scene holds it: tagged Enemy on the Character layer, with the bones its AI looks up,
-	// its eye in the head, one lock point, and NPCManage's AIType choosing the AI.
+	// its eye in the head, one lock point, a Rigidbody, and NPCManage's AIType choosing the AI.
 	static NPCManage Enemy(NPCManage.AIType kind, Vector3 position, float yaw, string[] bones)
 	{
-		PlayerLoop.SetPlaceholderChildren("Enemy" + kind, bones);
+		PlayerLoop.SetPlaceholderChildren(kind.ToString(), bones);
 		PlayerLoop.SetPlaceholderArray("g_LockPosition", 1);
-		GameObject go = PlayerLoop.CreatePlaceholder("Enemy" + kind);
+		GameObject go = PlayerLoop.CreatePlaceholder(kind.ToString());
 		go.tag = "Enemy";
 		go.layer = LayerMask.NameToLayer("Character");
 		go.transform.position = position;
 		go.transform.rotation = Quaternion.Euler(0f, yaw, 0f);
 		Common.FindChild(go.transform, "Eye").localPosition = new Vector3(0f, 1.5f, 0f);
+		go.AddComponent<Rigidbody>();   // a hit on a bone collider is the enemy's
 		NPCManage npc = go.AddComponent<NPCManage>();
 		npc.g_sAICharacter = kind;
 		return npc;
@@ -211,6 +212,40 @@ public class EnemyTests : TestGame
 		Assert.False(enemy.GetLockPosition()[0].GetLockEnable());
 		Assert.Equal(boss, enemy.gameObject.activeSelf);   // a ghost fades away, the boss's body stays
 		Assert.Equal(!boss, enemy.GetIsDeath());
+		Assert.Empty(PlayerLoop.exceptions);
+	}
+
+	// Fault of the placeholder's scripts: GhostB's shot at her is an enemy's shot that hurts her, not one that takes her for an NPC.
+	[Fact]
+	public void GhostBsShotAtHerLowersHerHP()
+	{
+		NPCManage ghost = null;
+		LoadLevel(root => ghost = Enemy(NPCManage.AIType.GhostB, new Vector3(0f, 0f, 6f), 0f, new[] { "Eye", "Bip001 Head", "Bip001", "ShotPoint" }));
+		Frames(30);
+		CharacterBaseData her = Player.GetCharacterBaseData();
+		float hp = her.GetHP();
+		GhostBEffectPlay magic = ghost.GetComponent<GhostBEffectPlay>();
+		magic.UpdateTarget(Player.GetCenter());   // as AI_GhostB.Magic01 aims and FightStatusInit(Magic01) casts
+		magic.PlayMagic01();
+		Assert.True(Until(() => her.GetHP() < hp, 180));
+		Assert.Empty(PlayerLoop.exceptions);
+	}
+
+	// Fault of the ray hit: her blow on a ghost's bone collider (the ghost's root out of reach) is a blow on the ghost.
+	[Fact]
+	public void HerBlowOnAGhostsBoneLowersItsHP()
+	{
+		LevelTests.AttackZone();
+		NPCManage ghost = null;
+		LoadLevel(root =>
+		{
+			ghost = Enemy(NPCManage.AIType.GhostA, new Vector3(0f, 0f, 3f), 0f, GhostABones);   // facing away
+			Common.FindChild(ghost.transform, "Bone_Head").localPosition = new Vector3(0f, 0f, -2.6f);   // its head in her reach
+		});
+		Frames(2);
+		Player.OpenAttackCollision("Attack01_01");
+		Frames(2);
+		Assert.True(ghost.GetComponent<CharacterBaseData>().GetHP() < 100f);
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 

@@ -26,7 +26,7 @@ public class LevelTests : TestGame
 
 	// The player's prefab: AttackRange holds the zone "Attack01_01" with one hit box (at her feet, as
 	// placeholders sit at their parent's origin), a player zone of strength 20 with no NPC.
-	static void AttackZone()
+	internal static void AttackZone()
 	{
 		PlayerLoop.SetPlaceholderChildren("PlayerObj (Clone)/AttackRange", "Attack01_01");
 		PlayerLoop.SetPlaceholderChildren("AttackRange/Attack01_01", 1);

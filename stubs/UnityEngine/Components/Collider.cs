@@ -14,8 +14,6 @@ namespace UnityEngine
 			m_Extents = size * 0.5f;
 		}
 
-		public Vector3 center { get { return m_Center; } }
-		public Vector3 extents { get { return m_Extents; } }
 		public Vector3 min { get { return m_Center - m_Extents; } }
 		public Vector3 max { get { return m_Center + m_Extents; } }
 	}
@@ -37,6 +35,18 @@ namespace UnityEngine
 		{
 			get { return m_bIsTrigger; }
 			set { m_bIsTrigger = value; }
+		}
+
+		// The Rigidbody on the collider's object or the nearest parent holding one, else null.
+		internal Rigidbody attachedRigidbody
+		{
+			get
+			{
+				for (Transform t = transform; t != null; t = t.m_Parent)
+					foreach (Component c in t.m_GameObject.m_Components)
+						if (c is Rigidbody && !c.m_bDestroyed) return (Rigidbody)c;
+				return null;
+			}
 		}
 
 		// The world-space axis-aligned box around the collider.
@@ -90,34 +100,24 @@ namespace UnityEngine
 
 	public class SphereCollider : Collider
 	{
-		private Vector3 m_Center;
 		private float m_fRadius = 0.5f;
 
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
 		public float radius { get { return m_fRadius; } set { m_fRadius = value; } }
 
 		internal override void LocalBox(out Vector3 center, out Vector3 halfSize)
 		{
-			center = m_Center;
+			center = Vector3.zero;
 			halfSize = new Vector3(m_fRadius, m_fRadius, m_fRadius);
 		}
 	}
 
-	// Upright (Y axis) capsule.
+	// Upright (Y axis) capsule of Unity's default size: radius 0.5, height 2, centred on the object.
 	public class CapsuleCollider : Collider
 	{
-		private Vector3 m_Center;
-		private float m_fRadius = 0.5f;
-		private float m_fHeight = 2f;
-
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public float radius { get { return m_fRadius; } set { m_fRadius = value; } }
-		public float height { get { return m_fHeight; } set { m_fHeight = value; } }
-
 		internal override void LocalBox(out Vector3 center, out Vector3 halfSize)
 		{
-			center = m_Center;
-			halfSize = new Vector3(m_fRadius, System.Math.Max(m_fHeight * 0.5f, m_fRadius), m_fRadius);
+			center = Vector3.zero;
+			halfSize = new Vector3(0.5f, 1f, 0.5f);
 		}
 	}
 

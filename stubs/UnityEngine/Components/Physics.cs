@@ -25,7 +25,16 @@ namespace UnityEngine
 		public float distance { get { return m_fDistance; } }
 		public Vector3 normal { get { return m_Normal; } }
 		public Vector3 point { get { return m_Point; } }
-		public Transform transform { get { return m_Collider == null ? null : m_Collider.transform; } }
+		// The attached Rigidbody's transform where there is one (a hit on a bone is the body's), else the collider's.
+		public Transform transform
+		{
+			get
+			{
+				if (m_Collider == null) return null;
+				Rigidbody body = m_Collider.attachedRigidbody;
+				return body != null ? body.transform : m_Collider.transform;
+			}
+		}
 	}
 
 	public static class Physics

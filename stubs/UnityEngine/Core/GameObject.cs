@@ -1,6 +1,7 @@
 // Stand-in for Unity's GameObject, written from the game's callers: name, tag, layer, active state,
 // components, and the tag searches. Placeholder objects (scene or prefab content that is not written)
-// answer GetComponent<T> with a new T, see design.md "Scenes and prefabs are not written".
+// answer GetComponent<T> with a new T for an engine component, and for a game script only where the
+// host says their prefab holds one, see design.md "Scenes and prefabs are not written".
 using System;
 using System.Collections.Generic;
 
@@ -94,8 +95,9 @@ namespace UnityEngine
 		{
 			foreach (Component c in m_Components)
 				if (type.IsInstanceOfType(c) && !c.m_bDestroyed) return c;
-			// A placeholder holds whatever component the scene would have given it.
-			if (m_bPlaceholder && !type.IsAbstract) return AddComponent(type);
+			// A placeholder holds whatever engine component the scene would have given it, and the game
+			// scripts its prefab holds (PlayerLoop.SetPlaceholderScript).
+			if (m_bPlaceholder && !type.IsAbstract && Placeholders.Holds(this, type)) return AddComponent(type);
 			return null;
 		}
 

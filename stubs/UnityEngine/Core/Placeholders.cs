@@ -13,7 +13,10 @@
 //    placeholder whose path ends so, is set to that value (an inspector setting the code reads);
 //    set to null, it stays empty (a reference the prefab leaves unset); on an engine component
 //    (CharacterController ...) it sets the property of that name (center);
-//  - PlayerLoop.SetPlaceholderLayer(suffix, layer) puts a placeholder whose path ends so on that layer.
+//  - PlayerLoop.SetPlaceholderLayer(suffix, layer) puts a placeholder whose path ends so on that layer;
+//  - GetComponent on a placeholder makes any engine or plug-in component it lacks, but a game script
+//    only where PlayerLoop.SetPlaceholderScripts(key, types) says its prefab holds one: key is a path
+//    ending (a copy counting as its prefab), "key/*" anything under it, or "Name*" a name's start.
 // Serialized: public instance fields, or [SerializeField] ones, not [NonSerialized], declared by the
 // game's classes (the engine stand-in's own components are not filled).
 // Tags: PlayerLoop.SetPlaceholderTag(key, tag) tags a placeholder made for a field named key, or for
@@ -40,6 +43,7 @@ namespace UnityEngine
 		internal static Dictionary<string, int> s_ArrayLengths = new Dictionary<string, int>();
 		internal static Dictionary<string, int> s_Layers = new Dictionary<string, int>();
 		internal static Dictionary<string, string[]> s_Columns = new Dictionary<string, string[]>();
+		internal static List<KeyValuePair<string, Type>> s_Scripts = new List<KeyValuePair<string, Type>>();
 		internal static List<KeyValuePair<string, KeyValuePair<string, object>>> s_Fields = new List<KeyValuePair<string, KeyValuePair<string, object>>>();
 
 		static Assembly s_Engine = typeof(Object).Assembly;
@@ -98,6 +102,30 @@ namespace UnityEngine
 			foreach (KeyValuePair<string, string[]> kv in s_Children)
 				if (EndsWith(path, kv.Key))
 					foreach (string name in kv.Value) NewChild(t, name);
+		}
+
+		// Whether placeholder go, asked for a component of that type, holds one: any engine or plug-in
+		// component; a game script only where the host says (PlayerLoop.SetPlaceholderScripts).
+		internal static bool Holds(GameObject go, Type type)
+		{
+			if (type.Assembly.GetName().Name != "Assembly-CSharp") return true;
+			foreach (KeyValuePair<string, Type> kv in s_Scripts)
+				if (kv.Value == type && IsIn(go.m_Transform, kv.Key)) return true;
+			return false;
+		}
+
+		// t is the prefab key names (its path ends so, a copy counting as its prefab), for "key/*" is
+		// under it, and for "Name*" is named so.
+		static bool IsIn(Transform t, string key)
+		{
+			if (key.EndsWith("/*"))
+			{
+				for (Transform p = t.m_Parent; p != null; p = p.m_Parent)
+					if (IsIn(p, key.Substring(0, key.Length - 2))) return true;
+				return false;
+			}
+			if (key.EndsWith("*")) return t.m_GameObject.m_Name.StartsWith(key.Substring(0, key.Length - 1));
+			return EndsWith(PathOf(t).Replace(" (Clone)", ""), key);
 		}
 
 		internal static bool IsAbsent(Transform parent, string name)
@@ -178,7 +206,7 @@ namespace UnityEngine
 				}
 				Transform child = NewChild(owner.m_GameObject.m_Transform, name);
 				ApplyTag(child.m_GameObject, name);
-				return child.m_GameObject.GetComponent(type);
+				return child.m_GameObject.AddComponent(type);
 			}
 			Object blank = (Object)Activator.CreateInstance(type, true);
 			blank.m_Name = name;

@@ -54,6 +54,7 @@ namespace UnityEngine
 			Placeholders.s_Layers.Clear();
 			Placeholders.s_Columns.Clear();
 			Placeholders.s_Fields.Clear();
+			Placeholders.s_Scripts.Clear();
 			Resources.s_Loaded.Clear();
 			PlayerPrefs.s_Values = null;
 			Input.Clear();
@@ -119,6 +120,14 @@ namespace UnityEngine
 		public static void SetPlaceholderField(string pathSuffix, string field, object value)
 		{
 			Placeholders.s_Fields.Add(new KeyValuePair<string, KeyValuePair<string, object>>(pathSuffix, new KeyValuePair<string, object>(field, value)));
+		}
+
+		// The prefab (or scene object) key names holds those game scripts: a placeholder whose path ends
+		// so (a copy counting as its prefab; "key/*": any under it; "Name*": any named so) asked for one
+		// is given one. Asked for any other game script, a placeholder answers null, as Unity does.
+		public static void SetPlaceholderScripts(string key, params Type[] scripts)
+		{
+			foreach (Type type in scripts) Placeholders.s_Scripts.Add(new KeyValuePair<string, Type>(key, type));
 		}
 
 		// A placeholder whose path ends so is on that layer (a copy keeps it).
