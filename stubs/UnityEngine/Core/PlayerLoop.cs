@@ -58,6 +58,7 @@ namespace UnityEngine
 			Placeholders.s_Components.Clear();
 			Animator.s_Events.Clear();
 			Animator.s_Playing.Clear();
+			Placeholders.s_Scripts.Clear();
 			Resources.s_Loaded.Clear();
 			PlayerPrefs.s_Values = null;
 			Input.Clear();
@@ -143,6 +144,14 @@ namespace UnityEngine
 			if (!Animator.s_Events.TryGetValue(state, out events)) Animator.s_Events[state] = events = new List<KeyValuePair<float, KeyValuePair<string, object>>>();
 			events.Add(new KeyValuePair<float, KeyValuePair<string, object>>(fTime, new KeyValuePair<string, object>(method, arg)));
 			events.Sort((a, b) => a.Key.CompareTo(b.Key));
+		}
+
+		// The prefab (or scene object) key names holds those game scripts: a placeholder whose path ends
+		// so (a copy counting as its prefab; "key/*": any under it; "Name*": any named so) asked for one
+		// is given one. Asked for any other game script, a placeholder answers null, as Unity does.
+		public static void SetPlaceholderScripts(string key, params Type[] scripts)
+		{
+			foreach (Type type in scripts) Placeholders.s_Scripts.Add(new KeyValuePair<string, Type>(key, type));
 		}
 
 		// A placeholder whose path ends so is on that layer (a copy keeps it).
