@@ -308,6 +308,10 @@ public class LevelTests : TestGame
 		Frames(10);
 		Assert.True(chest.GetIsOpen());
 		Assert.Contains(GameObject.FindGameObjectsWithTag("Item"), go => go.GetComponent<Item>().GetItemType() == ItemManager.ItemType.HPCure);
+		Frames(30);
+		Hold(KeyCode.Q, 1);   // the check key picks up the chest's drop
+		Frames(40);
+		Assert.Equal(ItemManager.ItemType.HPCure, bag.GetHoldItem()[0]);
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 }
