@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
@@ -196,9 +197,25 @@ public static class Host
 		PlayerLoop.SetAnimationEvent("DodgeForward", 0f, "SetDodgeTime");
 		PlayerLoop.SetAnimationEvent("DodgeBack", 0f, "SetDodgeTime");
 		// The enemies' attack clips open the zone named after them (NPCManage.OpenAttackCollision:
-		// AI_GhostA.FAttackStart, AI_GhostC_B.InitFightingType), and the spit shoots (GhostCEffectPlay.PlaySpitEffect).
-		foreach (string zone in new[] { "AttackComboA01", "AttackComboA02", "AttackComboA03", "AttackPress", "AttackSlap", "AttackRotate", "AttackBite" })
-			PlayerLoop.SetAnimationEvent(zone, 0.5f, "OpenAttackCollision", zone);
+		// AI_GhostA.FAttackStart, AI_GhostC_B.InitFightingType), half a second in: under their AttackRange
+		// a 2 m hit box a metre up and ahead, an enemy's zone (not hers) of strength 10; the spit shoots
+		// (GhostCEffectPlay.PlaySpitEffect).
+		string[][] enemyAttacks = { new[] { "GhostA", "AttackComboA01", "AttackComboA02", "AttackComboA03", "AttackPress", "AttackSlap", "AttackRotate" }, new[] { "GhostC_B", "AttackBite" } };
+		foreach (string[] enemy in enemyAttacks)
+		{
+			PlayerLoop.SetPlaceholderScripts(enemy[0] + "/AttackRange/*", typeof(AnimAttackCollisionData), typeof(AttackData));
+			PlayerLoop.SetPlaceholderChildren(enemy[0] + "/AttackRange", enemy.Skip(1).ToArray());
+			foreach (string zone in enemy.Skip(1))
+			{
+				string path = enemy[0] + "/AttackRange/" + zone;
+				PlayerLoop.SetPlaceholderChildren(path, 1);
+				PlayerLoop.SetPlaceholderField(path + "/Child0", "localPosition", new Vector3(0f, 1f, 1.5f));
+				PlayerLoop.SetPlaceholderField(path, "g_fCollisionSize", 1f);
+				PlayerLoop.SetPlaceholderField(path, "g_Player", null);
+				PlayerLoop.SetPlaceholderField(path, "g_fStrength", 10f);
+				PlayerLoop.SetAnimationEvent(zone, 0.5f, "OpenAttackCollision", zone);
+			}
+		}
 		PlayerLoop.SetAnimationEvent("AttackSpit", 1f, "PlaySpitEffect");
 		// The item prefabs (ItemPool.Initail: Resources.Load("Item/Item_*")): on the PassiveEvent layer
 		// with a trigger collider, which CheckPassiveEvent.FindPassiveEvent finds, an Item event.

@@ -167,6 +167,7 @@ public class EnemyTests : TestGame
 		Assert.True(ghost.transform.position.x < 13f);
 		Assert.True(Until(() => ghost.GetAIStatus() == AI_NPC.AIStatus.Fighting, 900));   // tracked her into reach
 		Assert.True(ghost.transform.position.x < 3.5f);
+		Assert.True(Until(() => Player.GetCharacterBaseData().GetHP() < 100f, 600));   // its attack clip opens its zone on her
 
 		Assert.True(ghost.Hit(Blow(ghost, 30f)));
 		Assert.True(list.GetHPBarUI(0).activeSelf);

@@ -309,9 +309,8 @@ public class LevelTests : TestGame
 		Assert.True(chest.GetIsOpen());
 		Assert.Contains(GameObject.FindGameObjectsWithTag("Item"), go => go.GetComponent<Item>().GetItemType() == ItemManager.ItemType.HPCure);
 		Frames(30);
-		Hold(KeyCode.Q, 1);   // the check key picks up the chest's drop
-		Frames(40);
-		Assert.Equal(ItemManager.ItemType.HPCure, bag.GetHoldItem()[0]);
+		for (int i = 0; i < 2; i++) { Hold(KeyCode.Q, 1); Frames(40); }   // the check key picks up the discarded item and the chest's drop
+		Assert.Contains(ItemManager.ItemType.HPCure, bag.GetHoldItem());
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 }
