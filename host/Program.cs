@@ -70,6 +70,8 @@ public static class Host
 		// GhostB's magic bullet (GhostBEffectPlay.Update, TargetLine.Start), an enemy's shot (TargetLine.Update: g_OwnTag):
 		PlayerLoop.SetPlaceholderScripts("GhostB_Song01Bullet", typeof(TargetLine), typeof(AttackData));
 		PlayerLoop.SetPlaceholderField("GhostB_Song01Bullet (Clone)", "g_OwnTag", "Enemy");
+		// GhostC_B's spit (GhostCEffectPlay.PlaySpitEffect, TargetArc.Start):
+		PlayerLoop.SetPlaceholderScripts("GhostC_SpitBullet", typeof(TargetArc), typeof(AttackData));
 		// Each enemy prefab: its NPCManage, which builds its AI (NPCManage.InitData: g_sAICharacter), their data
 		// (AI_NPC.Start) and effects (AI_GhostA/B/C.Start, AI_Boss_Act01.Start); the boss's birth effect
 		// (BossAct01EffectPlay.PlayBirth) and a switch device's crystal (AttackableObject.InitData):
