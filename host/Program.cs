@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Linq;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
@@ -43,9 +42,8 @@ public static class Host
 			typeof(UIOptionPage), typeof(UISwitchButton), typeof(UIModifyKeyButton), typeof(UI_SaveField), typeof(UIButton));
 		PlayerLoop.SetPlaceholderScripts("TitleUI/*", typeof(UIButton));
 		PlayerLoop.SetPlaceholderScripts("MainUIObj/*", typeof(UIController), typeof(UIElementSprite), typeof(UIItemSprite), typeof(UIItem), typeof(UIJumpNumber), typeof(UINumberSprite));
-		// The player, her attack zones and her camera (SceneManager.Awake, PlayerController.InitData, AnimAttackCollision.Start and Update):
+		// The player and her camera (SceneManager.Awake, PlayerController.InitData); her attack zones' below (AttackZones):
 		PlayerLoop.SetPlaceholderScripts("PlayerObj", typeof(WizardGirlManage), typeof(CharacterBaseData), typeof(PlayerMagicData), typeof(PlayerSound));
-		PlayerLoop.SetPlaceholderScripts("PlayerObj/AttackRange/*", typeof(AnimAttackCollisionData), typeof(AttackData));
 		PlayerLoop.SetPlaceholderScripts("CameraObj", typeof(PlayerCamera));
 		// Sound prefabs, copied under the scene's Sound, SystemUISE and the enemies (PlayerSound.InitData,
 		// SystemUISoundEffect.InitData, GhostCEffectPlay and BossAct01EffectPlay.InitData: Common.GetSoundEffectOfPrefabs):
@@ -175,22 +173,9 @@ public static class Host
 		// (PlayerController.Update: g_fSPRecovery, g_fMPRecovery; Easy raises both to 30, SceneManager.Start).
 		PlayerLoop.SetPlaceholderField("PlayerObj (Clone)", "g_fMPRecovery", 0f);
 		PlayerLoop.SetPlaceholderField("PlayerObj (Clone)", "g_fSPRecovery", 20f);
-		// Her attack zones (AnimAttackCollision.Start: the children of AttackRange, each an
-		// AnimAttackCollisionData with its AttackData), one an attack state, named after it: a hit box a
-		// metre up and 0.8 m ahead, a player's zone (no NPC) of strength 20.
-		string[] attacks = { "Attack01_01", "Attack01_02", "Attack01_03", "DashAttack", "SkyAttack01" };
-		PlayerLoop.SetPlaceholderChildren("PlayerObj (Clone)/AttackRange", attacks);
-		foreach (string zone in attacks)
-		{
-			string path = "PlayerObj (Clone)/AttackRange/" + zone;
-			PlayerLoop.SetPlaceholderChildren(path, 1);
-			PlayerLoop.SetPlaceholderField(path + "/Child0", "localPosition", new Vector3(0f, 1f, 0.8f));
-			PlayerLoop.SetPlaceholderField(path, "g_IgnoreTag", AnimAttackCollisionData.OwnTag.Player);
-			PlayerLoop.SetPlaceholderField(path, "g_NPC", null);
-			PlayerLoop.SetPlaceholderField(path, "g_fStrength", 20f);
-			// The attack clip's event opens its zone (WizardGirlManage.OpenAttackCollision), a third of the way in.
-			PlayerLoop.SetAnimationEvent(zone, 0.15f, "OpenAttackCollision", zone);
-		}
+		// Her attack zones, one an attack state, named after it: a hit box a metre up and 0.8 m ahead, of
+		// strength 20; the attack clip's event opens its zone (WizardGirlManage.OpenAttackCollision), a third of the way in.
+		AttackZones("PlayerObj (Clone)", AnimAttackCollisionData.OwnTag.Player, 0.8f, 0.3f, 20f, 0.15f, "Attack01_01", "Attack01_02", "Attack01_03", "DashAttack", "SkyAttack01");
 		// Her other clips' events (the states PlayerController and AnimatorController play): the
 		// pick-up takes the item (AniPickUp), the discard drops it (DiscardItem), a dodge opens its
 		// perfect-dodge window at its start (SetDodgeTime).
@@ -199,25 +184,10 @@ public static class Host
 		PlayerLoop.SetAnimationEvent("DodgeForward", 0f, "SetDodgeTime");
 		PlayerLoop.SetAnimationEvent("DodgeBack", 0f, "SetDodgeTime");
 		// The enemies' attack clips open the zone named after them (NPCManage.OpenAttackCollision:
-		// AI_GhostA.FAttackStart, AI_GhostC_B.InitFightingType), half a second in: under their AttackRange
-		// a 2 m hit box a metre up and ahead, an enemy's zone (not hers) of strength 10; the spit shoots
-		// (GhostCEffectPlay.PlaySpitEffect).
-		string[][] enemyAttacks = { new[] { "GhostA", "AttackComboA01", "AttackComboA02", "AttackComboA03", "AttackPress", "AttackSlap", "AttackRotate" }, new[] { "GhostC_B", "AttackBite" } };
-		foreach (string[] enemy in enemyAttacks)
-		{
-			PlayerLoop.SetPlaceholderScripts(enemy[0] + "/AttackRange/*", typeof(AnimAttackCollisionData), typeof(AttackData));
-			PlayerLoop.SetPlaceholderChildren(enemy[0] + "/AttackRange", enemy.Skip(1).ToArray());
-			foreach (string zone in enemy.Skip(1))
-			{
-				string path = enemy[0] + "/AttackRange/" + zone;
-				PlayerLoop.SetPlaceholderChildren(path, 1);
-				PlayerLoop.SetPlaceholderField(path + "/Child0", "localPosition", new Vector3(0f, 1f, 1.5f));
-				PlayerLoop.SetPlaceholderField(path, "g_fCollisionSize", 1f);
-				PlayerLoop.SetPlaceholderField(path, "g_Player", null);
-				PlayerLoop.SetPlaceholderField(path, "g_fStrength", 10f);
-				PlayerLoop.SetAnimationEvent(zone, 0.5f, "OpenAttackCollision", zone);
-			}
-		}
+		// AI_GhostA.FAttackStart, AI_GhostC_B.InitFightingType), half a second in: a 2 m hit box a metre up
+		// and ahead, of strength 10; the spit shoots (GhostCEffectPlay.PlaySpitEffect).
+		AttackZones("GhostA", AnimAttackCollisionData.OwnTag.Enemy, 1.5f, 1f, 10f, 0.5f, "AttackComboA01", "AttackComboA02", "AttackComboA03", "AttackPress", "AttackSlap", "AttackRotate");
+		AttackZones("GhostC_B", AnimAttackCollisionData.OwnTag.Enemy, 1.5f, 1f, 10f, 0.5f, "AttackBite");
 		PlayerLoop.SetAnimationEvent("AttackSpit", 1f, "PlaySpitEffect");
 		// The item prefabs (ItemPool.Initail: Resources.Load("Item/Item_*")): on the PassiveEvent layer
 		// with a trigger collider, which CheckPassiveEvent.FindPassiveEvent finds, an Item event.
@@ -277,6 +247,27 @@ public static class Host
 		PlayerLoop.RegisterScene("Title", () => Root<TitleManager>("TitleManager"));
 		foreach (string level in Levels)
 			PlayerLoop.RegisterScene(level, () => Root<SceneManager>("SceneManager"));
+	}
+
+	// A character prefab's attack zones (AnimAttackCollision.Start and Update: the children of AttackRange,
+	// each an AnimAttackCollisionData with its AttackData), each with one hit box fAhead ahead, a metre up,
+	// of half size fSize, on side's side (the other side's reference unset), opened by its clip's event at
+	// fTime. The scripts' key names the prefab, which its copy counts as.
+	static void AttackZones(string prefab, AnimAttackCollisionData.OwnTag side, float fAhead, float fSize, float fStrength, float fTime, params string[] zones)
+	{
+		PlayerLoop.SetPlaceholderScripts(prefab.Replace(" (Clone)", "") + "/AttackRange/*", typeof(AnimAttackCollisionData), typeof(AttackData));
+		PlayerLoop.SetPlaceholderChildren(prefab + "/AttackRange", zones);
+		foreach (string zone in zones)
+		{
+			string path = prefab + "/AttackRange/" + zone;
+			PlayerLoop.SetPlaceholderChildren(path, 1);
+			PlayerLoop.SetPlaceholderField(path + "/Child0", "localPosition", new Vector3(0f, 1f, fAhead));
+			PlayerLoop.SetPlaceholderField(path, "g_fCollisionSize", fSize);
+			PlayerLoop.SetPlaceholderField(path, "g_IgnoreTag", side);
+			PlayerLoop.SetPlaceholderField(path, side == AnimAttackCollisionData.OwnTag.Player ? "g_NPC" : "g_Player", null);
+			PlayerLoop.SetPlaceholderField(path, "g_fStrength", fStrength);
+			PlayerLoop.SetAnimationEvent(zone, fTime, "OpenAttackCollision", zone);
+		}
 	}
 
 	static string[] Indices(int n)

@@ -82,16 +82,17 @@ namespace UnityEngine
 		private void SetState(string stateName, int layer)
 		{
 			Own();
-			m_States[layer < 0 ? 0 : layer] = stateName;
+			if (layer < 0) layer = 0;
+			m_States[layer] = stateName;
 			if (s_Events.ContainsKey(stateName))
 			{
 				m_sEventState = stateName;
-				m_iEventLayer = layer < 0 ? 0 : layer;
+				m_iEventLayer = layer;
 				m_fStateTime = 0f;
 				m_iNextEvent = 0;
 				if (!s_Playing.Contains(this)) s_Playing.Add(this);
 			}
-			else if (m_sEventState != null && m_iEventLayer == (layer < 0 ? 0 : layer))
+			else if (m_sEventState != null && m_iEventLayer == layer)
 			{
 				m_sEventState = null;
 			}

@@ -56,9 +56,9 @@ namespace UnityEngine
 			Placeholders.s_Rows.Clear();
 			Placeholders.s_Fields.Clear();
 			Placeholders.s_Components.Clear();
+			Placeholders.s_Scripts.Clear();
 			Animator.s_Events.Clear();
 			Animator.s_Playing.Clear();
-			Placeholders.s_Scripts.Clear();
 			Resources.s_Loaded.Clear();
 			PlayerPrefs.s_Values = null;
 			Input.Clear();
