@@ -70,14 +70,25 @@ public static class Host
 		PlayerLoop.SetPlaceholderField("GhostB_Song01Bullet (Clone)", "g_OwnTag", "Enemy");
 		// GhostC_B's spit (GhostCEffectPlay.PlaySpitEffect, TargetArc.Start):
 		PlayerLoop.SetPlaceholderScripts("GhostC_SpitBullet", typeof(TargetArc), typeof(AttackData));
-		// Each enemy prefab: its NPCManage, which builds its AI (NPCManage.InitData: g_sAICharacter), their data
-		// (AI_NPC.Start) and effects (AI_GhostA/B/C.Start, AI_Boss_Act01.Start); the boss's birth effect
-		// (BossAct01EffectPlay.PlayBirth) and a switch device's crystal (AttackableObject.InitData):
-		PlayerLoop.SetPlaceholderScripts("GhostA", typeof(NPCManage), typeof(CharacterBaseData), typeof(GhostAEffectPlay));
-		PlayerLoop.SetPlaceholderScripts("GhostB", typeof(NPCManage), typeof(CharacterBaseData), typeof(GhostBEffectPlay));
-		PlayerLoop.SetPlaceholderScripts("GhostC", typeof(NPCManage), typeof(CharacterBaseData), typeof(GhostCEffectPlay));
-		PlayerLoop.SetPlaceholderScripts("GhostC_B", typeof(NPCManage), typeof(CharacterBaseData), typeof(GhostCEffectPlay));
-		PlayerLoop.SetPlaceholderScripts("BossAct01", typeof(NPCManage), typeof(CharacterBaseData), typeof(BossAct01EffectPlay));
+		// Each enemy prefab, as a level scene places it (a root object of its name, EnemysManage.InitData
+		// finds it by its tag): its NPCManage, which builds its AI (NPCManage.InitData: g_sAICharacter),
+		// their data (AI_NPC.Start), its effects (AI_GhostA/B/C.Start, AI_Boss_Act01.Start) and its
+		// bones (Enemy); its effects' prefabs (GhostAEffectPlay.PlayComboA01 .. SetTimeScale,
+		// BossAct01EffectPlay.PlayAttack01 .. SetTimeScale: Evaporating01 and the sword wave's scripts);
+		// the boss's birth effect (BossAct01EffectPlay.PlayBirth) and a switch device's crystal (AttackableObject.InitData):
+		Enemy("GhostA", NPCManage.AIType.GhostA, typeof(GhostAEffectPlay), "Eye", "Bone_Head", "Bone_Spine2", "Bip001");
+		Enemy("GhostB", NPCManage.AIType.GhostB, typeof(GhostBEffectPlay), "Eye", "Bip001 Head", "Bip001");
+		Enemy("GhostC", NPCManage.AIType.GhostC, typeof(GhostCEffectPlay), "Eye", "Bone003", "Bone008", "ShotPoint");
+		Enemy("GhostC_B", NPCManage.AIType.GhostC_B, typeof(GhostCEffectPlay), "Eye", "Bone003", "Bone008", "ShotPoint");
+		Enemy("BossAct01", NPCManage.AIType.BossAct01, typeof(BossAct01EffectPlay), "Eye", "Bip001 Head", "Bip001 Spine", "Bone_Shoulder_R01", "Bone_Shoulder_L01",
+			"Bip001 R Forearm", "Bip001 L Forearm", "Bip001 L Hand", "Bip001 R Hand", "Bone004", "Bone006",
+			"EyeEffect", "BodyEffect", "ShieldEffect", "WeaponEffect", "WeaponChargeEffect", "WeaponEffectSecond", "EffectLight");
+		PlayerLoop.SetPlaceholderArray("g_LockPosition", 1);
+		PlayerLoop.SetPlaceholderScripts("GhostA_*", typeof(Evaporating01));
+		PlayerLoop.SetPlaceholderScripts("GhostA_Rotate", typeof(GhostAAttackRotate));
+		PlayerLoop.SetPlaceholderScripts("GhostA_Splash02", typeof(GhostAAttackSplash02));
+		PlayerLoop.SetPlaceholderScripts("Effect_BossAct01_*", typeof(Evaporating01));
+		PlayerLoop.SetPlaceholderScripts("Effect_BossAct01_AttackSwordEnergy02", typeof(BossAct01_AttackSwordEnergy), typeof(AttackData));
 		PlayerLoop.SetPlaceholderScripts("Effect_BossAct01_Birth", typeof(Eff_BossAct01_Birth));
 		PlayerLoop.SetPlaceholderScripts("Original", typeof(ReplyManaAdrift));
 		// What a placeholder can't guess, each read off the lines named. Title and system UI:
@@ -179,16 +190,44 @@ public static class Host
 		// Her other clips' events (the states PlayerController and AnimatorController play): the
 		// pick-up takes the item (AniPickUp), the discard drops it (DiscardItem), a dodge opens its
 		// perfect-dodge window at its start (SetDodgeTime).
-		PlayerLoop.SetAnimationEvent("PickUp", 0.3f, "AniPickUp");
-		PlayerLoop.SetAnimationEvent("DiscardItem", 0.3f, "DiscardItem");
-		PlayerLoop.SetAnimationEvent("DodgeForward", 0f, "SetDodgeTime");
-		PlayerLoop.SetAnimationEvent("DodgeBack", 0f, "SetDodgeTime");
+		PlayerLoop.SetAnimationEvent("PlayerObj", "PickUp", 0.3f, "AniPickUp");
+		PlayerLoop.SetAnimationEvent("PlayerObj", "DiscardItem", 0.3f, "DiscardItem");
+		PlayerLoop.SetAnimationEvent("PlayerObj", "DodgeForward", 0f, "SetDodgeTime");
+		PlayerLoop.SetAnimationEvent("PlayerObj", "DodgeBack", 0f, "SetDodgeTime");
+		// Using an item is a blend (AnimatorController.SetUseItem: fUseItem), whose clip takes the item
+		// out as the blend rises: its model shows in her hand with the using sound (ShowHandItem).
+		PlayerLoop.SetAnimationEvent("PlayerObj", "fUseItem", 0.2f, "ShowHandItem");
+		PlayerLoop.SetPlaceholderField("ItemUseing (Clone)", "Loop", true);   // the using sound loops while it fades (PlayerSound.Update: "Item-use loop")
 		// The enemies' attack clips open the zone named after them (NPCManage.OpenAttackCollision:
-		// AI_GhostA.FAttackStart, AI_GhostC_B.InitFightingType), half a second in: a 2 m hit box a metre up
-		// and ahead, of strength 10; the spit shoots (GhostCEffectPlay.PlaySpitEffect).
+		// AI_GhostA.FAttackStart, AI_GhostC.FightStatusInit, AI_GhostC_B.InitFightingType,
+		// AI_Boss_Act01.InitFightStatus), half a second in: a ghost's a 2 m hit box a metre up and ahead,
+		// of strength 10; the boss's a 4 m box 3 m ahead (it swings from AttackRadiusNear to Far), of strength 20.
 		AttackZones("GhostA", AnimAttackCollisionData.OwnTag.Enemy, 1.5f, 1f, 10f, 0.5f, "AttackComboA01", "AttackComboA02", "AttackComboA03", "AttackPress", "AttackSlap", "AttackRotate");
+		AttackZones("GhostC", AnimAttackCollisionData.OwnTag.Enemy, 1.5f, 1f, 10f, 0.5f, "AttackBite", "AttackRunBite01", "AttackRunBite02");
 		AttackZones("GhostC_B", AnimAttackCollisionData.OwnTag.Enemy, 1.5f, 1f, 10f, 0.5f, "AttackBite");
-		PlayerLoop.SetAnimationEvent("AttackSpit", 1f, "PlaySpitEffect");
+		AttackZones("BossAct01", AnimAttackCollisionData.OwnTag.Enemy, 3f, 2f, 20f, 0.5f, "Attack01", "Attack02", "Attack03", "Attack04", "AttackAssault",
+			"AttackShield", "AttackSwordEnergy", "AttackSkill01", "AttackSkill01_02", "AttackDashRotate01", "AttackDashRotate02", "AttackDashRotate03");
+		// Their effect events, on the attack state each one's name gives, with its zone: GhostA's
+		// (GhostAEffectPlay), GhostC's bite and GhostC_B's spit (GhostCEffectPlay: the spit shoots),
+		// the boss's (BossAct01EffectPlay; the sword waves of Attack01-04 fly in its second mode). The
+		// assault's effect its AI plays itself (AI_Boss_Act01.AttackAssault); the others name no state.
+		string[][] effects = {
+			new[] { "GhostA", "AttackComboA01 PlayComboA01", "AttackComboA02 PlayComboA02", "AttackComboA03 PlayComboA03",
+				"AttackRotate RotateAttack", "AttackSlap SlapAttack", "AttackPress PressAttack", "AttackRun RunAttackEffect" },
+			new[] { "GhostC", "AttackBite PlayBit" },
+			new[] { "GhostC_B", "AttackBite PlayBit" },
+			new[] { "BossAct01", "Attack01 PlayAttack01", "Attack01 PlayAttack01Energy", "Attack02 PlayAttack02", "Attack02 PlayAttack02Energy",
+				"Attack03 PlayAttack03", "Attack03 PlayAttack03Energy", "Attack03 PlaySESwingAttack03", "Attack04 PlayAttack04", "Attack04 PlayAttack04Energy",
+				"Attack04 PlaySEAttack04Collision", "AttackAssault PlaySEAttackAssault", "AttackShield PlayAttackShield", "AttackSwordEnergy PlayAttackSwordEnergy01",
+				"AttackSwordEnergy PlayAttackSwordEnergy02", "AttackSkill01 PlayAttackSkill01_01", "AttackSkill01 PlaySESkill01",
+				"AttackDashRotate01 PlayAttackDashRotate", "AttackDashRotate02 PlayAttackDashRotate02" },
+		};
+		foreach (string[] enemy in effects)
+			for (int i = 1; i < enemy.Length; i++)
+				PlayerLoop.SetAnimationEvent(enemy[0], enemy[i].Split(' ')[0], 0.5f, enemy[i].Split(' ')[1]);
+		// GhostC_B spits a second in, once it has turned to where it saw her (AI_GhostC_B.FSpit: UpdateTarget).
+		PlayerLoop.SetAnimationEvent("GhostC_B", "AttackSpit", 1f, "PlaySpit");
+		PlayerLoop.SetAnimationEvent("GhostC_B", "AttackSpit", 1f, "PlaySpitEffect");
 		// The item prefabs (ItemPool.Initail: Resources.Load("Item/Item_*")): on the PassiveEvent layer
 		// with a trigger collider, which CheckPassiveEvent.FindPassiveEvent finds, an Item event.
 		foreach (string item in new[] { "HPCure", "MPCure", "HPMaxAdd", "MPMaxAdd", "SPMaxAdd", "BagMaxAdd", "Skill" })
@@ -266,8 +305,32 @@ public static class Host
 			PlayerLoop.SetPlaceholderField(path, "g_IgnoreTag", side);
 			PlayerLoop.SetPlaceholderField(path, side == AnimAttackCollisionData.OwnTag.Player ? "g_NPC" : "g_Player", null);
 			PlayerLoop.SetPlaceholderField(path, "g_fStrength", fStrength);
-			PlayerLoop.SetAnimationEvent(zone, fTime, "OpenAttackCollision", zone);
+			PlayerLoop.SetAnimationEvent(prefab.Replace(" (Clone)", ""), zone, fTime, "OpenAttackCollision", zone);
 		}
+	}
+
+	// An enemy prefab: tagged Enemy (EnemysManage.InitData) on the Character layer, bones and all,
+	// which her blows (AnimAttackCollision.Update) and shots look for and sight rays see through (AI_NPC.FindPlayer); its NPCManage's AI
+	// (NPCManage.InitData: g_sAICharacter); a Rigidbody, so that a blow on a bone's collider
+	// (AI_GhostA.Start: g_CC02 ...) is a blow on it (RaycastHit.transform); its controller's centre a
+	// metre up, its feet at its origin (AI_NPC's moves, as hers); the bones its AI and effect script
+	// look up anywhere under it (Common.FindChild), its Eye (AI_NPC.Start) and head a head's height up,
+	// the rest at its body's; one lock point (NPCManage.InitData: g_LockPosition) there too.
+	static void Enemy(string prefab, NPCManage.AIType ai, Type effect, params string[] bones)
+	{
+		PlayerLoop.SetPlaceholderScripts(prefab, typeof(NPCManage), typeof(CharacterBaseData), effect);
+		PlayerLoop.SetPlaceholderTag(prefab, "Enemy");
+		PlayerLoop.SetPlaceholderLayer(prefab, LayerMask.NameToLayer("Character"));
+		PlayerLoop.SetPlaceholderComponent(prefab, typeof(Rigidbody));
+		PlayerLoop.SetPlaceholderField(prefab, "g_sAICharacter", ai);
+		PlayerLoop.SetPlaceholderField(prefab, "center", new Vector3(0f, 1f, 0f));
+		PlayerLoop.SetPlaceholderChildren(prefab, bones);
+		foreach (string bone in bones)
+		{
+			PlayerLoop.SetPlaceholderLayer(prefab + "/" + bone, LayerMask.NameToLayer("Character"));
+			PlayerLoop.SetPlaceholderField(prefab + "/" + bone, "localPosition", new Vector3(0f, bone == "Eye" || bone.EndsWith("Head") ? 1.5f : 1f, 0f));
+		}
+		PlayerLoop.SetPlaceholderField(prefab + "/g_LockPosition0", "localPosition", new Vector3(0f, 1f, 0f));
 	}
 
 	static string[] Indices(int n)

@@ -8,10 +8,6 @@ using Xunit;
 // Enemies (EnemysManage, NPCManage, the AIs) and scene events (SceneEventManager and its events) in Act01_02.
 public class EnemyTests : TestGame
 {
-	static readonly string[] GhostABones = { "Eye", "Bone_Head", "Bone_Spine2", "Bip001" };
-	static readonly string[] BossBones = { "Eye", "Bip001 Head", "Bip001 Spine", "Bone_Shoulder_R01", "Bone_Shoulder_L01", "Bip001 R Forearm", "Bip001 L Forearm",
-		"Bip001 L Hand", "Bip001 R Hand", "Bone004", "Bone006", "EyeEffect", "BodyEffect", "ShieldEffect", "WeaponEffect", "WeaponChargeEffect", "WeaponEffectSecond", "EffectLight" };
-
 	// Act01_02 as the host builds it (root SceneManager), with the scene's objects made first, so that
 	// SceneManager.Awake finds them as a scene's: a floor, enemies by tag, events under its SceneEventManager.
 	static void LoadLevel(Action<Transform> build)
@@ -30,22 +26,13 @@ public class EnemyTests : TestGame
 		Load("Act01_02");
 	}
 
-	// An enemy as the scene holds it: tagged Enemy on the Character layer, with the bones its AI looks up,
-	// its eye in the head, one lock point, a Rigidbody, and NPCManage's AIType choosing the AI.
-	static NPCManage Enemy(NPCManage.AIType kind, Vector3 position, float yaw, string[] bones)
+	// An enemy as the scene places its prefab: its name, place and facing.
+	static NPCManage Enemy(string prefab, Vector3 position, float yaw)
 	{
-		PlayerLoop.SetPlaceholderChildren(kind.ToString(), bones);
-		PlayerLoop.SetPlaceholderArray("g_LockPosition", 1);
-		GameObject go = PlayerLoop.CreatePlaceholder(kind.ToString());
-		go.tag = "Enemy";
-		go.layer = LayerMask.NameToLayer("Character");
+		GameObject go = PlayerLoop.CreatePlaceholder(prefab);
 		go.transform.position = position;
 		go.transform.rotation = Quaternion.Euler(0f, yaw, 0f);
-		Common.FindChild(go.transform, "Eye").localPosition = new Vector3(0f, 1.5f, 0f);
-		go.AddComponent<Rigidbody>();   // a hit on a bone collider is the enemy's
-		NPCManage npc = go.AddComponent<NPCManage>();
-		npc.g_sAICharacter = kind;
-		return npc;
+		return go.GetComponent<NPCManage>();
 	}
 
 	// Where SceneEventManager.InitData sets up an area's events: SEM/AreaEvent/Area01/<group>.
@@ -146,7 +133,7 @@ public class EnemyTests : TestGame
 		SceneEvent opened = null, released = null;
 		LoadLevel(root =>
 		{
-			ghost = Enemy(NPCManage.AIType.GhostA, new Vector3(16f, 0f, 0f), 90f, GhostABones);   // out of sight, facing away
+			ghost = Enemy("GhostA", new Vector3(16f, 0f, 0f), 90f);   // out of sight, facing away
 			ghost.DeathMoney = 5;
 			EnemyPatrolPath path = Event<EnemyPatrolPath>(root, "PatrolPath", "Path01");
 			path.Enemy = new[] { ghost };
@@ -185,51 +172,75 @@ public class EnemyTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Job 1, the other AIs: each is built as the scene holds it and dies under blows, firing its death events.
+	// Job 1, the other ghosts, each placed by its prefab's name facing her: its attack hurts her, her
+	// attack key lowers its HP, blows kill it, and it fades, firing its death events.
 	[Theory]
-	[InlineData(NPCManage.AIType.GhostB, new[] { "Eye", "Bip001 Head", "Bip001" })]
-	[InlineData(NPCManage.AIType.GhostC, new[] { "Eye", "Bone003", "Bone008", "ShotPoint" })]
-	[InlineData(NPCManage.AIType.GhostC_B, new[] { "Eye", "Bone003", "Bone008", "ShotPoint" })]
-	[InlineData(NPCManage.AIType.BossAct01, null)]
-	public void EachOtherEnemyKindDiesUnderBlowsAndFiresItsDeathEvents(NPCManage.AIType kind, string[] bones)
+	[InlineData("GhostB")]
+	[InlineData("GhostC")]
+	[InlineData("GhostC_B")]
+	public void EachOtherGhostHurtsHerLosesHPToHerAttackKeyAndDies(string prefab)
 	{
 		NPCManage enemy = null;
 		SceneEvent opened = null, released = null;
 		LoadLevel(root =>
 		{
-			enemy = Enemy(kind, new Vector3(0f, 0f, 6f), 180f, bones ?? BossBones);
+			enemy = Enemy(prefab, new Vector3(0f, 0f, 3f), 180f);
 			enemy.DeathOpenEvent = new[] { opened = Event<SceneEvent>(root, "Other", "Opened") };
 			enemy.DeathReleaseEvent = new[] { released = Event<SceneEvent>(root, "Other", "Released") };
 		});
-		bool boss = kind == NPCManage.AIType.BossAct01;
-		if (boss)
-			for (int i = 0; i < 3; i++) enemy.SetAIStatus(AI_NPC.AIStatus.Fighting);   // the boss's opening, then the fight
-		Frames(60);
+		HurtsHerAndLosesHPToHerAttackKey(enemy);
 
 		Assert.True(enemy.Hit(Blow(enemy, 300f)));
-		Assert.Equal(0f, enemy.GetComponent<CharacterBaseData>().GetHP());
 		Assert.True(Until(() => opened.GetIsOpenEvent(), 1200));
 		Assert.True(released.GetIsReleaseEvent());
 		Assert.False(enemy.GetLockPosition()[0].GetLockEnable());
-		Assert.Equal(boss, enemy.gameObject.activeSelf);   // a ghost fades away, the boss's body stays
-		Assert.Equal(!boss, enemy.GetIsDeath());
+		Assert.False(enemy.gameObject.activeSelf);
+		Assert.True(enemy.GetIsDeath());
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Fault of the placeholder's scripts: GhostB's shot at her is an enemy's shot that hurts her, not one that takes her for an NPC.
+	// Job 1, the boss, placed by its prefab's name, its fight opened by the scene's event: its blows hurt her, her attack
+	// key lowers its HP; at half HP its second mode's sword waves fly at her; blows kill it and it fires its death events.
 	[Fact]
-	public void GhostBsShotAtHerLowersHerHP()
+	public void BossHurtsHerLosesHPToHerAttackKeyFiresSwordWavesInItsSecondModeAndDies()
 	{
-		NPCManage ghost = null;
-		LoadLevel(root => ghost = Enemy(NPCManage.AIType.GhostB, new Vector3(0f, 0f, 6f), 0f, new[] { "Eye", "Bip001 Head", "Bip001", "ShotPoint" }));
-		Frames(30);
-		CharacterBaseData her = Player.GetCharacterBaseData();
-		float hp = her.GetHP();
-		GhostBEffectPlay magic = ghost.GetComponent<GhostBEffectPlay>();
-		magic.UpdateTarget(Player.GetCenter());   // as AI_GhostB.Magic01 aims and FightStatusInit(Magic01) casts
-		magic.PlayMagic01();
-		Assert.True(Until(() => her.GetHP() < hp, 180));
+		NPCManage boss = null;
+		EnemyEvent fight = null;
+		SceneEvent opened = null;
+		LoadLevel(root =>
+		{
+			boss = Enemy("BossAct01", new Vector3(0f, 0f, 3f), 180f);
+			(fight = Event<EnemyEvent>(root, "Other", "Fight")).Type = EnemyEvent.EventType.AIStatusfighting;
+			fight.Enemy = new[] { boss };
+			boss.DeathOpenEvent = new[] { opened = Event<SceneEvent>(root, "Other", "Opened") };
+		});
+		for (int i = 0; i < 3; i++) { fight.OpenEvent(); Frames(10); }   // the opening's two steps, then the fight
+		HurtsHerAndLosesHPToHerAttackKey(boss);
+
+		Transform effects = SM.transform.FindChild("EnemyEffect");
+		Assert.Empty(effects.GetComponentsInChildren<BossAct01_AttackSwordEnergy>());   // in reach its first mode swings only
+		boss.Hit(Blow(boss, 50f));   // to half its HP
+		Hold(KeyCode.S, 90);   // she backs off, out of its blows' reach
+		Assert.True(Until(() => Array.Exists(effects.GetComponentsInChildren<BossAct01_AttackSwordEnergy>(), w => w.transform.position.z < boss.transform.position.z - 2f), 2400));
+
+		Assert.True(boss.Hit(Blow(boss, 300f)));
+		Assert.True(Until(() => opened.GetIsOpenEvent(), 1200));
 		Assert.Empty(PlayerLoop.exceptions);
+	}
+
+	// An enemy facing her hurts her; she walks up to it and her attack key lowers its HP.
+	void HurtsHerAndLosesHPToHerAttackKey(NPCManage enemy)
+	{
+		CharacterBaseData her = Player.GetCharacterBaseData(), data = enemy.GetComponent<CharacterBaseData>();
+		Assert.True(Until(() => her.GetHP() < 100f, 1200));
+		Hold(KeyCode.C, 1);   // locked on, she walks at it
+		for (int i = 0; i < 20 && data.GetHP() >= 100f; i++)
+		{
+			Walk(() => (enemy.transform.position - Player.transform.position).magnitude < 1.3f);
+			Hold(KeyCode.Mouse0, 1);
+			Frames(20);
+		}
+		Assert.True(data.GetHP() < 100f);
 	}
 
 	// Fault of the ray hit: her blow on a ghost's bone collider (the ghost's root out of reach) is a blow on the ghost.
@@ -239,8 +250,8 @@ public class EnemyTests : TestGame
 		NPCManage ghost = null;
 		LoadLevel(root =>
 		{
-			ghost = Enemy(NPCManage.AIType.GhostA, new Vector3(0f, 0f, 3f), 0f, GhostABones);   // facing away
-			Common.FindChild(ghost.transform, "Bone_Head").localPosition = new Vector3(0f, 0f, -2.6f);   // its head in her reach
+			ghost = Enemy("GhostA", new Vector3(0f, 0f, 3f), 0f);   // facing away
+			Common.FindChild(ghost.transform, "Bone_Head").localPosition = new Vector3(0f, 1.5f, -2.6f);   // its head in her reach
 		});
 		Frames(2);
 		Hold(KeyCode.Mouse0, 1);   // the attack key; its clip opens her zone
@@ -259,7 +270,7 @@ public class EnemyTests : TestGame
 		{
 			(map = new GameObject()).name = "Map01";
 			(other = new GameObject()).name = "Map02";
-			ghost = Enemy(NPCManage.AIType.GhostA, new Vector3(0f, 0f, -10f), 180f, GhostABones);
+			ghost = Enemy("GhostA", new Vector3(0f, 0f, -10f), 180f);
 			EnemyEvent create = Event<EnemyEvent>(root, "AreaCreateEnemy", "Create01");
 			create.Type = EnemyEvent.EventType.AreaCreateEnemy;
 			create.Enemy = new[] { ghost };
@@ -293,9 +304,9 @@ public class EnemyTests : TestGame
 		MonsterAura aura = null;
 		LoadLevel(root =>
 		{
-			deaf = Enemy(NPCManage.AIType.GhostA, new Vector3(4f, 0f, 0f), 90f, GhostABones);   // facing away
-			hearing = Enemy(NPCManage.AIType.GhostA, new Vector3(-4f, 0f, 0f), -90f, GhostABones);
-			raised = Enemy(NPCManage.AIType.GhostA, new Vector3(0f, 0f, -8f), 180f, GhostABones);
+			deaf = Enemy("GhostA", new Vector3(4f, 0f, 0f), 90f);   // facing away
+			hearing = Enemy("GhostA", new Vector3(-4f, 0f, 0f), -90f);
+			raised = Enemy("GhostA", new Vector3(0f, 0f, -8f), 180f);
 			EnemyEvent noHear = Event<EnemyEvent>(root, "Other", "NoHear");
 			noHear.Type = EnemyEvent.EventType.NoHear;
 			noHear.Enemy = new[] { deaf };
@@ -327,7 +338,7 @@ public class EnemyTests : TestGame
 	public void HitStopAtScaleZeroEndsWithItsTime()
 	{
 		NPCManage ghost = null;
-		LoadLevel(root => ghost = Enemy(NPCManage.AIType.GhostA, new Vector3(8f, 0f, 0f), 90f, GhostABones));
+		LoadLevel(root => ghost = Enemy("GhostA", new Vector3(8f, 0f, 0f), 90f));
 		Frames(90);
 		ghost.Hit(Blow(ghost, 10f));
 		ghost.SetPauseTime(0.5f, 0f);   // as PlayerAttackCollision pauses an enemy it hit
@@ -349,7 +360,7 @@ public class EnemyTests : TestGame
 		Boss01Event blast = null;
 		LoadLevel(root =>
 		{
-			boss = Enemy(NPCManage.AIType.BossAct01, new Vector3(0f, 0f, 8f), 180f, BossBones);
+			boss = Enemy("BossAct01", new Vector3(0f, 0f, 8f), 180f);
 			(create = Event<EnemyEvent>(root, "Other", "Create")).Type = EnemyEvent.EventType.AreaCreateEnemy;
 			(remove = Event<EnemyEvent>(root, "Other", "Remove")).Type = EnemyEvent.EventType.Remove;
 			(fight = Event<EnemyEvent>(root, "Other", "Fight")).Type = EnemyEvent.EventType.AIStatusfighting;
@@ -520,7 +531,7 @@ public class EnemyTests : TestGame
 		NPCManage ghost = null;
 		LoadLevel(root =>
 		{
-			ghost = Enemy(NPCManage.AIType.GhostA, new Vector3(0f, 0f, -10f), 180f, GhostABones);
+			ghost = Enemy("GhostA", new Vector3(0f, 0f, -10f), 180f);
 			GameObject go = PlayerLoop.CreatePlaceholder("Wall");   // the barrier's effect prefab left to the placeholder
 			go.transform.parent = Area01(root, "Other");
 			Trigger(go.AddComponent<BoxCollider>(), 2f);
@@ -555,8 +566,8 @@ public class EnemyTests : TestGame
 		SceneEvent opened = null, released = null;
 		LoadLevel(root =>
 		{
-			a = Enemy(NPCManage.AIType.GhostA, new Vector3(16f, 0f, 0f), 90f, GhostABones);   // facing away from her
-			b = Enemy(NPCManage.AIType.GhostA, new Vector3(-16f, 0f, 0f), -90f, GhostABones);
+			a = Enemy("GhostA", new Vector3(16f, 0f, 0f), 90f);   // facing away from her
+			b = Enemy("GhostA", new Vector3(-16f, 0f, 0f), -90f);
 			EnemyDeadEvent dead = Event<EnemyDeadEvent>(root, "Other", "Dead");
 			dead.Enemy = new[] { a, b };
 			dead.DeathOpenEvent = new[] { opened = Event<SceneEvent>(root, "Other", "Opened") };

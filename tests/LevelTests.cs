@@ -8,20 +8,13 @@ using Xunit;
 // are added by the test.
 public class LevelTests : TestGame
 {
-	// A GhostA prefab instance as the level holds one, registered by SceneManager.CreateNewEnemy.
+	// A GhostA prefab placed as the level holds one, registered by SceneManager.CreateNewEnemy.
 	static NPCManage Ghost(Vector3 position)
 	{
-		PlayerLoop.SetPlaceholderChildren("GhostA", "Eye", "Bone_Head", "Bone_Spine2", "Bip001");
-		PlayerLoop.SetPlaceholderArray("g_LockPosition", 1);
 		GameObject go = PlayerLoop.CreatePlaceholder("GhostA");
-		go.tag = "Enemy";
-		go.layer = LayerMask.NameToLayer("Character");
 		go.transform.position = position;
-		go.AddComponent<CharacterController>().center = new Vector3(0f, 1f, 0f);
-		NPCManage npc = go.AddComponent<NPCManage>();
-		npc.g_sAICharacter = NPCManage.AIType.GhostA;
 		SM.CreateNewEnemy(go);
-		return npc;
+		return go.GetComponent<NPCManage>();
 	}
 
 	static AttackData Blow(float fStrength)
@@ -204,7 +197,6 @@ public class LevelTests : TestGame
 		Load("Act01_02");
 		Floor();
 		NPCManage ghost = Ghost(new Vector3(10f, 0f, 10f));
-		ghost.GetLockPosition()[0].transform.localPosition = new Vector3(0f, 1.4f, 0f);
 		Transform cam = Find<PlayerCamera>("PlayerCamera").transform;
 		Frames(2);
 		Assert.Equal(0f, cam.eulerAngles.y, 0);
@@ -270,11 +262,14 @@ public class LevelTests : TestGame
 		Frames(30);
 		Assert.Equal(40f, data.GetHP());
 
-		// The use key on slot 0 (the clip shows the hand item); used after 0.3 s + its use time.
+		// The use key on slot 0: the clip shows the item in her hand with its sound; used after 0.3 s + its use time.
 		Hold(KeyCode.E, 1);
 		Assert.Equal(PlayerController.Status.UseItemStart, Player.GetPlayerStatus());
-		Player.ShowHandItem();
-		Frames(90);
+		Frames(15);
+		Assert.True(Common.FindChild(Player.transform, "ItemUsing_HPCure (Clone)").gameObject.activeSelf);
+		Assert.True(SM.transform.FindChild("Sound").FindChild("ItemUseing (Clone)").GetComponent<SoundEffect>().GetIsPlaying());
+		Assert.Equal(40f, data.GetHP());
+		Frames(75);
 		Assert.Equal(90f, data.GetHP());
 		Assert.Equal(ItemManager.ItemType.Null, bag.GetHoldItem()[0]);
 		// The fast key of slot 1: the HP gem adds 5 to the maximum and fills HP.

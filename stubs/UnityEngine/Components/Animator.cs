@@ -1,7 +1,8 @@
 // Stand-in for Unity's Animator, written from the game's callers.
 // No clips are played: it keeps its parameters, layer weights, speed and the state last played on
-// each layer. A state's clip events (PlayerLoop.SetAnimationEvent) are sent, as Unity sends them, to
-// the scripts on the animator's object once the state has played that long (Step, each frame).
+// each layer. The clip events its prefab's states hold (PlayerLoop.SetAnimationEvent) are sent, as
+// Unity sends them, to the scripts on the animator's object once the state has played that long
+// (Step, each frame); a blend's, once its float parameter has been rising that long.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -17,13 +18,26 @@ namespace UnityEngine
 		// instance id here) takes its own before writing.
 		private int m_iOwner;
 		private float m_fSpeed = 1f;
-		// The clips' events by state: the time in the state, the method and its argument.
-		internal static Dictionary<string, List<KeyValuePair<float, KeyValuePair<string, object>>>> s_Events = new Dictionary<string, List<KeyValuePair<float, KeyValuePair<string, object>>>>();
+		// A clip event: the prefab whose animator holds it, its state (or blend parameter), the time in
+		// it, the method and its argument.
+		internal class ClipEvent
+		{
+			public string Prefab, State, Method;
+			public float Time;
+			public object Arg;
+		}
+		// A state (layer 0 up) or rising blend (layer -1) being played, with its events still to send.
+		class Clip
+		{
+			public string Name;
+			public int Layer;
+			public float Time;
+			public List<ClipEvent> Events;
+		}
+		internal static List<ClipEvent> s_Events = new List<ClipEvent>();
 		internal static List<Animator> s_Playing = new List<Animator>();
-		private string m_sEventState;
-		private int m_iEventLayer;
-		private float m_fStateTime;
-		private int m_iNextEvent;
+		private List<Clip> m_Clips = new List<Clip>();
+		private HashSet<string> m_Rising = new HashSet<string>();
 
 		public float speed
 		{
@@ -50,6 +64,8 @@ namespace UnityEngine
 			m_Ints = new Dictionary<string, int>(m_Ints);
 			m_LayerWeights = new Dictionary<int, float>(m_LayerWeights);
 			m_States = new Dictionary<int, string>(m_States);
+			m_Clips = new List<Clip>();
+			m_Rising = new HashSet<string>(m_Rising);
 			m_iOwner = GetInstanceID();
 		}
 
@@ -84,35 +100,39 @@ namespace UnityEngine
 			Own();
 			if (layer < 0) layer = 0;
 			m_States[layer] = stateName;
-			if (s_Events.ContainsKey(stateName))
-			{
-				m_sEventState = stateName;
-				m_iEventLayer = layer;
-				m_fStateTime = 0f;
-				m_iNextEvent = 0;
-				if (!s_Playing.Contains(this)) s_Playing.Add(this);
-			}
-			else if (m_sEventState != null && m_iEventLayer == layer)
-			{
-				m_sEventState = null;
-			}
+			m_Clips.RemoveAll(c => c.Layer == layer);
+			PlayClip(stateName, layer);
 		}
 
-		// Plays each state with events on by a frame, at the animator's speed, and sends the events it passes.
+		// Starts the events its prefab holds for the state or blend, if any.
+		private void PlayClip(string name, int layer)
+		{
+			List<ClipEvent> events = s_Events.FindAll(e => e.State == name && Placeholders.IsIn(transform, e.Prefab));
+			if (events.Count == 0) return;
+			events.Sort((a, b) => a.Time.CompareTo(b.Time));
+			m_Clips.Add(new Clip { Name = name, Layer = layer, Events = events });
+			if (!s_Playing.Contains(this)) s_Playing.Add(this);
+		}
+
+		// Plays each clip with events on by a frame, at the animator's speed, and sends the events it passes.
 		internal static void Step()
 		{
 			foreach (Animator a in s_Playing.ToArray())
 			{
-				if (a.m_bDestroyed || a.m_sEventState == null) { s_Playing.Remove(a); continue; }
+				if (a.m_bDestroyed || a.m_Clips.Count == 0) { s_Playing.Remove(a); continue; }
 				if (!a.m_bEnabled || !a.gameObject.activeInHierarchy) continue;
-				a.m_fStateTime += Time.deltaTime * a.m_fSpeed;
-				// An event may play another state: the loop follows the state the animator is in.
-				while (a.m_sEventState != null && a.m_iNextEvent < s_Events[a.m_sEventState].Count && s_Events[a.m_sEventState][a.m_iNextEvent].Key <= a.m_fStateTime)
+				// An event may play another state: each clip is followed while the animator still plays it.
+				foreach (Clip c in a.m_Clips.ToArray())
 				{
-					KeyValuePair<string, object> e = s_Events[a.m_sEventState][a.m_iNextEvent++].Value;
-					a.gameObject.SendMessageToScripts(e.Key, e.Value);
+					c.Time += Time.deltaTime * a.m_fSpeed;
+					while (a.m_Clips.Contains(c) && c.Events.Count > 0 && c.Events[0].Time <= c.Time)
+					{
+						ClipEvent e = c.Events[0];
+						c.Events.RemoveAt(0);
+						a.gameObject.SendMessageToScripts(e.Method, e.Arg);
+					}
+					if (c.Events.Count == 0) a.m_Clips.Remove(c);
 				}
-				if (a.m_sEventState == null || a.m_iNextEvent >= s_Events[a.m_sEventState].Count) { a.m_sEventState = null; s_Playing.Remove(a); }
 			}
 		}
 
@@ -137,9 +157,13 @@ namespace UnityEngine
 			return f;
 		}
 
+		// A float rising from rest starts its blend's events; falling, it stops them.
 		public void SetFloat(string name, float value)
 		{
 			Own();
+			float old = GetFloat(name);
+			if (value < old && m_Rising.Remove(name)) m_Clips.RemoveAll(c => c.Layer < 0 && c.Name == name);
+			else if (value > old && m_Rising.Add(name)) PlayClip(name, -1);
 			m_Floats[name] = value;
 		}
 

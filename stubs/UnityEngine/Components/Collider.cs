@@ -128,7 +128,9 @@ namespace UnityEngine
 
 	// An upright capsule that Move walks through the world: it moves the transform, and a move
 	// down stops on the top of a solid collider under it (of another object; a top up to the step
-	// offset above its bottom counts as under it). It blocks on nothing else.
+	// offset above its bottom counts as under it). A move sideways stops at a solid collider of
+	// another object in its way, above its step offset (another character, a wall), unless it is
+	// already in it.
 	public class CharacterController : Collider
 	{
 		private Vector3 m_Center;
@@ -153,7 +155,32 @@ namespace UnityEngine
 					if (o.max.y <= b.min.y + c_fStepOffset && b.min.y + motion.y < o.max.y) motion.y = o.max.y - b.min.y;
 				}
 			}
+			if (motion.x != 0f || motion.z != 0f)
+			{
+				Bounds b = bounds;
+				foreach (Collider c in Object.FindLive<Collider>())
+				{
+					if (!c.enabled || c.isTrigger || Within(c.transform)) continue;
+					Bounds o = c.bounds;
+					if (o.max.y <= b.min.y + c_fStepOffset || o.min.y >= b.max.y || Across(b, o, 0f, 0f)) continue;
+					if (Across(b, o, motion.x, motion.z)) { motion.x = 0f; motion.z = 0f; break; }
+				}
+			}
 			transform.position = transform.position + motion;
+		}
+
+		// t is this object or under it (the characters share a root).
+		private bool Within(Transform t)
+		{
+			for (; t != null; t = t.parent)
+				if (t == transform) return true;
+			return false;
+		}
+
+		// b moved by x, z overlaps o across.
+		private static bool Across(Bounds b, Bounds o, float x, float z)
+		{
+			return o.max.x > b.min.x + x && o.min.x < b.max.x + x && o.max.z > b.min.z + z && o.min.z < b.max.z + z;
 		}
 
 		internal override void LocalBox(out Vector3 center, out Vector3 halfSize)

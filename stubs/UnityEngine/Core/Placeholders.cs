@@ -134,7 +134,7 @@ namespace UnityEngine
 
 		// t is the prefab key names (its path ends so, a copy counting as its prefab), for "key/*" is
 		// under it, and for "Name*" is named so.
-		static bool IsIn(Transform t, string key)
+		internal static bool IsIn(Transform t, string key)
 		{
 			if (key.EndsWith("/*"))
 			{

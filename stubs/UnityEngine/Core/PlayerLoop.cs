@@ -37,7 +37,7 @@ namespace UnityEngine
 
 		//===== host API =====
 
-		// Clears every object, scene, tag rule, layout fact, time, input, and the quit flag.
+		// Clears every object, scene, tag rule, layout fact, time, input, and the quit flag, and starts the random sequence again.
 		public static void Reset()
 		{
 			foreach (GameObject go in GameObject.s_All) { go.m_bDestroyed = true; foreach (Component c in go.m_Components) c.m_bDestroyed = true; }
@@ -64,6 +64,7 @@ namespace UnityEngine
 			Input.Clear();
 			Time.deltaTime = 0f;
 			Time.time = 0f;
+			Random.s_Rand = new System.Random(0);
 			frameCount = 0;
 			exceptions.Clear();
 			Application.isQuitRequested = false;
@@ -136,14 +137,12 @@ namespace UnityEngine
 		// prefab holds it; a copy keeps it.
 		public static void SetPlaceholderComponent(string pathSuffix, Type type) { Placeholders.s_Components.Add(new KeyValuePair<string, Type>(pathSuffix, type)); }
 
-		// A clip event: once an animator has played the state for fTime seconds, it sends the method
-		// (with its argument, or none) to the scripts on its object.
-		public static void SetAnimationEvent(string state, float fTime, string method, object arg = null)
+		// A clip event of the prefab key names (as SetPlaceholderScripts keys it): once its animator has
+		// played the state for fTime seconds, or its float parameter of that name (a blend) has been
+		// rising that long, it sends the method (with its argument, or none) to the scripts on its object.
+		public static void SetAnimationEvent(string prefab, string state, float fTime, string method, object arg = null)
 		{
-			List<KeyValuePair<float, KeyValuePair<string, object>>> events;
-			if (!Animator.s_Events.TryGetValue(state, out events)) Animator.s_Events[state] = events = new List<KeyValuePair<float, KeyValuePair<string, object>>>();
-			events.Add(new KeyValuePair<float, KeyValuePair<string, object>>(fTime, new KeyValuePair<string, object>(method, arg)));
-			events.Sort((a, b) => a.Key.CompareTo(b.Key));
+			Animator.s_Events.Add(new Animator.ClipEvent { Prefab = prefab, State = state, Time = fTime, Method = method, Arg = arg });
 		}
 
 		// The prefab (or scene object) key names holds those game scripts: a placeholder whose path ends

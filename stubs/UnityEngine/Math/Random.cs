@@ -3,8 +3,8 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		// Fixed seed, so that a run repeats.
-		private static readonly System.Random s_Rand = new System.Random(0);
+		// Fixed seed, so that a run repeats (PlayerLoop.Reset starts it again).
+		internal static System.Random s_Rand = new System.Random(0);
 
 		// min and max both included.
 		public static float Range(float min, float max)
