@@ -126,7 +126,10 @@ public static class Host
 		}
 		PlayerLoop.SetPlaceholderChildren("Staff/Text", 9);     // UIStaff.UpdateLanguage: g_TJob[8], "at least nine Text children"
 		PlayerLoop.SetPlaceholderArray("BGMObject", 1);         // TitleManager.PlayTitleBGM: BGM.PlayBGM(0); with none g_Music stays null
-		PlayerLoop.SetPlaceholderArray("Sound", 1);             // SoundEffect.PlayRandom: Sound[Random.Range(0, Sound.Length)]
+		// Every sound prefab's clips, one length for all (the key is the field's name, not the prefab's): the
+		// most any caller plays, the menus' window sounds (SystemUISoundEffect.PlayWindowSE: g_WinSE.Play(9));
+		// SoundEffect.Play logs a clip index past Sound.Length and plays nothing, PlayRandom picks among them.
+		PlayerLoop.SetPlaceholderArray("Sound", 10);
 		PlayerLoop.SetPlaceholderArray("Place", 3);             // UI_SaveField.UpdateSaveField: g_Save.Place[0] (Act 1) .. [2]
 		// Menus whose buttons are a column, as their Up/Down links chain them, so that the cursor on
 		// one is on no other: TitleUIController.InitData, UISelectLanguage.InitData (a ring),
@@ -135,6 +138,15 @@ public static class Host
 		PlayerLoop.SetPlaceholderColumn("Canvas/SelectLanguage", "BTraditionalChinese", "BSimplifiedChinese", "BEnglish", "BJapanese");
 		PlayerLoop.SetPlaceholderColumn("SelectDifficult/Button", "BEasy", "BNormal", "BHard", "BReture");
 		PlayerLoop.SetPlaceholderColumn("OptionMenu/Button", "BGame", "BVideo", "BCamera", "BAudio", "BKeyboard", "BController", "BApply");   // UIOptionMenu.InitData: g_BMenu[0].SetUpButton(g_BApply) ...
+		// The option pages' own buttons, in the same "Button" as the menu column, below it and the pages' rows,
+		// as their links lay them out (UIButton.InitData reads the place into g_Rect; UIOptionMenu.CursorOn
+		// tests them after the column): Default over the left column (UpdatePageButton: g_BDefault's up and
+		// down, g_PageLastLB and g_PageFirstLB), Return beside it over the right, the page buttons under
+		// them (InitData: g_BPrePage.SetUpButton(g_BDefault), g_BNextPage.SetUpButton(g_BReturn)).
+		PlayerLoop.SetPlaceholderField("OptionMenu/Button/BDefault", "localPosition", new Vector3(-50f, -500f, 0f));
+		PlayerLoop.SetPlaceholderField("OptionMenu/Button/BReturn", "localPosition", new Vector3(50f, -500f, 0f));
+		PlayerLoop.SetPlaceholderField("OptionMenu/Button/BPrePage", "localPosition", new Vector3(-50f, -600f, 0f));
+		PlayerLoop.SetPlaceholderField("OptionMenu/Button/BNextPage", "localPosition", new Vector3(50f, -600f, 0f));
 		PlayerLoop.SetPlaceholderColumn("Canvas/PauseMenu", "X", "Settings", "Menu");      // UIPauseMenu.InitData: g_X.SetUpButton(g_Menu) ... (a ring)
 		PlayerLoop.SetPlaceholderColumn("DeadMenu", "BReSave", "BMenu");                   // UIDeadMenu.InitData: g_BReSave.SetUpButton(g_BMenu) ...
 		PlayerLoop.SetPlaceholderColumn("ScriptMenu", "BReturn", "Settings", "BSkip");     // UIScriptMenu.InitData: g_BRetrun.SetUpButton(g_BSkip) ... (a ring)

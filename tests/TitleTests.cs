@@ -213,10 +213,15 @@ public class TitleTests : TestGame
 	}
 
 	// Job: a first start plays the title music; Option, Audio, the keys down to the music's row and
-	// one step on (10 round to 0) set its volume, and Apply closes the options with it kept.
+	// one step on (10 round to 0) set its volume; down past the last row to Return, across to Default,
+	// up to the voice's row, which still steps; Apply closes the options with them kept. No menu
+	// sound asks for a clip its prefab lacks.
 	[Fact]
 	public void MusicVolumeIsChosenAndChangedWithTheKeys()
 	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
 		ToMenu();
 		AudioSource music = Array.Find(PlayerLoop.SceneRoots(), g => g.name == "BGM").GetComponentsInChildren<BGM>()[0].GetComponent<AudioSource>();
 		Assert.True(music.isPlaying && music.volume > 0f);
@@ -228,12 +233,22 @@ public class TitleTests : TestGame
 		Frames(10);
 		Press("KeyboardSelectDown=1");   // the master volume's row to the music's
 		Press("KeyboardSelectRight=1");
+		Transform buttons = SystemUI.transform.FindChild("OptionMenu/Button");
+		for (int i = 0; i < 3; i++) Press("KeyboardSelectDown=1");   // past the voice's row
+		Assert.Equal(Pos(buttons, "BReturn"), SystemUI.GetCursorPos());
+		Press("KeyboardSelectRight=1");
+		Assert.Equal(Pos(buttons, "BDefault"), SystemUI.GetCursorPos());
+		Press("KeyboardSelectUp=1");
+		Press("KeyboardSelectRight=1");
+		Assert.Equal(0, Config.iAudioVoice);
 		Press("Backspace");   // back to Audio, down to Apply
 		for (int i = 0; i < 3; i++) Press("KeyboardSelectDown=1");
 		Press("Return");
+		Console.SetOut(console);
 		Assert.False(SystemUI.GetOptionMenuEnable());
 		Assert.Equal(0, Config.iAudioBGM);
 		Assert.Equal(0f, music.volume);
+		Assert.DoesNotContain("音效停止索引錯誤", log.ToString());
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
