@@ -220,7 +220,7 @@ public static class Host
 		AttackZones("BossAct01", AnimAttackCollisionData.OwnTag.Enemy, 3f, 2f, 20f, 0.5f, "Attack01", "Attack02", "Attack03", "Attack04", "AttackAssault",
 			"AttackShield", "AttackSwordEnergy", "AttackSkill01", "AttackSkill01_02", "AttackDashRotate01", "AttackDashRotate02", "AttackDashRotate03");
 		// Their effect events, on the attack state each one's name gives, with its zone: GhostA's
-		// (GhostAEffectPlay), GhostC's bite and GhostC_B's spit (GhostCEffectPlay: the spit shoots),
+		// (GhostAEffectPlay), GhostC's and GhostC_B's bite (GhostCEffectPlay),
 		// the boss's (BossAct01EffectPlay; the sword waves of Attack01-04 fly in its second mode). The
 		// assault's effect its AI plays itself (AI_Boss_Act01.AttackAssault); the others name no state.
 		string[][] effects = {
