@@ -306,7 +306,8 @@ public static class Host
 	// fTime. The scripts' key names the prefab, which its copy counts as.
 	static void AttackZones(string prefab, AnimAttackCollisionData.OwnTag side, float fAhead, float fSize, float fStrength, float fTime, params string[] zones)
 	{
-		PlayerLoop.SetPlaceholderScripts(prefab.Replace(" (Clone)", "") + "/AttackRange/*", typeof(AnimAttackCollisionData), typeof(AttackData));
+		string key = prefab.Replace(" (Clone)", "");
+		PlayerLoop.SetPlaceholderScripts(key + "/AttackRange/*", typeof(AnimAttackCollisionData), typeof(AttackData));
 		PlayerLoop.SetPlaceholderChildren(prefab + "/AttackRange", zones);
 		foreach (string zone in zones)
 		{
@@ -317,7 +318,7 @@ public static class Host
 			PlayerLoop.SetPlaceholderField(path, "g_IgnoreTag", side);
 			PlayerLoop.SetPlaceholderField(path, side == AnimAttackCollisionData.OwnTag.Player ? "g_NPC" : "g_Player", null);
 			PlayerLoop.SetPlaceholderField(path, "g_fStrength", fStrength);
-			PlayerLoop.SetAnimationEvent(prefab.Replace(" (Clone)", ""), zone, fTime, "OpenAttackCollision", zone);
+			PlayerLoop.SetAnimationEvent(key, zone, fTime, "OpenAttackCollision", zone);
 		}
 	}
 

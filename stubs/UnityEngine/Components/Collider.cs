@@ -144,26 +144,22 @@ namespace UnityEngine
 
 		public void Move(Vector3 motion)
 		{
-			if (motion.y < 0f)
+			Bounds b = bounds;
+			foreach (Collider c in Object.FindLive<Collider>())
 			{
-				Bounds b = bounds;
-				foreach (Collider c in Object.FindLive<Collider>())
+				if (!c.enabled || c.isTrigger || Within(c.transform)) continue;
+				Bounds o = c.bounds;
+				bool bUnder = o.max.y <= b.min.y + c_fStepOffset;
+				if (Across(b, o, 0f, 0f))
 				{
-					if (!c.enabled || c.isTrigger || c.transform.root == transform.root) continue;
-					Bounds o = c.bounds;
-					if (o.max.x <= b.min.x || o.min.x >= b.max.x || o.max.z <= b.min.z || o.min.z >= b.max.z) continue;
-					if (o.max.y <= b.min.y + c_fStepOffset && b.min.y + motion.y < o.max.y) motion.y = o.max.y - b.min.y;
+					// Down onto a top under it, of another root.
+					if (motion.y < 0f && bUnder && b.min.y + motion.y < o.max.y && c.transform.root != transform.root) motion.y = o.max.y - b.min.y;
 				}
-			}
-			if (motion.x != 0f || motion.z != 0f)
-			{
-				Bounds b = bounds;
-				foreach (Collider c in Object.FindLive<Collider>())
+				// Sideways into one in its way, above its step offset.
+				else if (!bUnder && o.min.y < b.max.y && Across(b, o, motion.x, motion.z))
 				{
-					if (!c.enabled || c.isTrigger || Within(c.transform)) continue;
-					Bounds o = c.bounds;
-					if (o.max.y <= b.min.y + c_fStepOffset || o.min.y >= b.max.y || Across(b, o, 0f, 0f)) continue;
-					if (Across(b, o, motion.x, motion.z)) { motion.x = 0f; motion.z = 0f; break; }
+					motion.x = 0f;
+					motion.z = 0f;
 				}
 			}
 			transform.position = transform.position + motion;
