@@ -86,7 +86,14 @@ public static class Host
 		PlayerLoop.SetPlaceholderArray("g_LockPosition", 1);
 		PlayerLoop.SetPlaceholderScripts("GhostA_*", typeof(Evaporating01));
 		PlayerLoop.SetPlaceholderScripts("GhostA_Rotate", typeof(GhostAAttackRotate));
-		PlayerLoop.SetPlaceholderScripts("GhostA_Splash02", typeof(GhostAAttackSplash02));
+		// GhostA's splash pieces (GhostAEffectPlay.Update: GhostAAttackSplash02, BoxRangeCollision) each
+		// strike as a box dropped from 4 m onto its spot, a 2 m square, of a ghost's strength.
+		PlayerLoop.SetPlaceholderScripts("GhostA_Splash02", typeof(GhostAAttackSplash02), typeof(BoxRangeCollision), typeof(AttackData));
+		PlayerLoop.SetPlaceholderField("GhostA_Splash02 (Clone)", "BoxCollisionCenter", new Vector3(0f, 4f, 0f));
+		PlayerLoop.SetPlaceholderField("GhostA_Splash02 (Clone)", "BoxCollisionSize", new Vector3(1f, 0.1f, 1f));
+		PlayerLoop.SetPlaceholderField("GhostA_Splash02 (Clone)", "MoveDirection", Vector3.down);
+		PlayerLoop.SetPlaceholderField("GhostA_Splash02 (Clone)", "CollisionLength", 4f);
+		PlayerLoop.SetPlaceholderField("GhostA_Splash02 (Clone)", "g_fStrength", 10f);
 		PlayerLoop.SetPlaceholderScripts("Effect_BossAct01_*", typeof(Evaporating01));
 		PlayerLoop.SetPlaceholderScripts("Effect_BossAct01_AttackSwordEnergy02", typeof(BossAct01_AttackSwordEnergy), typeof(AttackData));
 		PlayerLoop.SetPlaceholderScripts("Effect_BossAct01_Birth", typeof(Eff_BossAct01_Birth));
@@ -214,7 +221,11 @@ public static class Host
 		// AI_GhostA.FAttackStart, AI_GhostC.FightStatusInit, AI_GhostC_B.InitFightingType,
 		// AI_Boss_Act01.InitFightStatus), half a second in: a ghost's a 2 m hit box a metre up and ahead,
 		// of strength 10; the boss's a 4 m box 3 m ahead (it swings from AttackRadiusNear to Far), of strength 20.
-		AttackZones("GhostA", AnimAttackCollisionData.OwnTag.Enemy, 1.5f, 1f, 10f, 0.5f, "AttackComboA01", "AttackComboA02", "AttackComboA03", "AttackPress", "AttackSlap", "AttackRotate");
+		AttackZones("GhostA", AnimAttackCollisionData.OwnTag.Enemy, 1.5f, 1f, 10f, 0.5f, "AttackComboA01", "AttackComboA02", "AttackComboA03", "AttackPress", "AttackSlap", "AttackRotate",
+			"AttackSplash", "AttackRun", "AttackLeftBack", "AttackRightBack");
+		// GhostA's back attacks strike behind it, on the side it found her (AI_GhostA.FWatch).
+		PlayerLoop.SetPlaceholderField("GhostA/AttackRange/AttackLeftBack/Child0", "localPosition", new Vector3(-1f, 1f, -1f));
+		PlayerLoop.SetPlaceholderField("GhostA/AttackRange/AttackRightBack/Child0", "localPosition", new Vector3(1f, 1f, -1f));
 		AttackZones("GhostC", AnimAttackCollisionData.OwnTag.Enemy, 1.5f, 1f, 10f, 0.5f, "AttackBite", "AttackRunBite01", "AttackRunBite02");
 		AttackZones("GhostC_B", AnimAttackCollisionData.OwnTag.Enemy, 1.5f, 1f, 10f, 0.5f, "AttackBite");
 		AttackZones("BossAct01", AnimAttackCollisionData.OwnTag.Enemy, 3f, 2f, 20f, 0.5f, "Attack01", "Attack02", "Attack03", "Attack04", "AttackAssault",
@@ -225,7 +236,8 @@ public static class Host
 		// assault's effect its AI plays itself (AI_Boss_Act01.AttackAssault); the others name no state.
 		string[][] effects = {
 			new[] { "GhostA", "AttackComboA01 PlayComboA01", "AttackComboA02 PlayComboA02", "AttackComboA03 PlayComboA03",
-				"AttackRotate RotateAttack", "AttackSlap SlapAttack", "AttackPress PressAttack", "AttackRun RunAttackEffect" },
+				"AttackRotate RotateAttack", "AttackSlap SlapAttack", "AttackPress PressAttack", "AttackRun RunAttackEffect",
+				"AttackSplash PlaySplash02", "AttackRightBack RightBack", "AttackLeftBack LeftBack" },
 			new[] { "GhostC", "AttackBite PlayBit" },
 			new[] { "GhostC_B", "AttackBite PlayBit" },
 			new[] { "BossAct01", "Attack01 PlayAttack01", "Attack01 PlayAttack01Energy", "Attack02 PlayAttack02", "Attack02 PlayAttack02Energy",
