@@ -122,6 +122,18 @@ public static class Host
 			PlayerLoop.SetPlaceholderAbsent("OptionMenu/" + page + "/Button");
 		foreach (string page in new[] { "Keyboard", "Contorller", "Keyboard02", "Controller02", "PS4_1", "PS4_2" })
 			PlayerLoop.SetPlaceholderAbsent("OptionMenu/" + page + "/SwitchButton");
+		// A key page's page button sits beside the column its links span, apart from the key buttons
+		// (UIOptionPage.InitData: its side picks them; GetIsCursorOn tests it after them): a first page's
+		// beside the right column, its Button holding R and not L, so the pad's next-page key turns it
+		// (GetChangePagePos: 1; UIOptionMenu.Update: 4 > 6, 5 > 7, 8 > 9); a second page's beside the left,
+		// its Button holding L (0: the previous-page key turns it back).
+		foreach (string page in new[] { "Keyboard", "Contorller", "PS4_1" })
+		{
+			PlayerLoop.SetPlaceholderField("OptionMenu/" + page + "/Button/ChangePage", "localPosition", new Vector3(200f, 0f, 0f));
+			PlayerLoop.SetPlaceholderAbsent("OptionMenu/" + page + "/Button/L");
+		}
+		foreach (string page in new[] { "Keyboard02", "Controller02", "PS4_2" })
+			PlayerLoop.SetPlaceholderField("OptionMenu/" + page + "/Button/ChangePage", "localPosition", new Vector3(-200f, 0f, 0f));
 		// With no config file the key bindings are read off the key buttons' inspector settings
 		// (UIOptionMenu.InitData: DefaultConfig; UIModifyKeyButton.SetDefault reads InputMode and its
 		// key). The keyboard pages' buttons (SetValue cases 4 and 6: Move Forward, Back, Left, Right,

@@ -33,6 +33,14 @@ public class TitleTests : TestGame
 
 	static Vector2 Pos(Transform t, string child) { return t.FindChild(child).GetComponent<RectTransform>().anchoredPosition; }
 
+	// The mouse moved to a place on the menus, then its left button.
+	static void Click(Vector2 at)
+	{
+		Vector2 to = (at - SystemUI.GetCursorPos()) * (1f / Config.GetGameCursorSpeed());
+		Play(2, "1:MouseCursorX=" + to.x, "1:MouseCursorY=" + to.y);
+		Press("Mouse0");
+	}
+
 	static string SlotText(int slot, string text)
 	{
 		return SystemUI.transform.FindChild("SavePage/SaveFieldRoot/0" + slot + "/" + text).GetComponent<Text>().text;
@@ -249,6 +257,47 @@ public class TitleTests : TestGame
 		Assert.Equal(0, Config.iAudioBGM);
 		Assert.Equal(0f, music.volume);
 		Assert.DoesNotContain("音效停止索引錯誤", log.ToString());
+		Assert.Empty(PlayerLoop.exceptions);
+	}
+
+	// Job: Option, Keyboard: a click inside the attack key's button, by the page's middle (where its page
+	// button is not), asks for its key and K takes it; the pad's shoulder keys turn to the second page
+	// and back; OK writes Config.dat, and the game's input answers K and no longer the left button.
+	[Fact]
+	public void AKeyIsReboundSavedAndAnswered()
+	{
+		ToMenu();
+		Press("KeyboardSelectDown=1");
+		Press("Return");
+		Frames(10);
+		for (int i = 0; i < 4; i++) Press("KeyboardSelectDown=1");   // Game to Keyboard
+		Press("Return");
+		Frames(10);
+		Transform menu = SystemUI.transform.FindChild("OptionMenu");
+		Click(Pos(menu, "Keyboard/ModifyKeyButton/Child4/Button") * 0.5f);   // Attack's inner quarter
+		Frames(30);
+		Press("K");
+		Assert.Equal("K", menu.FindChild("Keyboard/ModifyKeyButton/Child4/Text").GetComponent<Text>().text);
+		Frames(30);
+		Press("JoystickButton5");
+		Assert.True(menu.FindChild("Keyboard02").gameObject.activeSelf);
+		Press("JoystickButton4");
+		Assert.True(menu.FindChild("Keyboard").gameObject.activeSelf);
+		Frames(30);
+		Press("Backspace");   // back to the menu
+		Click(Pos(menu, "Button/BApply"));
+		Assert.False(SystemUI.GetOptionMenuEnable());
+
+		Config.iKM_Attack = -1;
+		Config.LoadConfig();
+		Assert.Equal((int)KeyCode.K, Config.iKM_Attack);
+		InputController input = new InputController();
+		PlayerLoop.PressKey(KeyCode.Mouse0);
+		Frames(1);
+		Assert.False(input.GetAttack1KeyDown());
+		PlayerLoop.PressKey(KeyCode.K);
+		Frames(1);
+		Assert.True(input.GetAttack1KeyDown());
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
