@@ -447,7 +447,10 @@ public class AI_GhostC_B : AI_GhostC {
 			g_Move.SetActionMove(-g_v3HitSourceDir,0f,0.15f,Data.g_fRepulseMoveSpeed,g_v3HitSourceDir,false);
 			if(death)
 			{
-				InitStatus(AI_NPC.AIStatus.Death );
+				if( g_Status != AI_NPC.AIStatus.Death && g_Status != AI_NPC.AIStatus.Destroy )
+				{
+					InitStatus(AI_NPC.AIStatus.Death );
+				}
 			}
 			else
 			{
