@@ -168,6 +168,11 @@ public class AutoLock
 			float TargetDistance = 100f;
 			for ( int i = 0; i < g_TargetList.Count; i++ )
 			{
+				if ( g_TargetList[i] == null )
+				{
+					continue;
+				}
+
 				float distance = Vector3.Distance ( g_This.position, g_TargetList[i].position );
 				if ( distance < TargetDistance )
 				{
