@@ -114,10 +114,9 @@ public class CSV{
 			Debug.Log( sFilePath + ": 讀取失敗" );
 			return;
 		}
-        // "\r;"[0] is the single character '\r', so lines split only on carriage returns. For
-        // example, "a;b\r\nc;d" gives "a;b" and "\nc;d", so every line after the first starts with
-        // '\n'.
-        string[] lines = textFile.text.Split("\r;"[0]);
+        // Lines split on "\r\n", "\r" or "\n". For example, "a;b\r\nc;d" gives "a;b" and "c;d",
+        // so no row keeps a line-ending character.
+        string[] lines = textFile.text.Split(new string[] { "\r\n", "\r", "\n" }, System.StringSplitOptions.None);
 
         for (int i = 0; i < lines.Length; i++)
         {
@@ -136,7 +135,7 @@ public class CSV{
 			Debug.Log( "讀取失敗" );
 			return;
 		}
-		string[] lines = textFile.text.Split("\r;"[0]);
+		string[] lines = textFile.text.Split(new string[] { "\r\n", "\r", "\n" }, System.StringSplitOptions.None);
         for (int i = 0; i < lines.Length; i++)
         {
             m_ArrayData.Add(lines[i].Split(';'));		//讀取到的字串切行加到陣列資料，每換一行就切一次行

@@ -256,6 +256,7 @@ public class WorldTests : TestGame
 		FileController language = new FileController();
 		Assert.True(language.LoadResources("LanguageData/WorldTestScriptLanguage"));
 		Assert.Equal("Hello.", language.getString(1, 6));
+		Assert.Equal("1", language.getString(1, 0));   // no line end kept
 		Assert.Equal("Cat", language.getString("English_Title", 1));
 		Assert.Equal(1, language.getInt("Key", 1));
 		Assert.Equal("Error", language.getString("Korean_Text", 1));
