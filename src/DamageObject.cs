@@ -131,11 +131,13 @@ public class DamageObject : AttackableObject
     }
 
     /// <summary>
-    /// Overload for plain strength hits; it has no g_bDamage guard, so a hit on a broken prop calls
-    /// SetDamage again and drops the rewards again.
+    /// Overload for plain strength hits; hits after breaking are ignored so rewards drop only once.
     /// </summary>
     public virtual void HitPhysical(float fStrength)
     {
+        if (g_bDamage)
+            return;
+
         g_Shake.SetRandomShake(0.3f, 0.5f * 12.0f, 0.5f * 1.2f, 0.0f, false);
         HP -= fStrength;
         if (HP <= 0.0f)
@@ -219,12 +221,14 @@ public class DamageObject : AttackableObject
 
             Child.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
             Child.localRotation = Quaternion.LookRotation(new Vector3(0.0f, 90.0f, 0.0f));
+            Child.GetComponent<MeshRenderer>().material.SetFloat("_Alpha", 1.0f);
         }
 
         Damage.SetActive(false);
         Original.SetActive(true);
 
         GetComponent<BoxCollider>().enabled = true;
+        Damage.GetComponent<BoxCollider>().enabled = true;
 
         g_fAlpha = 1.0f;
         g_bDamage = false;
