@@ -396,6 +396,7 @@ public class EnemysManage
 			{
 				// RemoveAt shifts the next entry into slot i, and the loop then advances past it,
 				// so that entry skips its update this pass.
+				GameObject.Destroy(g_Lock[i].uiLock);
 				g_Lock.RemoveAt(i);
 			}
 			else
