@@ -92,6 +92,8 @@ public class GhostAAttackSplash02 : MonoBehaviour
         {
             g_Mat04 = Render04.material;
         }
+
+        ResetData();
     }
 
     // Update is called once per frame
