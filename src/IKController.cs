@@ -326,14 +326,17 @@ public class IKController
 			g_AimIK.solver.SetIKPositionWeight ( g_fAimIKWeight = 0 );
 		}
 
-		//將看向目標設定為歸零.
-		g_LookAtIK.solver.SetLookAtWeight ( g_fLookAtWeight = 0 );
-		g_HairIK.solver.SetIKPositionWeight ( 0 );
+		if ( bLookAt )
+		{
+			//將看向目標設定為歸零.
+			g_LookAtIK.solver.SetLookAtWeight ( g_fLookAtWeight = 0 );
+			g_HairIK.solver.SetIKPositionWeight ( 0 );
 
-		//取消看向目標
-		g_LookAtTarget = null;
+			//取消看向目標
+			g_LookAtTarget = null;
 
-		//取消劇本視線.
-		g_fScriptStopTimeVal = g_fScriptStopTime;
+			//取消劇本視線.
+			g_fScriptStopTimeVal = g_fScriptStopTime;
+		}
 	}
 }
