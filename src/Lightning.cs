@@ -125,8 +125,8 @@ public class Lightning : MonoBehaviour
         {
             g_fFadOut -= fDeltaTime;
 
-            // Alpha falls one unit per second, so fFadOut above 1 brings it below zero.
-            g_fAlpha -= fDeltaTime;
+            // Alpha falls at a rate that brings it to zero as the fade time runs out.
+            g_fAlpha -= fDeltaTime / fFadOut;
             g_Mat.SetColor("_TintColor", new Color(g_fAlpha, g_fAlpha, g_fAlpha, g_fAlpha));
         }
     }
