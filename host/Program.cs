@@ -60,7 +60,10 @@ public static class Host
 			PlayerLoop.SetPlaceholderScripts(soul, typeof(Soul));
 		// The player's magic (PlayerEffectPlay.InitData, ShotNull, ShotFire, ShotICE, PlayAbsorb):
 		foreach (string bullet in new[] { "Lightning_Bullet", "Lightning_Bullet02", "Lightning_Bullet03" })
+		{
 			PlayerLoop.SetPlaceholderScripts(bullet, typeof(LightningBullet), typeof(AttackData));
+			PlayerLoop.SetPlaceholderField(bullet + " (Clone)", "Loop", false);   // a shot's bolt, hidden until fired (LightningBullet.Start: NewUse(..., Loop, 0f))
+		}
 		PlayerLoop.SetPlaceholderScripts("Lightning_FloorAim", typeof(LightningFloorAim));
 		foreach (string bullet in new[] { "Null_ShotBullet", "ICE_ShotBullet", "Fire_ShotBullet" })
 			PlayerLoop.SetPlaceholderScripts(bullet, typeof(TargetLine), typeof(AttackData));

@@ -72,7 +72,7 @@ public class LightningBullet : MonoBehaviour
         if (RandomSamllRange < 0f) { RandomSamllRange = 0f; }
         if (Frequency < 0f) { Frequency = 0f; }
 
-        g_fLife -= fDeltaTime;
+        if (Loop == false) { g_fLife -= fDeltaTime; }
 
         // With Frequency 0 the bolt rebuilds every frame.
         if (g_fFrequency >= Frequency)
