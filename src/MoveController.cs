@@ -184,6 +184,7 @@ public class MoveController
 		}
 
 		//------------------------地板處理------------------------//
+		Transform PreParent = g_This.parent;
 		if (bHit == true && g_bIsSky == false && Hit.transform.tag == "MoveFloor")
 		{
 			// Parenting to a MoveFloor carries the character with the platform; leaving it
@@ -198,7 +199,7 @@ public class MoveController
 		{
 			float fNowFloorY = g_This.parent.position.y;
 			// The per-frame vertical change of the parent, used by Jump to add platform lift.
-			g_fFloorYOffset = fNowFloorY - g_fPreFloorY;
+			g_fFloorYOffset = (g_This.parent == PreParent) ? fNowFloorY - g_fPreFloorY : 0;
 			g_fPreFloorY = fNowFloorY;
 		}
 		else
