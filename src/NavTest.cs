@@ -44,7 +44,7 @@ public class NavTest : MonoBehaviour {
 				// corners are snapped to instead of overshot.
 				if (t_fMag> fTempMove)
 				{
-					transform.Translate(t_v3Dir * fTempMove);
+					transform.Translate(t_v3Dir * fTempMove, Space.World);
 				}
 				else
 				{
