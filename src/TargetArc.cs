@@ -97,7 +97,6 @@ public class TargetArc : MonoBehaviour
                     // Any other NPC is also passed through. Players and geometry end the flight.
                     if (hitObjNPC == null)
                     {
-                        g_PS.Stop(true);
                         //針對玩家
                         WizardGirlManage wgm = hitTransform.GetComponent<WizardGirlManage>();
                         if (wgm != null)
@@ -113,6 +112,7 @@ public class TargetArc : MonoBehaviour
                                 g_CollisionPool02.NewUse(wgm.GetCenter(), transform.rotation);
                                 g_SM.SetPlayerPauseTime(g_AData.g_fPauseTime, g_AData.g_fPauseScaleTime);
                                 g_SM.SetWorldPauseTime(g_AData.g_fPauseTime, g_AData.g_fPauseScaleTime);
+                                g_PS.Stop(true);
                                 g_bCollision = true;
                                 g_MR.enabled = false;
                             }
@@ -121,6 +121,7 @@ public class TargetArc : MonoBehaviour
                         {
                             // When it hits ground or a wall, the shot splashes. Any collider
                             // tagged Player within 2 units is hit through the splash path of Hit.
+                            g_PS.Stop(true);
                             g_CollisionPool.NewUse(hitObj.point, transform.rotation);
                             g_SM.GetCameraController().SetRandomShake(g_AData.g_fCameraMagnitude, g_AData.g_fCameraRoughness, g_AData.g_fCameraFadeOutTime, 0.0f, false);
                             g_bCollision = true;
