@@ -76,8 +76,8 @@ public class UISelectDifficult : MonoBehaviour {
 		g_BHard = ButtonRoot.FindChild("BHard").GetComponent<UIButton>();
 		g_BHard.InitData(g_System);
 
-		// Hard stays hidden, but it is still wired into the up/down chain below, so keyboard
-		// navigation from Normal or Return can still land on it.
+		// Hard stays hidden and is left out of the up/down chain below, so keyboard
+		// navigation from Normal or Return skips it.
 		g_BHard.SetActive(false);
 		
 		g_BRentun = ButtonRoot.FindChild("BReture").GetComponent<UIButton>();
@@ -95,7 +95,7 @@ public class UISelectDifficult : MonoBehaviour {
 		g_ISelectL.color = g_ISelectR.color = g_TText.color = 
 			new Color(1,1,1,g_fSelectAlpha);
 
-		// Up/down form a ring Easy, Normal, Hard, Return; left/right point at the button itself,
+		// Up/down form a ring Easy, Normal, Return; left/right point at the button itself,
 		// so sideways input keeps the current choice.
 		g_BEasy.SetUpButton(g_BRentun);
 		g_BEasy.SetDownButton(g_BNormal);
@@ -103,7 +103,7 @@ public class UISelectDifficult : MonoBehaviour {
 		g_BEasy.SetRightButton(g_BEasy);
 
 		g_BNormal.SetUpButton(g_BEasy);
-		g_BNormal.SetDownButton(g_BHard);
+		g_BNormal.SetDownButton(g_BRentun);
 		g_BNormal.SetLeftButton(g_BNormal);
 		g_BNormal.SetRightButton(g_BNormal);
 
@@ -112,7 +112,7 @@ public class UISelectDifficult : MonoBehaviour {
 		g_BHard.SetLeftButton(g_BHard);
 		g_BHard.SetRightButton(g_BHard);
 
-		g_BRentun.SetUpButton(g_BHard);
+		g_BRentun.SetUpButton(g_BNormal);
 		g_BRentun.SetDownButton(g_BEasy);
 		g_BRentun.SetLeftButton(g_BRentun);
 		g_BRentun.SetRightButton(g_BRentun);

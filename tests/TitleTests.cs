@@ -95,10 +95,13 @@ public class TitleTests : TestGame
 		Assert.Equal("EMPTY", SlotText(0, "TEmpty"));
 		Play(13, "1:MouseCursorY=40", "2:Return");   // the cursor onto the first slot
 		Assert.True(SystemUI.GetSelectDifficultEnable());
-		Play(3, "1:MouseCursorY=-30", "2:Return");   // onto Normal
+		Play(2, "1:MouseCursorY=-30");   // onto Normal
+		Press("KeyboardSelectDown=1");   // the keys pass over the hidden Hard: down to Return, up back
+		Assert.Equal(Pos(SystemUI.transform.FindChild("SelectDifficult/Button"), "BReture"), SystemUI.GetCursorPos());
+		Play(3, "1:KeyboardSelectUp=1", "2:Return");
 		Assert.True(File.Exists(DataPath + "/Save/Save01.dat"));
 		Assert.Equal("", SlotText(0, "TEmpty"));
-		Frames(46);   // frame 459, the level's first
+		Frames(46);   // the level's first frame
 		Assert.Equal("Act01_02", PlayerLoop.activeScene);
 		Assert.NotNull(Player.GetPlayerController());
 		Assert.Same(SM.GetPlayerManage(), Player);
