@@ -367,6 +367,7 @@ public class UISwitchButton : MonoBehaviour {
 	public void SetValue(int iValue){
 		if (iValue < 0 || iValue >= g_sSwitchText.Length) {
 			Debug.LogError ("數值設定錯誤"+iValue+"  "+g_sSwitchText.Length+"  "+transform.parent.parent.name+"  "+name);
+			return;
 		}
 
 
