@@ -998,7 +998,7 @@ public class AI_GhostA : AI_NPC
 		{
 			g_NPCM.GetAttackCollision().CloseAttackCollision();// 關閉攻擊判定
 			g_Effect.StopAttackEffect();
-			DeathStart();
+			if( g_Status != AIStatus.Death && g_Status != AIStatus.Destroy ) { DeathStart(); }
 			g_Move.SetActionMove( -g_v3HitSourceDir, 0, 0.15f, 5, g_v3HitSourceDir, false );
 		}
 		else

@@ -1331,7 +1331,8 @@ public class AI_GhostB : AI_NPC {
                     if (isDead)
                     {
                         g_Anim.CrossFade("Dead", 0, 0, 0.1f);
-                        InitStatus(AIStatus.Death, AIFighting.Watch);
+                        if (g_Status != AIStatus.Death && g_Status != AIStatus.Destroy)
+                            InitStatus(AIStatus.Death, AIFighting.Watch);
                     }
                     else
                     {
@@ -1383,7 +1384,8 @@ public class AI_GhostB : AI_NPC {
                 if (isDead)
                 {
                     g_Anim.CrossFade("Dead", 0, 0, 0.1f);
-                    InitStatus(AIStatus.Death, AIFighting.Watch);
+                    if (g_Status != AIStatus.Death && g_Status != AIStatus.Destroy)
+                        InitStatus(AIStatus.Death, AIFighting.Watch);
                 }
                 else
                 {

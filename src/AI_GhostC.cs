@@ -712,7 +712,9 @@ public class AI_GhostC : AI_NPC {
             g_Move.SetActionMove(-g_v3HitSourceDir, 0f, 0.15f, Data.g_fRepulseMoveSpeed,
                 g_v3HitSourceDir, false);
             if (bDeath) {
-                InitStatus(AIStatus.Death);
+                if (g_Status != AIStatus.Death && g_Status != AIStatus.Destroy) {
+                    InitStatus(AIStatus.Death);
+                }
             } else {
                 // The dot product is above -0.2 when the hit source direction lies roughly along
                 // the ghost's forward, and the directional damage animations are used. Otherwise
