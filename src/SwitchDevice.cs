@@ -146,6 +146,11 @@ public class SwitchDevice : DamageObject
 
 	public override void HitPhysical(AttackData AD)
     {
+        if (g_bDamage)
+        {
+            return;
+        }
+
         base.HitPhysical(AD);
 		
 		// g_bDamage is set by the base class on lethal damage. The sound then fades out, the
@@ -162,6 +167,11 @@ public class SwitchDevice : DamageObject
 
     public override void HitPhysical(float fStrength)
     {
+        if (g_bDamage)
+        {
+            return;
+        }
+
         base.HitPhysical(fStrength);
         g_SM.SetHitNumber((int)fStrength, transform.position + new Vector3(0f, 1f, 0f), PlayerEffectPlay.Magic.Null);
         if (g_bDamage)
