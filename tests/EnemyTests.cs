@@ -125,7 +125,7 @@ public class EnemyTests : TestGame
 		return done();
 	}
 
-	// Job 1: the tagged ghost is registered (HP bar, lock point), patrols its points in order, notices and fights her, dies, drops souls and fires its death events.
+	// The tagged ghost is registered (HP bar, lock point), patrols its points in order, notices and fights her, dies, drops souls and fires its death events.
 	[Fact]
 	public void GhostAPatrolsNoticesFightsDiesDropsSoulsAndFiresItsDeathEvents()
 	{
@@ -172,7 +172,7 @@ public class EnemyTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Job 1, the other ghosts, each placed by its prefab's name facing her: its attack hurts her, her
+	// The other ghosts, each placed by its prefab's name facing her: its attack hurts her, her
 	// attack key lowers its HP, blows kill it, and it fades, firing its death events.
 	[Theory]
 	[InlineData("GhostB")]
@@ -199,7 +199,7 @@ public class EnemyTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Job 1, the boss, placed by its prefab's name, its fight opened by the scene's event: its blows hurt her, her attack
+	// The boss, placed by its prefab's name, its fight opened by the scene's event: its blows hurt her, her attack
 	// key lowers its HP; at half HP its second mode's sword waves fly at her; blows kill it and it fires its death events.
 	[Fact]
 	public void BossHurtsHerLosesHPToHerAttackKeyFiresSwordWavesInItsSecondModeAndDies()
@@ -393,7 +393,7 @@ public class EnemyTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Job 2, triggers: her entering opens the area, music, fog and zone sound, her leaving closes them; another collider opens or closes none.
+	// Triggers: her entering opens the area, music, fog and zone sound, her leaving closes them; another collider opens or closes none.
 	[Fact]
 	public void HerEnteringZonesOpensAreaMusicFogAndSoundButAnotherColliderDoesNot()
 	{
@@ -445,7 +445,7 @@ public class EnemyTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Job 2, linked events: MultipleEventOpen opens each after its delay, MultipleEventPause resets them (delays count again), Close releases.
+	// Linked events: MultipleEventOpen opens each after its delay, MultipleEventPause resets them (delays count again), Close releases.
 	[Fact]
 	public void MultipleEventsOpenAfterTheirDelaysPauseResetsTheDelaysAndCloseReleases()
 	{
@@ -485,7 +485,7 @@ public class EnemyTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Job 2, tutorial popup: the check key at a PassiveEventPrompt opens UIPassiveEventPrompt, which stops game time until cancelled.
+	// Tutorial popup: the check key at a PassiveEventPrompt opens UIPassiveEventPrompt, which stops game time until cancelled.
 	[Fact]
 	public void TutorialPromptOpensOnCheckStopsTimeAndCloses()
 	{
@@ -522,7 +522,7 @@ public class EnemyTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Job 2, switches: a broken SwitchDevice releases the MagicWall she raised, kills its ghost and, by OpenSwitchDevice's souls, wakes the next switch.
+	// Switches: a broken SwitchDevice releases the MagicWall she raised, kills its ghost and, by OpenSwitchDevice's souls, wakes the next switch.
 	[Fact]
 	public void BrokenSwitchReleasesTheWallKillsItsGhostAndWakesTheNextSwitch()
 	{
@@ -556,7 +556,7 @@ public class EnemyTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Job 2, hazard and kills: the lightning trap she stands in charges and strikes her 4 s later (HP down), once, and released it strikes no more and goes;
+	// Hazard and kills: the lightning trap she stands in charges and strikes her 4 s later (HP down), once, and released it strikes no more and goes;
 	// EnemyDeadEvent opens and releases its events only when the last of its ghosts is dead.
 	[Fact]
 	public void LightningTrapStrikesHerOnceAndEnemyDeadEventWaitsForItsLastGhost()
@@ -605,7 +605,7 @@ public class EnemyTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Job 2, script events: PlayerEvent turns her gaze (IK look-at) to its target and its cancel lets it go for good;
+	// Script events: PlayerEvent turns her gaze (IK look-at) to its target and its cancel lets it go for good;
 	// CatEvent shows the cat's head alone and fades its magic in.
 	[Fact]
 	public void PlayerEventTurnsHerGazeAndCatEventShowsTheCatsHeadInMagic()

@@ -36,8 +36,8 @@ public class LevelSaveTests : TestGame
 		return n;
 	}
 
-	// Job 6: a broken crate's HP, MP and money souls fly to the player and raise her HP (with the HUD's
-	// heal highlight), MP and money. With it the SoulSystem mends: money souls are made, and a
+	// A broken crate's HP, MP and money souls fly to the player and raise her HP (with the HUD's
+	// heal highlight), MP and money. With it SoulSystem's rules: money souls are made, and a
 	// multiple of 5 HP is not rounded up a step (20 is one soul of 20, not 25).
 	[Fact]
 	public void BrokenCratesSoulsReachThePlayer()
@@ -77,8 +77,8 @@ public class LevelSaveTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Job 6, absorb: with absorb learnt, a perfect dodge (inside the dodge clip's SetDodgeTime window) drops an
-	// MP soul and plays the absorb. With it the mend of the phase-1 pulses of her fire ball and
+	// Absorb: with absorb learnt, a perfect dodge (inside the dodge clip's SetDodgeTime window) drops an
+	// MP soul and plays the absorb. With it the phase-1 pulses of her fire ball and
 	// lightning charge bullet: a dodged pulse plays no hit effect.
 	[Fact]
 	public void PerfectDodgeDropsAnMPSoulAndPlaysTheAbsorb()
@@ -111,7 +111,7 @@ public class LevelSaveTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Job 7: the check key at a save point saves, through SceneManager.GameSave, to the slot's file:
+	// The check key at a save point saves, through SceneManager.GameSave, to the slot's file:
 	// it then reads back that save point's number, and the HUD says so.
 	[Fact]
 	public void CheckKeyAtASavePointWritesTheSlot()
@@ -137,7 +137,7 @@ public class LevelSaveTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Job 8: the option key opens the pause menu and stops game time; Settings opens the options,
+	// The option key opens the pause menu and stops game time; Settings opens the options,
 	// whose close resumes; Resume resumes; the menu's return to the title asks UIConfirmWindow, then
 	// UISwitchScene loads the title with the slot's number in PlayerPrefs.
 	[Fact]
@@ -184,7 +184,7 @@ public class LevelSaveTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Job 9: a level's ReloadSave zone switches, through UISwitchScene, to the slot's level, handing
+	// A level's ReloadSave zone switches, through UISwitchScene, to the slot's level, handing
 	// over the file number and the play time in PlayerPrefs, which the new level's SaveSystem reads
 	// (and clears): the time goes on from the played time, not from the file's.
 	[Fact]
@@ -213,7 +213,7 @@ public class LevelSaveTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// SceneManager mend: a script time scale is reset on the frame its timer reaches exactly 0 (before,
+	// SceneManager: a script time scale is reset on the frame its timer reaches exactly 0 (before,
 	// a timer that landed on 0 never counted down again and the slow motion stayed).
 	[Fact]
 	public void ScriptSlowMotionEndsWhenItsTimerReachesZero()
@@ -228,7 +228,7 @@ public class LevelSaveTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// UIController mend: the HUD's prompt messages take all five slots in turn, so four prompts in a row
+	// UIController: the HUD's prompt messages take all five slots in turn, so four prompts in a row
 	// (three magics not learnt yet, no item to use) all stay on screen.
 	[Fact]
 	public void FourPromptsInARowAllStayOnScreen()
@@ -245,7 +245,7 @@ public class LevelSaveTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// MoveController mend: standing over a ledge (the floor under her side, nothing under her centre)
+	// MoveController: standing over a ledge (the floor under her side, nothing under her centre)
 	// nudges her off it, and she falls.
 	[Fact]
 	public void PlayerOverALedgeSlidesOff()
@@ -259,7 +259,7 @@ public class LevelSaveTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// AnimAttackCollision and CharacterData mends: an attack clip's range name that the character lacks,
+	// AnimAttackCollision and CharacterData: an attack clip's range name that the character lacks,
 	// or a missing character table, is logged and leaves the feature off instead of throwing.
 	[Fact]
 	public void MissingRangeNameOrTableIsLoggedNotThrown()
@@ -276,7 +276,7 @@ public class LevelSaveTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// AnimAttackCollisionData mends: a range with charged-hit effects set but no pools (an enemy's: only the
+	// AnimAttackCollisionData: a range with charged-hit effects set but no pools (an enemy's: only the
 	// player's ranges build them) updates without throwing; the player's lightning pool is one of the
 	// scene's effects, so it takes the world time scale.
 	[Fact]
@@ -301,7 +301,7 @@ public class LevelSaveTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// PlayerEffectPlay mend: switching magic plays that magic's switch effect.
+	// PlayerEffectPlay: switching magic plays that magic's switch effect.
 	[Fact]
 	public void SwitchingMagicPlaysItsSwitchEffect()
 	{
@@ -312,7 +312,7 @@ public class LevelSaveTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// InputController mend: a key dash only holds while she moves at 0.4 or more (before, it also set the
+	// InputController: a key dash only holds while she moves at 0.4 or more (before, it also set the
 	// stick's double-dash flag, which holds at any speed): a press while standing still is dropped, so
 	// the run that follows is at run speed; a press while running dashes.
 	[Fact]
@@ -340,7 +340,7 @@ public class LevelSaveTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// AutoLock mend: enemies that leave her 10 m auto-lock radius in the same frame all leave the list
+	// AutoLock: enemies that leave her 10 m auto-lock radius in the same frame all leave the list
 	// (before, the one after each removed entry was skipped), so her next attack, with no enemy near,
 	// keeps her facing instead of turning to the far one.
 	[Fact]

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 7's level jobs 1-5, each from the level's start (Load("Act01_02")) and the host's input, with
+// The level's jobs, each from the level's start (Load("Act01_02")) and the host's input, with
 // the keys bound by default. The objects a level's scene holds for a job (a floor, a ghost, a chest)
 // are added by the test.
 public class LevelTests : TestGame
@@ -37,7 +37,7 @@ public class LevelTests : TestGame
 		bag.CopyTo(SaveData.HoldItem, 0);
 	}
 
-	// Job 1: the level's start applies the slot the title hands over (UISwitchScene's "SaveFileNumber").
+	// The level's start applies the slot the title hands over (UISwitchScene's "SaveFileNumber").
 	[Fact]
 	public void LevelStartAppliesTheLoadedSlot()
 	{
@@ -72,7 +72,7 @@ public class LevelTests : TestGame
 		Assert.Contains("Item_Type  image HPCure", screen);
 	}
 
-	// Job 2: run, walk, dash, jump, sky jump and dodge by the keys; the camera follows and orbits.
+	// Run, walk, dash, jump, sky jump and dodge by the keys; the camera follows and orbits.
 	[Fact]
 	public void KeysMoveHerAndTheCameraFollowsAndOrbits()
 	{
@@ -143,7 +143,7 @@ public class LevelTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Job 3: the attack key; its clip opens her zone, which hits the ghost: its HP drops, its HP bar shows.
+	// The attack key; its clip opens her zone, which hits the ghost: its HP drops, its HP bar shows.
 	[Fact]
 	public void MeleeZoneHitsAnEnemy()
 	{
@@ -162,7 +162,7 @@ public class LevelTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Job 3: shots cost their magic's MP (1, 10, 25, 50; none without it); the fast keys switch magic.
+	// Shots cost their magic's MP (1, 10, 25, 50; none without it); the fast keys switch magic.
 	[Fact]
 	public void ShotsCostTheirMagicsMPAndTheFastKeysSwitchMagic()
 	{
@@ -190,7 +190,7 @@ public class LevelTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Job 3: the reset-camera key locks on the ghost (UIController.SetPerspectiveLock) and the camera turns to it.
+	// The reset-camera key locks on the ghost (UIController.SetPerspectiveLock) and the camera turns to it.
 	[Fact]
 	public void LockOnTurnsTheCameraToTheEnemy()
 	{
@@ -208,7 +208,7 @@ public class LevelTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Job 4: at HP 0 the dead menu opens; "Return to Save Point" reloads the level as the slot saved it.
+	// At HP 0 the dead menu opens; "Return to Save Point" reloads the level as the slot saved it.
 	[Fact]
 	public void DeadMenuReloadsTheLevelFromTheSave()
 	{
@@ -238,7 +238,7 @@ public class LevelTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Job 5: bag items used by the use key and a fast-item key, one discarded; a chest hit open drops its item.
+	// Bag items used by the use key and a fast-item key, one discarded; a chest hit open drops its item.
 	[Fact]
 	public void BagItemsAreUsedAndDiscardedAndAChestDropsItsItem()
 	{

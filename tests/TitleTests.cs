@@ -126,7 +126,7 @@ public class TitleTests : TestGame
 	}
 
 	// Job: Load Game lists the slots read on the title's thread; the chosen slot loads its level.
-	// With it, the mends that keep an earlier game's state out: a stale SaveGameTime and treasure-box list.
+	// With it, what keeps an earlier game's state out: a stale SaveGameTime and treasure-box list.
 	[Fact]
 	public void LoadGameSwitchesToTheSlotsLevel()
 	{
@@ -333,7 +333,7 @@ public class TitleTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Mend: the save page's page icons show the fixed shoulder keys that turn its pages.
+	// The save page's page icons show the fixed shoulder keys that turn its pages.
 	[Fact]
 	public void SavePageTurnsWithTheShoulderKeysItShows()
 	{
@@ -351,7 +351,7 @@ public class TitleTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Mend: closing a menu over the level puts away the glass that opening it turned on.
+	// Closing a menu over the level puts away the glass that opening it turned on.
 	[Fact]
 	public void ClosingThePauseMenuPutsAwayTheGlass()
 	{
@@ -367,7 +367,7 @@ public class TitleTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Mend: the master volume (the Audio page's first switch) also sets the level's voices.
+	// The master volume (the Audio page's first switch) also sets the level's voices.
 	[Fact]
 	public void MasterVolumeSetsTheVoices()
 	{
@@ -381,7 +381,7 @@ public class TitleTests : TestGame
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Mend: GameInput.GetKeyUp on a stick half or a trigger is a release only when it is back at rest.
+	// GameInput.GetKeyUp on a stick half or a trigger is a release only when it is back at rest.
 	[Fact]
 	public void AxisAndTriggerReleaseOnlyAtRest()
 	{
