@@ -346,22 +346,22 @@ public class PlayerEffectPlay
         GOLB02.transform.parent = Effect;
         GameObject GOLB03 = (GameObject)GameObject.Instantiate(Resources.Load("Effect/Lightning/Lightning_Bullet03"));
         GOLB03.transform.parent = Effect;
-        g_LightningBullet = (LightningBullet)GOLB.GetComponent<LightningBullet>();
+        g_LightningBullet = GOLB.GetComponent<LightningBullet>();
         if(g_LightningBullet == null)
         {
             Debug.LogError("雷子彈錯誤");
         }
-        g_LightningBullet02 = (LightningBullet)GOLB02.GetComponent<LightningBullet>();
+        g_LightningBullet02 = GOLB02.GetComponent<LightningBullet>();
         if (g_LightningBullet02 == null)
         {
             Debug.LogError("雷子彈錯誤");
         }
-        g_LightningBullet03 = (LightningBullet)GOLB03.GetComponent<LightningBullet>();
+        g_LightningBullet03 = GOLB03.GetComponent<LightningBullet>();
         if (g_LightningBullet03 == null)
         {
             Debug.LogError("雷子彈錯誤");
         }
-        g_LightningAData = (AttackData)GOLB.GetComponent<AttackData>();
+        g_LightningAData = GOLB.GetComponent<AttackData>();
         if (g_LightningAData == null)
         {
             Debug.LogError("雷子彈攻擊資料錯誤");
