@@ -131,8 +131,8 @@ public static class SaveData {
 
 		BW.Write( bScriptEventMeetCat = false );
 
-		// On difficulty 0 the demo counts as completed from the start.
-		if( iDifficulty == 0 ) {
+		// On Easy the demo counts as completed from the start.
+		if( iDifficulty == Defines.DIFFICULTY_EASY ) {
 			BW.Write( bLevelDemoCompleted = true );//完成
 		} else {
 			BW.Write( bLevelDemoCompleted = false );//沒完成

@@ -241,7 +241,7 @@ public class SceneManager : MonoBehaviour {
 				CBD.MPMaxAdd (SaveData.iMPLevel * 5);
 				CBD.SPMaxAdd (SaveData.iSPLevel * 5);
 				//難度0時，提升角色能力值
-				if(SaveData.iDifficulty==0)
+				if(SaveData.iDifficulty==Defines.DIFFICULTY_EASY)
 				{
 					//血量+200
 					CBD.HPMaxAdd (200);

@@ -383,7 +383,7 @@ public class UISelectDifficult : MonoBehaviour {
 				TitleMg.GetComponent<TitleManager>().StopTitleBGM();
 			}
 			
-			g_System.GetSavePage().CreateNewSaveFile(0);
+			g_System.GetSavePage().CreateNewSaveFile(Defines.DIFFICULTY_EASY);
 			
 			SetEnable(false);
 			return true;
@@ -398,7 +398,7 @@ public class UISelectDifficult : MonoBehaviour {
 				TitleMg.GetComponent<TitleManager>().StopTitleBGM();
 			}
 			
-			g_System.GetSavePage().CreateNewSaveFile(1);
+			g_System.GetSavePage().CreateNewSaveFile(Defines.DIFFICULTY_NORMAL);
 			
 			SetEnable(false);
 			return true;
