@@ -109,7 +109,6 @@ namespace UnityEngine
 		{
 			List<ClipEvent> events = s_Events.FindAll(e => e.State == name && Placeholders.IsIn(transform, e.Prefab));
 			if (events.Count == 0) return;
-			events.Sort((a, b) => a.Time.CompareTo(b.Time));
 			m_Clips.Add(new Clip { Name = name, Layer = layer, Events = events });
 			if (!s_Playing.Contains(this)) s_Playing.Add(this);
 		}

@@ -142,7 +142,9 @@ namespace UnityEngine
 		// rising that long, it sends the method (with its argument, or none) to the scripts on its object.
 		public static void SetAnimationEvent(string prefab, string state, float fTime, string method, object arg = null)
 		{
-			Animator.s_Events.Add(new Animator.ClipEvent { Prefab = prefab, State = state, Time = fTime, Method = method, Arg = arg });
+			// Kept in time order (of those at one time, in the order set), so that a clip's are.
+			int i = Animator.s_Events.FindLastIndex(e => e.Time <= fTime) + 1;
+			Animator.s_Events.Insert(i, new Animator.ClipEvent { Prefab = prefab, State = state, Time = fTime, Method = method, Arg = arg });
 		}
 
 		// The prefab (or scene object) key names holds those game scripts: a placeholder whose path ends
