@@ -263,7 +263,10 @@ public static class Host
 		};
 		foreach (string[] enemy in effects)
 			for (int i = 1; i < enemy.Length; i++)
-				PlayerLoop.SetAnimationEvent(enemy[0], enemy[i].Split(' ')[0], 0.5f, enemy[i].Split(' ')[1]);
+			{
+				string[] stateAndMethod = enemy[i].Split(' ');
+				PlayerLoop.SetAnimationEvent(enemy[0], stateAndMethod[0], 0.5f, stateAndMethod[1]);
+			}
 		// GhostC_B spits a second in, once it has turned to where it saw her (AI_GhostC_B.FSpit: UpdateTarget).
 		PlayerLoop.SetAnimationEvent("GhostC_B", "AttackSpit", 1f, "PlaySpit");
 		PlayerLoop.SetAnimationEvent("GhostC_B", "AttackSpit", 1f, "PlaySpitEffect");
