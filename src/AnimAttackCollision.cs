@@ -142,6 +142,7 @@ public class AnimAttackCollision
                                     // Null magic doubles the primary strength, for example 20
                                     // becomes 40 for this hit only.
                                     AData.g_fStrength = AData.g_fStrength * 2;
+                                    AData.CloseSecond();
                                     PSound.PlayChargeHit(PlayerEffectPlay.Magic.Null);
                                 }
                                 break;
