@@ -83,7 +83,7 @@ public static class SaveData {
 		#region 檔案刪除
 		FileInfo file = new System.IO.FileInfo( sPath );
 		// A read-only file would make FileMode.Create fail, so the flag is cleared first.
-		if( ( file.Attributes & FileAttributes.ReadOnly ) == FileAttributes.ReadOnly ) {
+		if( file.Exists && ( file.Attributes & FileAttributes.ReadOnly ) == FileAttributes.ReadOnly ) {
 			file.Attributes = FileAttributes.Normal;
 		}
 		#endregion

@@ -8,6 +8,7 @@ public class SaveTests : TestGame
 	public void NewFileWritesASlotThatLoadReadsBack()
 	{
 		Directory.CreateDirectory(DataPath + "/Save");
+		Assert.True(SaveData.NewFile(4, Defines.DIFFICULTY_NORMAL));   // a slot with no file yet
 		Assert.False(SaveData.Load(3));   // a missing slot reads as empty, as the title's slot list does
 
 		SaveData.iMoney = 500;
