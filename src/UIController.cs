@@ -2247,11 +2247,11 @@ public class UIController : MonoBehaviour {
 		if(g_bPerspectiveLockEnable == true)
 		{
 			#region 遠視鎖定
-			// Distance is measured from the player, not the camera. Leaving 50 units, a disabled
-			// lock point or a game state other than Normal drops the lock.
-			float fDistance = Vector3.Distance(g_Player.position, g_PerspectiveLockTarget.position);
-			if(g_PerspectiveLockTargerEnable.GetLockEnable() == false ||
-				fDistance > g_fPerspectiveLockDistance ||
+			// Distance is measured from the player, not the camera. A destroyed target, leaving 50
+			// units, a disabled lock point or a game state other than Normal drops the lock.
+			if(g_PerspectiveLockTarget == null ||
+				g_PerspectiveLockTargerEnable.GetLockEnable() == false ||
+				Vector3.Distance(g_Player.position, g_PerspectiveLockTarget.position) > g_fPerspectiveLockDistance ||
 			   g_SM.GetGameStatus() != SceneManager.GameStatus.Normal)
 			{
 				g_bPerspectiveLockEnable = false;
