@@ -18,6 +18,7 @@ namespace ch.sycoforge.Decal.Demo
             if (path == null || (path != null && path.Count < 2))
                 return;
 
+            material.SetPass(0);
             // Thickness at or below Epsilon draws thin lines. Otherwise each segment is drawn as a
             // quad.
             if (thickness <= Mathf.Epsilon)
@@ -25,7 +26,6 @@ namespace ch.sycoforge.Decal.Demo
             else
                 GL.Begin(GL.QUADS);
 
-            material.SetPass(0);
             GL.Color(Color.blue);
 
             Vector3 from = path[0];
