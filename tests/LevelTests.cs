@@ -159,6 +159,20 @@ public class LevelTests : TestGame
 		float fHP = ghost.GetComponent<CharacterBaseData>().GetHP();
 		Assert.InRange(fHP, 100f - 22f, 100f - 18f);
 		Assert.True(SM.GetEnemyList().GetHPBarUI(0).activeSelf);
+
+		// Charged blows (an MP soul fills the charge): Ice adds half the strength as a second hit;
+		// Null doubles the strength and leaves no second hit of the magic before it.
+		foreach (KeyCode magic in new[] { KeyCode.F2, KeyCode.F1 })
+		{
+			Frames(60);
+			Hold(magic, 1);
+			Hold(KeyCode.R, 1);
+			Player.SetReceiveSoul(SoulSystem.SoulType.MP, 100f);
+			Hold(KeyCode.Mouse0, 1);
+			Frames(10);
+			float fLoss = fHP - (fHP = ghost.GetComponent<CharacterBaseData>().GetHP());
+			Assert.InRange(fLoss, magic == KeyCode.F2 ? 27f : 36f, magic == KeyCode.F2 ? 33f : 44f);
+		}
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
@@ -205,6 +219,10 @@ public class LevelTests : TestGame
 		Assert.True(SM.GetUIController().GetPerspectiveLockEnable());
 		Frames(120);
 		Assert.Equal(45f, cam.eulerAngles.y, 0);
+		// A target destroyed while locked drops the lock.
+		UnityEngine.Object.Destroy(ghost.gameObject);
+		Frames(2);
+		Assert.False(SM.GetUIController().GetPerspectiveLockEnable());
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
